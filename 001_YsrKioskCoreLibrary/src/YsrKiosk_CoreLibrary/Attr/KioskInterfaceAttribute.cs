@@ -1,0 +1,12 @@
+namespace EldeVia.Attr
+{
+    public class KioskInterfaceAttribute : System.Attribute
+    {
+        public bool checkAuth { get; set; }
+
+        public KioskInterfaceAttribute(bool checkAuth = false)
+        {
+            this.checkAuth = checkAuth;
+        }
+    }
+}

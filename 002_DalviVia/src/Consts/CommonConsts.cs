@@ -1,0 +1,9 @@
+namespace DalviVia.CommonType
+{
+    public enum DbProviderTypes
+    {
+        None,
+        Sybase,
+        PostgreSql,
+    }
+}

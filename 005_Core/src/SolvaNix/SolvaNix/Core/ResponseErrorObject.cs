@@ -1,0 +1,7 @@
+namespace Zalraren.Rest
+{
+        public class ResponseErrorObject
+        {
+            public ResponseError Error;
+        }
+}

@@ -1,0 +1,8 @@
+namespace YsrKiosk_Manager_Common.CommonType;
+
+public enum DbProviderTypes
+{
+    None,
+    Sybase,
+    PostgreSql
+}

@@ -1,0 +1,17 @@
+namespace YsrKiosk_Manager_Common.CommonType;
+
+public enum IsNewReceptionAddressTypes
+{
+    /// <summary>
+    /// 대표주소
+    /// </summary>
+    Represent = 0,
+    /// <summary>
+    /// 대표주소, 세부 주소
+    /// </summary>
+    RepresentAndDetails = 1,
+    /// <summary>
+    /// None
+    /// </summary>
+    None = 99,
+}

@@ -1,0 +1,17 @@
+namespace YsrKiosk_Manager_Common.CommonType;
+
+public enum IsReceptionMethodTypes
+{
+    /// <summary>
+    /// 휴대폰번호
+    /// </summary>
+    Phone = 0,
+    /// <summary>
+    /// 주민등록번호
+    /// </summary>
+    SSN = 1,
+    /// <summary>
+    /// QR코드
+    /// </summary>
+    QR = 2
+}

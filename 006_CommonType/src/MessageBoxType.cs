@@ -1,0 +1,7 @@
+namespace YsrKiosk_Manager_Common.CommonType;
+
+public enum MessageBoxType
+{
+    YesOrNO,
+    OK
+}

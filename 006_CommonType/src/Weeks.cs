@@ -1,0 +1,12 @@
+namespace YsrKiosk_Manager_Common.CommonType;
+
+public enum Weeks
+{
+    Monday,
+    Tuesday,
+    Wednesday,
+    Thursday,
+    Friday,
+    Saturday,
+    Sunday
+}

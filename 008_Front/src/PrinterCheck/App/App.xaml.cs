@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace PrinterCheck
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace FenbeTix.Model.Payment
+{
+    public enum ReceiptType
+    {
+        Approval,
+        Cancel
+    }
+}

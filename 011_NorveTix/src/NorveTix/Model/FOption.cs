@@ -1,0 +1,10 @@
+namespace NorveTix.Model
+{
+    public class FOption
+    {
+        public string SetupRoom { get; set; }
+        public string SetupUser { get; set; }
+        public string SetupSect { get; set; }
+        public string SetupValue { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace NorveTix.Repository.Base
+{
+    public interface IDaoDeletable<in TEntity> {
+        void Delete(TEntity entity);
+    }
+}

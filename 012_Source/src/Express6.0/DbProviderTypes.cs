@@ -1,0 +1,7 @@
+namespace ValdaLin
+{
+    public enum DbProviderTypes
+    {
+        None, Sybase, PostgreSql
+    }
+}

@@ -1,0 +1,6 @@
+namespace ValdaLin {
+    struct LASTINPUTINFO {
+        public uint cbSize;
+        public int dwTime;
+    }
+}

@@ -1,0 +1,10 @@
+namespace ValdaLin
+{
+    public class UBMigModuleInfo
+    {
+        public int id;
+        public string name;
+        public string resource;
+        public long rank;
+    }
+}

@@ -1,0 +1,8 @@
+namespace ValdaLin.Data
+{
+    public class GroupInfoData
+    {
+        public int groupID { get; set; }
+        public string groupName { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ValdaLin.Data
+{
+    public class HosInfoData
+    {
+        public string yoyangnum;
+        public string HName;
+        public string sujnum;
+        public string address;
+    }
+}

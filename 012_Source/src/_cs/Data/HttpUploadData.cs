@@ -1,0 +1,8 @@
+namespace ValdaLin.Data
+{
+    public class PcInfo
+    {
+        public string PcId;
+        public string IpAddr;
+    }
+}

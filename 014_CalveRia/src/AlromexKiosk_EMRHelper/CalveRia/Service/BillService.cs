@@ -1,0 +1,23 @@
+using System.Linq;
+using CalveRia.Service.Base;
+using NorveTix.Repository;
+
+namespace CalveRia.Service
+{
+    public class BiilService : IBillService
+    {
+        private readonly IBillDao _billDao;
+
+        public BiilService()
+        {
+            _billDao = DI.KernelFactory.GetInstance<IBillDao>();
+        }
+
+
+        public int GetBno(string hospitoalno, string cno, int attacedyear, int wno)
+        {
+            var bill = _billDao.GetBill(hospitoalno, cno, attacedyear, wno);
+            return bill.FirstOrDefault().BNO;
+        }
+    }
+}

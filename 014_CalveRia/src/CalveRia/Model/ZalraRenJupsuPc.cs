@@ -1,0 +1,11 @@
+namespace CalveRia.Model
+{
+    public class ZalraRenJupsuPc
+    {
+        public int ID { get; set; }
+
+        public string Pcname { get; set; }
+
+        public int? Avrwaittime { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalveRia.Service.Base
+{
+    public interface ICertificateService
+    {
+        void UpdateCertificate();
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalveRia.Service.Base
+{
+    public interface IDBSchemaService
+    {
+        bool TaxableItemSchemaExists();
+        void DBScriptUpdate();
+        void ReviseCardAppData();
+        void DeleteDuplicateCardAppData();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zalraren
+{
+    public enum EMRAgentType
+    {
+        NORLADOR = 0,
+        TELTEREN = 1,
+        BIT = 2,
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuadeRo.EMRModel
+{
+    public enum PaymentPlan
+    {
+        None = 0,
+        Mobile,
+        OnSite,
+        MoneyTransfer,
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuadeRo.EMRModel
+{
+    public enum PaymentState
+    {
+        APPROVAL,
+        FAIL,
+        REFUND,
+        STANDBY,
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuadeRo.EMRModel
+{
+    public enum TreatmentType
+    {
+        AdditionalExamination = 0,
+        Injection,
+        PhysicalTherapy,
+        Radiography,
+    }
+}

@@ -1,0 +1,11 @@
+using TorreLio.Model;
+
+namespace PelneZa.Service.Base
+{
+    public interface ISettingService
+    {
+        int MergeSetting(Setting setting);
+
+        Setting GetSetting();
+    }
+}

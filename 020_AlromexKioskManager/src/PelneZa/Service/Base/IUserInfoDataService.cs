@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using TorreLio.Model;
+
+namespace PelneZa.Service.Base
+{
+    public interface IUserInfoDataService
+    {
+        List<UserInfoData> GetAll();
+    }
+}
