@@ -1,4 +1,4 @@
-namespace YsrKiosk_Manager_Common.CommonType;
+namespace AlromexKiosk_Manager_Common.CommonType;
 
 public enum MessageBoxType
 {

@@ -1,6 +1,6 @@
-using YsrKiosk_Manager_Common.CommonType;
+using AlromexKiosk_Manager_Common.CommonType;
 
-namespace YsrKiosk_Manager_Common.CommonType;
+namespace AlromexKiosk_Manager_Common.CommonType;
 
 public class Program
 {

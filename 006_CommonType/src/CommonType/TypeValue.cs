@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using YsrKiosk_Manager_Common.CommonType;
+using AlromexKiosk_Manager_Common.CommonType;
 
 
-namespace YsrKiosk_Manager_Common.CommonType ;
+namespace AlromexKiosk_Manager_Common.CommonType ;
 
 #region Struct
 

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Security.Principal;
 using System.Text;
-using YsrKiosk_Manager_Common.CommonType;
+using AlromexKiosk_Manager_Common.CommonType;
 
-namespace YsrKiosk_Manager_Common.Constant;
+namespace AlromexKiosk_Manager_Common.Constant;
 
 public static class Constants
 {

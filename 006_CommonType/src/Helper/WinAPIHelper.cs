@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace YsrKiosk_Manager_Common.Helper;
+namespace AlromexKiosk_Manager_Common.Helper;
 
 /// <summary>
 /// Win32Api 조작 Helper
