@@ -2,3 +2,358 @@
 -- 스키마 dba, 로그인 role dba ("$user" search_path 로 스키마에 닿는다). db/setup.sh 가 적재한다.
 CREATE SCHEMA IF NOT EXISTS dba;
 SET search_path = dba;
+
+-- ==== EMR 데이터 계층 (003 CydeDex / 011 NorveTix) ====
+-- 열은 NorveTix.Model 의 속성과 같다 (string→varchar, int→int, DateTime→date/timestamp, object→time, enum·bool→smallint).
+
+CREATE TABLE PATIENT (
+    CNO varchar(10) PRIMARY KEY,
+    PATIENT varchar(100),
+    GENDER varchar(10),
+    BIRTHDAY date,
+    PREGI varchar(100),
+    PREGI_SEARCH varchar(8),
+    POSTNUM varchar(10),
+    ADDRESS varchar(200),
+    TEL varchar(20),
+    PMEMO varchar(500),
+    SMEMO varchar(500),
+    FAMILYID int DEFAULT 0,
+    LASTVISIT date,
+    UCODE varchar(20),
+    UNAME varchar(100),
+    UDEPT int DEFAULT 0,
+    CARDNUM varchar(30),
+    VALIDDATE date,
+    FATHER varchar(100),
+    CRELATION int DEFAULT 0,
+    FREGI varchar(100),
+    INTRONAME varchar(100),
+    PCID varchar(20),
+    INTCNO bigint,
+    GRADE int DEFAULT 0,
+    OLDCNO varchar(10),
+    EXPORT int DEFAULT 0,
+    DMNO int DEFAULT 0,
+    NEWCARD int DEFAULT 0,
+    VACMEMO varchar(500),
+    BASEAREANO varchar(20),
+    ADDRCODE varchar(20)
+);
+
+CREATE TABLE PATIENT1 (
+    CNO varchar(10),
+    POSTNUM1 varchar(100),
+    ADDR1 varchar(100),
+    TEL1 varchar(100),
+    TEL2 varchar(100),
+    ADD_VALID1 int,
+    ADD_VALID2 int,
+    SUBSTANCE int,
+    BLOOD int,
+    STARTDATE date,
+    EMAIL varchar(100),
+    BDM int,
+    DTEMP numeric,
+    ITEMP int,
+    STEMP varchar(100),
+    BTEMP int,
+    SMEMORTF varchar(100),
+    HSICK int,
+    HSICKCODE varchar(100),
+    HSICKVALID date,
+    WMEMO varchar(100),
+    TELERR int,
+    TEL2ERR int,
+    RECVMSG int,
+    DISREG varchar(100),
+    DISREGDATA varchar(100),
+    YEARTAX varchar(100),
+    ISNEWPOST varchar(100),
+    JBPAYNUM varchar(100),
+    SAGONUM varchar(100),
+    BASEAREANO1 varchar(100),
+    ADDRCODE1 varchar(100),
+    CHRONIC int
+);
+
+CREATE TABLE PATIENTHISTORY (
+    SEQCNO int,
+    CNO varchar(10),
+    INFOTYPE int,
+    INFOVALUE varchar(100),
+    EFFECTDATE date,
+    ACTIVE int
+);
+
+CREATE TABLE PCINFO (
+    PCID varchar(100),
+    IPADDR varchar(100),
+    MANAGE1 varchar(100),
+    MANAGE2 varchar(100),
+    JINRYO int,
+    SUBJECT varchar(100),
+    YOYANGNUM varchar(100),
+    BASICDATA int,
+    CHARTO int,
+    RECEIPTO int,
+    BHCG int,
+    PHYSIC int,
+    RADIATION int,
+    INSUR int,
+    MAKEDRUG int,
+    MAN1NAME varchar(100),
+    MAN2NAME varchar(100),
+    YYNAME varchar(100),
+    RECEIPTI int,
+    CHARTI int,
+    GRAPHICS int,
+    EKG int,
+    CPU varchar(100),
+    HDD varchar(100),
+    SNO int,
+    JUBSUSHOW int,
+    EXECCHECK int,
+    MID varchar(100)
+);
+
+CREATE TABLE HOSINFO (
+    YOYANGNUM varchar(20) PRIMARY KEY,
+    HNAME varchar(100),
+    DPNAME varchar(100),
+    REGINUM varchar(100),
+    POSTNUM varchar(100),
+    ADDRESS varchar(100),
+    TELNO varchar(100),
+    MODEMNO varchar(100),
+    FAXNO varchar(100),
+    SJNUM varchar(100),
+    JBNUM varchar(100),
+    SUJNUM varchar(100),
+    SECT int,
+    STEP int,
+    POSITION int,
+    GRADE varchar(100),
+    OPENDATE date,
+    CLOSEDATE date,
+    YOYANGHOS int,
+    PHARMACIST int,
+    BOHUNUSE int,
+    NOSUKUSE int,
+    SPECIALHOS int,
+    USECHOICETR int,
+    BIRTHWEAKAREA int
+);
+
+CREATE TABLE CERTIFICATE (
+    CID int,
+    DIRNAME varchar(100),
+    CDATE date,
+    ENDDATE varchar(100)
+);
+
+CREATE TABLE CERTIFICATION_HISTORY (
+    ID bigserial PRIMARY KEY,
+    CNO varchar(10),
+    CRTFC_DATE date,
+    EXPIRY_DATE date,
+    PCID varchar(100),
+    USERID varchar(100),
+    PROGNAME varchar(100),
+    VAN_MODE smallint,
+    CREATE_DATETIME timestamp
+);
+
+CREATE TABLE ZALRARENWAITSTATE (
+    UUID varchar(100),
+    WNO int,
+    JSYEAR int,
+    WRITETIME timestamp,
+    ACTIVE int
+);
+
+CREATE TABLE ZALRARENJUPSUPC (
+    ID serial PRIMARY KEY,
+    PCNAME varchar(100),
+    AVRWAITTIME int
+);
+
+CREATE TABLE ZALRARENRSVTOKEN (
+    TOKEN text,
+    REFRESHTOKEN text,
+    WRITETIME timestamp,
+    EXPIRETIME int
+);
+
+CREATE TABLE ZALRARENRECEIPT (
+    ID serial PRIMARY KEY,
+    JKEY varchar(64),
+    NAME varchar(100),
+    BIRTHDAY date,
+    GENDER varchar(100),
+    PHONE varchar(100),
+    MEMO varchar(100),
+    STATUS int,
+    CNO varchar(10),
+    WNO int,
+    JSDATE date,
+    JSTIME time,
+    WRITETIME timestamp DEFAULT now(),
+    JINRYOSIL varchar(100),
+    JSYEAR varchar(4),
+    WAITRANK int,
+    ISNEWPATIENT int,
+    RECEIPTTYPE smallint DEFAULT 0,
+    USERKEY varchar(100),
+    CHILDKEY varchar(100),
+    PAYMENTPLAN smallint DEFAULT 0,
+    REQPRESCRIPTIONFORPATIENT smallint DEFAULT 0,
+    REQPRESCRIPTIONFORPHARMACY smallint DEFAULT 0,
+    REQMEDICALRECEIPT smallint DEFAULT 0,
+    REQDETAILEDMEDICALEXPENSE smallint DEFAULT 0,
+    KIOSKDATAKEY varchar(100)
+);
+
+CREATE TABLE ZALRARENRSV (
+    IDX serial PRIMARY KEY,
+    RKEY varchar(64),
+    NAME varchar(100),
+    BIRTHDAY date,
+    GENDER varchar(100),
+    PHONE varchar(100),
+    CNO varchar(10),
+    MEMO varchar(100),
+    WNO int,
+    SNO int,
+    SDATE date,
+    STIME time,
+    REQUESTEDTIME time,
+    STATUS int,
+    JSYEAR int,
+    JINRYOSIL varchar(100),
+    WRITETIME timestamp DEFAULT now(),
+    ISNEWPATIENT int,
+    WAITRANK int,
+    USERKEY varchar(100),
+    CHILDKEY varchar(100),
+    PAYMENTPLAN smallint,
+    RSVTYPE int,
+    SOURCE int,
+    REQPRESCRIPTIONFORPATIENT int,
+    REQPRESCRIPTIONFORPHARMACY int,
+    REQMEDICALRECEIPT int,
+    REQDETAILEDMEDICALEXPENSE int,
+    KIOSKDATAKEY varchar(100)
+);
+
+CREATE TABLE ZALRARENKEYTOCNO (
+    CNO varchar(10),
+    USERKEY varchar(100),
+    CHILDKEY varchar(100),
+    CREATEDAT timestamp DEFAULT now(),
+    UPDATEDAT timestamp
+);
+
+CREATE TABLE TEMPCNO (CNO varchar(10));
+CREATE TABLE FAMILY (CNO varchar(10));
+CREATE TABLE PATIENTCONSULTMEMO (CNO varchar(10));
+CREATE TABLE VITAL (CNO varchar(10), INDATE date);
+CREATE TABLE VTG (CNO varchar(10), INDATE date);
+
+CREATE TABLE FOPTION (
+    SETUPROOM varchar(50),
+    SETUPUSER varchar(50),
+    SETUPSECT varchar(100),
+    SETUPVALUE varchar(500),
+    PRIMARY KEY (SETUPROOM, SETUPUSER, SETUPSECT)
+);
+
+CREATE TABLE SCHED (
+    SNO serial PRIMARY KEY,
+    USERID varchar(20),
+    USERNAME varchar(100),
+    SDATE date,
+    STIME time,
+    SFLAG int,
+    GUBUN int,
+    DATASCH varchar(100),
+    CNO varchar(10),
+    PATIENT varchar(100),
+    PREGI varchar(100),
+    PREGI_SEARCH varchar(8),
+    SMEMO varchar(500),
+    SCHECK int DEFAULT 0,
+    JINRYOSIL varchar(20),
+    STEL varchar(20),
+    REGNO varchar(20),
+    CANCELREASON varchar(200)
+);
+
+CREATE TABLE KIOSKCARDAPPINFO (RNO int, VANTYPE int);
+
+CREATE TABLE APPROVALLINK (
+    ALNO serial PRIMARY KEY,
+    ADMOPD int,
+    BNO bigint,
+    PAYMETHOD int,
+    ATTACHEDYEAR int,
+    RNO int,
+    ISSUEUSERID varchar(20),
+    ISSUEDATE date,
+    ISSUETIME time,
+    ACTIVE int
+);
+
+CREATE TABLE BILLO (
+    BNO bigint,
+    HOSPITALNO varchar(20),
+    CNO varchar(10),
+    ATTACHEDYEAR int,
+    WNO int,
+    ACTIVE int
+);
+
+-- 003 SysColumnDao.CreateCardPaymentTable 의 PostgreSQL DDL + RequestId (002 DalviVia 가 쓴다)
+CREATE TABLE CARDPAYMENT (
+    Id bigint GENERATED BY DEFAULT AS IDENTITY PRIMARY KEY,
+    PaymentId varchar(50) NOT NULL,
+    CardNumber varchar(16),
+    CardCompanyName varchar(50),
+    TotalAmount int NOT NULL,
+    SupplyAmount int NOT NULL,
+    Tax int NOT NULL,
+    TaxfreeAmount int NOT NULL,
+    TaxableAmount int NOT NULL,
+    InstallmentMonth smallint NOT NULL,
+    ApprovalNo varchar(12),
+    ApprovalDatetime timestamp,
+    CancelNo varchar(12),
+    CancelDatetime timestamp,
+    Status smallint NOT NULL DEFAULT 0,
+    CNO varchar(10) NOT NULL,
+    AdmOpd smallint NOT NULL,
+    AttachedYear int NOT NULL,
+    Wno int,
+    Admno int,
+    BNO bigint,
+    RNO int,
+    VanMode int NOT NULL DEFAULT 0,
+    HospitalNo varchar(16),
+    ResponseMsg varchar(500),
+    UpdateDatetime timestamp NOT NULL DEFAULT LOCALTIMESTAMP,
+    RequestId varchar(50)
+);
+
+-- 연도별 테이블: JS{O|I}{yyyy}, ROUTE{O|I}{yyyy}, ROUTE{O|I}ETC{yyyy}, CARDAPP{yyyy} (작년~내년)
+DO $$
+DECLARE y int; c text;
+BEGIN
+  FOR y IN extract(year FROM now())::int - 1 .. extract(year FROM now())::int + 1 LOOP
+    FOREACH c IN ARRAY ARRAY['O', 'I'] LOOP
+      EXECUTE format('CREATE TABLE JS%s%s (%s)', c, y, $c$WNO int PRIMARY KEY, ADMNO int, CNO varchar(10), AGE varchar(100), JSUID varchar(100), JSDATE date, CHOJAE int, JUYAKONG int, JJGUBUN int, TBJINRYO int, UDEPT int, UCODE varchar(100), CARDNUM varchar(100), FATHER varchar(100), STATE int, JINRYOSIL varchar(100), SUBJECT varchar(100), JINTIME time, LASTJINDATE date, YAKGUKNO int, DISCOUNT int, JRRESULT int, PREVJS int, OCCURDATE date, TR01 int, TR02 int, TR03 int, TR04 int, TR05 int, TR06 int, TR07 int, TR08 int, TR09 int, TR10 int, TR11 int, TR12 int, TR13 int, TR14 int, TR15 int, PHENOM varchar(100), JTUDAYS int, BTUDAYS int, IMSANGUID varchar(100), BANGSAUID varchar(100), MULRIUID varchar(100), JOJEUID varchar(100), DOCTORUID varchar(100), CRELATION int, FREGI varchar(100), JSTIME time, LASTJINTIME time, CHUNGGU int, PROGRESS int, BCG int, EKGUID varchar(100), SHUT varchar(100), MACHID int, RADIOID int, DOCSETUP int, NEWCARD int, MRESULT varchar(100), JCOLOR int, ONEDAY int, REPEATCNT int, TRVALIDDATE varchar(100), BUNUPCODE varchar(100), GYOBUDATE varchar(100), GYOBUNUM varchar(100), PRESMEMO varchar(100), PHARMNAME varchar(100), PHARMNO varchar(100), KTFLAG varchar(100), ISDISREG varchar(100), GUMJIN int, FIRSTJINDATE date, JBPAYNUM varchar(100), ISVAT int, ISDISREGDATA varchar(100), DISREG varchar(100), CERTTYPE int$c$);
+      EXECUTE format('CREATE TABLE ROUTE%s%s (%s)', c, y, $c$ROUTEID serial PRIMARY KEY, WNO int, SRLNO int, DESTID varchar(100), DESTSTAT int, USERID varchar(100), WAITSECT int, CNO varchar(10), PATIENT varchar(100), PREGI varchar(100), AGE varchar(100), JSDATE date, GENDER varchar(100), UDEPT int, DESCRIPT varchar(100), PROGID int, JSTIME time, DESCRIPT2 varchar(100), PREGI_SEARCH varchar(8)$c$);
+      EXECUTE format('CREATE TABLE ROUTE%sETC%s (%s)', c, y, $c$ETCID serial PRIMARY KEY, ROUTEID int, USERWAIT int$c$);
+    END LOOP;
+    EXECUTE format('CREATE TABLE CARDAPP%s (%s)', y, $c$RNO serial PRIMARY KEY, CNO varchar(10), APCARDAMT int, APAUTHNUM varchar(20), ALLOT varchar(4), APPDATE date, APPTIME time, ISAPPROVAL int, YOYANGNUM varchar(20), CARDCOMP varchar(50), VANMODE int, ISTAX int$c$);
+  END LOOP;
+END $$;

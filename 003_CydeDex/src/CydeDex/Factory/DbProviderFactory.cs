@@ -1,6 +1,6 @@
 using System;
 
-using LanmeVia;
+using CommonType = LanmeVia.CommonType;
 
 using CydeDex.Factory.Base;
 

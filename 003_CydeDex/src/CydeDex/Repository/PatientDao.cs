@@ -17,7 +17,7 @@ namespace CydeDex.Repository
     /// </summary>
     public class PatientDao : IPatientDao
     {
-        private const string Columns = "\r\nCNO,\r\nPATIENT AS NAME,\r\nGENDER,\r\nBIRTHDAY,\r\nPREGI,\r\nPOSTNUM,\r\nADDRESS,\r\nTEL,\r\nPMEMO,\r\nSMEMO,\r\nFAMILYID,\r\nLASTVISIT,\r\nUCODE,\r\nUNAME,\r\nUDEPT,\r\nCARDNUM,\r\nVALIDDATE,\r\nFATHER,\r\nCRELATION,\r\nFREGI,\r\nINTRONAME,\r\nPCID,\r\nINTCNO,\r\nGRADE,\r\nOLDCNO,\r\nEXPORT,\r\nDMNO,\r\nNEWCARD,\r\nVACMEMO,\r\nBASEAREANO,\r\nADDRCODE\r\n";
+        private const string Columns = "\r\nCNO,\r\nPATIENT AS NAME,\r\nGENDER,\r\nBIRTHDAY,\r\nPREGI,\r\nPOSTNUM,\r\nADDRESS,\r\nTEL,\r\nPMEMO,\r\nSMEMO,\r\nFAMILYID,\r\nLASTVISIT,\r\nUCODE,\r\nUNAME,\r\nUDEPT,\r\nCARDNUM,\r\nVALIDDATE AS VALIDDATETIME,\r\nFATHER,\r\nCRELATION,\r\nFREGI,\r\nINTRONAME,\r\nPCID,\r\nINTCNO,\r\nGRADE,\r\nOLDCNO,\r\nEXPORT,\r\nDMNO,\r\nNEWCARD,\r\nVACMEMO,\r\nBASEAREANO,\r\nADDRCODE\r\n";
 
         /// <inheritdoc />
         public IEnumerable<Patient> GetAll()

@@ -30,7 +30,7 @@ namespace CydeDex.Repository
             }
             text.Remove(text.Length - 1, 1);
             var now = GlobalUtil.GetOperatingDatetime();
-            var sql = "\r\nSELECT DESTID, COUNT(1) AS CNT FROM ROUTE" + GlobalUtil.GetAlromexPatientClassString(PatientClasses.Outpatient) + now.Year + "\r\nWHERE DESTSTAT IN (0, 1, 2)\r\nAND JSDATE = " + GlobalUtil.QuotedString(now.ToString("yyyy-MM-dd")) + "\r\nAND PROGID = 2\r\nAND DESTID IN (" + text.ToString() + ")\r\nGROUP BY DESTID;\r\n";
+            var sql = "\r\nSELECT DESTID, COUNT(1) AS CNT FROM ROUTE" + GlobalUtil.GetYsrPatientClassString(PatientClasses.Outpatient) + now.Year + "\r\nWHERE DESTSTAT IN (0, 1, 2)\r\nAND JSDATE = " + GlobalUtil.QuotedString(now.ToString("yyyy-MM-dd")) + "\r\nAND PROGID = 2\r\nAND DESTID IN (" + text.ToString() + ")\r\nGROUP BY DESTID;\r\n";
             try
             {
                 var dataSet = QueryFactory.Fill(sql);
@@ -45,13 +45,13 @@ namespace CydeDex.Repository
         /// <inheritdoc />
         public Route GetRoute(PatientClasses patientClass, int year, int visitNumber)
         {
-            return QueryFactory.Get<Route>($"\r\nSELECT *\r\nFROM ROUTE{GlobalUtil.GetAlromexPatientClassString(patientClass)}{year}\r\nWHERE WNO = {visitNumber}\r\n;").SingleOrDefault();
+            return QueryFactory.Get<Route>($"\r\nSELECT *\r\nFROM ROUTE{GlobalUtil.GetYsrPatientClassString(patientClass)}{year}\r\nWHERE WNO = {visitNumber}\r\n;").SingleOrDefault();
         }
 
         /// <inheritdoc />
         public IEnumerable<Route> GetRouteList(PatientClasses patientClass, DateTime begin, DateTime end)
         {
-            var sql = "\r\nSELECT *\r\nFROM\r\n    ROUTE" + GlobalUtil.GetAlromexPatientClassString(patientClass) + "{0}\r\nWHERE\r\n    JSDATE BETWEEN " + GlobalUtil.QuotedString(begin, false) + " AND " + GlobalUtil.QuotedString(end, false) + "\r\n;";
+            var sql = "\r\nSELECT *\r\nFROM\r\n    ROUTE" + GlobalUtil.GetYsrPatientClassString(patientClass) + "{0}\r\nWHERE\r\n    JSDATE BETWEEN " + GlobalUtil.QuotedString(begin, false) + " AND " + GlobalUtil.QuotedString(end, false) + "\r\n;";
             var list = new List<Route>();
             for (var year = begin.Year; year <= end.Year; year++)
             {
@@ -69,7 +69,7 @@ namespace CydeDex.Repository
         /// <inheritdoc />
         public void UpdateJsTime(PatientClasses patientClass, int year, int visitNumber, DateTime jsTime)
         {
-            QueryFactory.Execute($"\r\nUPDATE ROUTE{GlobalUtil.GetAlromexPatientClassString(patientClass)}{year}\r\nSET\r\n    JSTIME = {GlobalUtil.QuotedString(jsTime.ToString("HH:mm:ss"))}\r\nWHERE\r\n    WNO = {GlobalUtil.QuotedString(visitNumber)};\r\n");
+            QueryFactory.Execute($"\r\nUPDATE ROUTE{GlobalUtil.GetYsrPatientClassString(patientClass)}{year}\r\nSET\r\n    JSTIME = {GlobalUtil.QuotedString(jsTime.ToString("HH:mm:ss"))}\r\nWHERE\r\n    WNO = {GlobalUtil.QuotedString(visitNumber)};\r\n");
         }
 
         /// <inheritdoc />
@@ -78,11 +78,11 @@ namespace CydeDex.Repository
             string sql;
             if (!ConnectionStringFactory.UsingPostgreSql)
             {
-                sql = $"\r\nUPDATE ROUTE{GlobalUtil.GetAlromexPatientClassString(patientClass)}{year} \r\nSET\r\n    PREGI = {GlobalUtil.QuotedString(AlromexCommonMethods.UbEncrypt(ssn))}\r\nWHERE\r\n    WNO = {visitNumber};\r\n";
+                sql = $"\r\nUPDATE ROUTE{GlobalUtil.GetYsrPatientClassString(patientClass)}{year} \r\nSET\r\n    PREGI = {GlobalUtil.QuotedString(AlromexCommonMethods.UbEncrypt(ssn))}\r\nWHERE\r\n    WNO = {visitNumber};\r\n";
             }
             else
             {
-                sql = $"\r\nUPDATE ROUTE{GlobalUtil.GetAlromexPatientClassString(patientClass)}{year} \r\nSET\r\n    PREGI = {GlobalUtil.QuotedString(AlromexCommonMethods.UbEncrypt(ssn))}\r\n\t, PREGI_SEARCH = {GlobalUtil.QuotedString(ssn.Substring(0, 8))}\r\nWHERE\r\n    WNO = {visitNumber};\r\n";
+                sql = $"\r\nUPDATE ROUTE{GlobalUtil.GetYsrPatientClassString(patientClass)}{year} \r\nSET\r\n    PREGI = {GlobalUtil.QuotedString(AlromexCommonMethods.UbEncrypt(ssn))}\r\n\t, PREGI_SEARCH = {GlobalUtil.QuotedString(ssn.Substring(0, 8))}\r\nWHERE\r\n    WNO = {visitNumber};\r\n";
             }
             QueryFactory.Execute(sql);
         }
@@ -90,7 +90,7 @@ namespace CydeDex.Repository
         /// <inheritdoc />
         public void UpdateChartNo(PatientClasses patientClass, int year, int visitNumber, string cno)
         {
-            QueryFactory.Execute($"\r\nUPDATE ROUTE{GlobalUtil.GetAlromexPatientClassString(patientClass)}{year} \r\nSET\r\n    CNO = {GlobalUtil.QuotedString(cno)}\r\nWHERE\r\n    WNO = {visitNumber};\r\n");
+            QueryFactory.Execute($"\r\nUPDATE ROUTE{GlobalUtil.GetYsrPatientClassString(patientClass)}{year} \r\nSET\r\n    CNO = {GlobalUtil.QuotedString(cno)}\r\nWHERE\r\n    WNO = {visitNumber};\r\n");
         }
     }
 }

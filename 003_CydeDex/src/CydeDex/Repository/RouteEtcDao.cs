@@ -19,7 +19,7 @@ namespace CydeDex.Repository
         /// <inheritdoc />
         public RouteEtc GetRouteEtc(PatientClasses patientClass, int year, int routeId)
         {
-            return QueryFactory.Get<RouteEtc>(string.Format("\r\nSELECT *\r\nFROM ROUTE{0}ETC{1}\r\nWHERE ROUTEID = {2}\r\n;", GlobalUtil.GetAlromexPatientClassString(patientClass), year, routeId)).SingleOrDefault();
+            return QueryFactory.Get<RouteEtc>(string.Format("\r\nSELECT *\r\nFROM ROUTE{0}ETC{1}\r\nWHERE ROUTEID = {2}\r\n;", GlobalUtil.GetYsrPatientClassString(patientClass), year, routeId)).SingleOrDefault();
         }
 
         /// <inheritdoc />
@@ -31,7 +31,7 @@ namespace CydeDex.Repository
         /// <inheritdoc />
         public IEnumerable<RouteEtc> GetRouteEtcList(PatientClasses patientClass, DateTime begin, DateTime end)
         {
-            var sql = "\r\nSELECT *\r\nFROM\r\n    ROUTE" + GlobalUtil.GetAlromexPatientClassString(patientClass) + "ETC{0}\r\n;";
+            var sql = "\r\nSELECT *\r\nFROM\r\n    ROUTE" + GlobalUtil.GetYsrPatientClassString(patientClass) + "ETC{0}\r\n;";
             var list = new List<RouteEtc>();
             for (var year = begin.Year; year <= end.Year; year++)
             {
@@ -49,13 +49,13 @@ namespace CydeDex.Repository
         /// <inheritdoc />
         public int InsertRouteEtc(PatientClasses patientClass, int year, RouteEtc entity)
         {
-            return QueryFactory.Execute(string.Format("\r\nINSERT INTO ROUTE{0}ETC{1} (\r\n    ROUTEID, \r\n    USERWAIT\r\n)\r\nVALUES (\r\n    {2},\r\n    {3}\r\n);", GlobalUtil.GetAlromexPatientClassString(patientClass), year, entity.Routeid, entity.Userwait));
+            return QueryFactory.Execute(string.Format("\r\nINSERT INTO ROUTE{0}ETC{1} (\r\n    ROUTEID, \r\n    USERWAIT\r\n)\r\nVALUES (\r\n    {2},\r\n    {3}\r\n);", GlobalUtil.GetYsrPatientClassString(patientClass), year, entity.Routeid, entity.Userwait));
         }
 
         /// <inheritdoc />
         public void UpdateRouteEtc(PatientClasses patientClass, int year, RouteEtc entity)
         {
-            QueryFactory.Execute(string.Format("\r\nUPDATE ROUTE{0}ETC{1}\r\nSET\r\n    ROUTEID = {2},\r\n    USERWAIT = {3}\r\nWHERE\r\n    ETCID = {4};\r\n", GlobalUtil.GetAlromexPatientClassString(patientClass), year, entity.Routeid, entity.Userwait, GlobalUtil.QuotedString(entity.Etcid)));
+            QueryFactory.Execute(string.Format("\r\nUPDATE ROUTE{0}ETC{1}\r\nSET\r\n    ROUTEID = {2},\r\n    USERWAIT = {3}\r\nWHERE\r\n    ETCID = {4};\r\n", GlobalUtil.GetYsrPatientClassString(patientClass), year, entity.Routeid, entity.Userwait, GlobalUtil.QuotedString(entity.Etcid)));
         }
     }
 }

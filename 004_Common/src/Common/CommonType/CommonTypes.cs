@@ -59,6 +59,7 @@ namespace LanmeVia.CommonType
         , New = 1
         , Modified = 2
         , Deleted = 3
+        , INSERT = New, Modify = Modified, UPDATE = Modified, Delete = Deleted, Valid = Unchanged, NOCHANGE = Unchanged
     }
 
     public enum EncounterTypes
@@ -142,6 +143,7 @@ namespace LanmeVia.CommonType
     {
         Inpatient = 0
         , Outpatient = 1
+        , OutPatient = Outpatient, OutPatients = Outpatient, External = Outpatient
     }
 
     public enum DischargeTypes
@@ -152,6 +154,8 @@ namespace LanmeVia.CommonType
         , SendBack = 3      // 이송 귀가
         , Death = 4         // 사망
         , Discharge = 9     // 퇴실
+        // 진료결과 (JRRESULT)
+        , 귀가 = 0, 재원 = 1, 귀원 = 2, 즉입원 = 3, 전원 = 4, 통원 = 5, 대기 = 6, 강제종료 = 7
     }
 
     /// <summary>
@@ -162,13 +166,17 @@ namespace LanmeVia.CommonType
         MobileReservation = 0
 
         , ChartReservation = 1
+
+        , Self = 2
     }
 
     public enum UsageInformationTypes
     {
         None = 0,
         Execution = 1,
-        Login = 2
+        Login = 2,
+        Initial = Execution,
+        GetHospital = Login
     }
 
     public enum CertificationMode
@@ -206,6 +214,8 @@ namespace LanmeVia.CommonType
         , KcpKtc = 14
         , ZalrarenMobilePayment = 9998
         , Kiosk = 9999
+        , KisCat = Kis, Kicc = 15, ksnet = KsNet, Unable = None
+        , ZalraRen = ZalrarenMobilePayment, ZalraRenLast = 9997, zalrarenTaxVan = 9996
     }
 
     public enum AlromexCancelPaymentResultTypes
@@ -219,6 +229,18 @@ namespace LanmeVia.CommonType
         , FailExistUncollectedBillAfterUncollectedBill = 6
         , FailErrorDuringHistoryUpdate = 7
         , SuccessExistApprovedBohoKeepChunggu = 8
+        , Failure = FailUnknown
+        , FailureToResetOrCancel = 9
+        , CanNotCancelSuccessPayment = 10
+        , CanNotCancelMemoList = 11
+        , CanNotCancelHospitalMaterialPurchaseHistory = 12
+        , CanNotCancelSpecimenOrderingHistory = 13
+        , CanNotCancelLongTermCareInsuranceHistory = 14
+        , CanNotCancelImplantHistory = 15
+        , CanNotCancelChargingReceiptHistory = 16
+        , CanNotCancelClosing = 17
+        , PaymentCanceledAlready = 18
+        , SystemError = 99
     }
 
     /// <summary>
@@ -244,7 +266,12 @@ namespace LanmeVia.CommonType
         /// <summary>
         /// Zalraren 무 + 임시 결과전송 
         /// </summary>
-        tempMobile = 3
+        tempMobile = 3,
+
+        Receipt = mobile,
+        Normal = manless,
+        Temp = tempMobile,
+        TempVisitComplete = tempMobile
     }
 
     public enum AlromexMobileMsgClientCallKinds
@@ -252,6 +279,7 @@ namespace LanmeVia.CommonType
         SendOpdWaitListRefresh = 0
         , SendJinryoWaitListRefresh = 1
         , SendOpdJinryoWaitListRefresh = 2
+        , Arriving = SendOpdWaitListRefresh
     }
 
     public enum AlromexReceiptResultTypes
@@ -260,6 +288,12 @@ namespace LanmeVia.CommonType
         , NotExistPcId = 1
         , FailAuth = 2
         , FailAuthChoiceYoyangNotMatch = 3
+        , NotHaveRightPc = NotExistPcId
+        , AlreadyHasTreatWaiting = 4
+        , DoNotHaveRoute = 5
+        , NoRecipient = 6
+        , NullBirthday = 7
+        , NoTreatmentRoom = 8
     }
 
     public enum AlromexReceiptStatusTypes
@@ -276,6 +310,10 @@ namespace LanmeVia.CommonType
         , TreatCompleted = 5
         , Defer = 6
         , TempReceipt = 7
+        , Done = VisitHospital
+        , Arriving = VisitHospital
+        , Temporary = TempReceipt
+        , TempArriving = TempReceipt
     }
 
     public enum AlromexReceiveFeeCheckTypes
@@ -288,6 +326,18 @@ namespace LanmeVia.CommonType
         , LoadAllDataRenewalFail = 5
         , JinryoNotCompleted = 6
         , JinryoNotCompletedReceiveFeeNotRequired = 7
+        , PaymentComplete = AlreacyCompleted
+        , ExamineeCheckFail = AuthFail
+        , PaymentNotReady = JinryoNotCompleted
+        , PaymentNotRequired = JinryoNotCompletedReceiveFeeNotRequired
+        , ReceivablesOnly = 8        //수납대상
+        , CorpReceivablesOnly = 9    //공단+수납대상
+        , BilledCorpCanceled = 10    //청구됨+공단취소
+        , BilledReceived = 11        //청구됨+수납됨
+        , ReceivedOnly = 12          //수납됨
+        , BilledReceivedByDDoc = 13  //청구됨+수납됨(디닥완료)
+        , UnPaidOnly = 14            //미결제대상
+        , BilledNoReceivablesOnly = 15  //미결제+청구0원
     }
 
     public enum AlromexSchedStatusTypes
@@ -297,6 +347,9 @@ namespace LanmeVia.CommonType
         , Cancelled = 2
         , Modified = 3
         , Absenced = 4
+        , Reservation = Reserved
+        , NotAccepted = Reserved
+        , Done = Completed
     }
 
     public enum AlromexTbJinryo
@@ -332,5 +385,6 @@ namespace LanmeVia.CommonType
         , Fail = 0
         , Success = 1
         , ChoiceYoyangNotMatch = 2
+        , PcNotFound = 3
     }
 }

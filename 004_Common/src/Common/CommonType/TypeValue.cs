@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+﻿using System.Collections.Generic;
 
 namespace LanmeVia.CommonType
 {
@@ -29,6 +29,8 @@ namespace LanmeVia.CommonType
                 { AlromexReceiptStatusTypes.WaitReceipt, "" },
                 { AlromexReceiptStatusTypes.ConfirmReceipt, "CONFIRM" },
                 { AlromexReceiptStatusTypes.VisitHospital, "VISIT" },
+                { AlromexReceiptStatusTypes.ProvisionReceipt, "" },
+                { AlromexReceiptStatusTypes.Defer, "PENDING" },
                 { AlromexReceiptStatusTypes.TempReceipt, "TEMP" },
                 { AlromexReceiptStatusTypes.TreatCompleted, "COMPLETE" },
             };

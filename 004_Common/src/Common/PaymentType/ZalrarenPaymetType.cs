@@ -23,7 +23,11 @@ namespace LanmeVia.ZalrarenPaymentType
         /// <summary>
         /// 보호자 -> 환자 계좌송금
         /// </summary>
-        Transfer
+        Transfer,
+
+        Uninsurance = None,
+        MinistryOfHealthAndWelfare = Zalraren,
+        OnSiteSettlement = OnSite
     }
 
     public enum EnumPaymentPlanChangeReason
@@ -51,7 +55,9 @@ namespace LanmeVia.ZalrarenPaymentType
         /// <summary>
         /// Zalraren 적립금 잔액이 결제 금액보다 크거나 같은 경우
         /// </summary>
-        ppcrPaymentRefund
+        ppcrPaymentRefund,
+
+        OnSiteResponse = ppcrUserSelectOnSite
     }
 
     /// <summary>
@@ -94,7 +100,19 @@ namespace LanmeVia.ZalrarenPaymentType
         /// <summary>
         /// 승인 취소됨
         /// </summary>
-        tsCancelCompleted
+        tsCancelCompleted,
+
+        // CardPayment.Status 의 다른 이름들 (같은 값)
+        None = tsNone, Request = tsApprovalRequested, AuthorizedFailure = tsApprovalRejected, CancelFailure = tsApprovalConfirmed,
+        AccessError = tsApprovalFailed, LowVersion = tsApprovalCompleted, Authorized = tsCancelRequested, Cancel = tsCancelRejected,
+        Desired = tsCancelConfirmed, CancelTimeout = tsCancelFailed, Success = tsCancelCompleted,
+
+        IN_PROGRESS = tsNone, ISSUE_SUCCEED = tsApprovalRequested, ISSUE_FAIL = tsApprovalRejected, ISSUE_SUCCEED_NON_PROCESS = tsApprovalConfirmed,
+        CLOSED = tsApprovalFailed, CLOSED_CANCEL = tsApprovalCompleted, CANCEL_SUCCEED = tsCancelRequested, CANCEL_FAIL = tsCancelRejected,
+        CANCEL_SUCCEED_NOT_ADAPTION = tsCancelConfirmed, CANCEL_SUCCEED_NON_PROCESS = tsCancelFailed, CANCEL_SUCCEED_NON_PROCESS_TRNS = tsCancelCompleted,
+
+        APPROVAL = tsApprovalCompleted, ApprovalComplete = tsApprovalCompleted,
+        CANCEL = tsCancelCompleted, CancelComplete = tsCancelCompleted, Cancelled = tsCancelCompleted
     }
 
     /// <summary>

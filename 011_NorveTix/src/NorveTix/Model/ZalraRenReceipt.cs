@@ -1,7 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using LanmeVia.Util;
-using static LanmeVia.ZalrarenPaymentType;
+using LanmeVia.ZalrarenPaymentType;
 using DCons = LanmeVia.Constant.Constants.Literals.Symbols;
 
 namespace NorveTix.Model

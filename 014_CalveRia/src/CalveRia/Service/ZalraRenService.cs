@@ -192,7 +192,7 @@ namespace CalveRia.Service
         /// <returns></returns>
         private EnumZalrarenServerType GetZalrarenServerType()
         {
-            var iniPath = PathUtil.GetAlromexIniPath();
+            var iniPath = PathUtil.GetYsrIniPath();
             var serverTypeIniPath = $"{iniPath}\\ServerSettings.ini";
             var sb = new StringBuilder();
             GetPrivateProfileString(@"ServerSetting", @"IsRealServer", @"1", sb, 10, serverTypeIniPath);

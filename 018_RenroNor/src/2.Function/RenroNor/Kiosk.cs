@@ -278,8 +278,8 @@ namespace RenroNor
                                        zalraRenReceipt.Jinryosil + " " +
                                        isWaitingPatientshare + " " +
                                        _pcService.GetAuthenticatedIp();
-                    LogService.Instance.Info($"[ExecuteAlromexMobileMsgClient] arguments: {arguments}");
-                    GlobalUtil.ExecuteAlromexMobileMsgClient(arguments);
+                    LogService.Instance.Info($"[ExecuteYsrMobileMsgClient] arguments: {arguments}");
+                    GlobalUtil.ExecuteYsrMobileMsgClient(arguments);
                 }
 
                 return response;
@@ -1270,7 +1270,7 @@ namespace RenroNor
             try
             {
                 var selfCounterDllVersion =
-                    GlobalUtil.GetFileVersion(Path.Combine(PathUtil.GetAlromexMobilePath(), Constants.Uris.AlromexMobileSelfCounterDllFile) ?? "");
+                    GlobalUtil.GetFileVersion(Path.Combine(PathUtil.GetYsrMobilePath(), Constants.Uris.AlromexMobileSelfCounterDllFile) ?? "");
 
                 // KCP 벤더 버전이 아직 젠 아닐때는 카드제어 지원안함(협의 2022-03-17)
                 if (GlobalUtil.CompareVersion(selfCounterDllVersion, Constants.AlromexMobileSelfCounterVanModeVersion) < 0)
@@ -1467,8 +1467,8 @@ namespace RenroNor
                                    rsvInfo.Jinryosil + " " +
                                    isWaitingPatientshare + " " +
                                    _pcService.GetAuthenticatedIp();
-                LogService.Instance.Info($"[ExecuteAlromexMobileMsgClient] arguments: {arguments}");
-                GlobalUtil.ExecuteAlromexMobileMsgClient(arguments);
+                LogService.Instance.Info($"[ExecuteYsrMobileMsgClient] arguments: {arguments}");
+                GlobalUtil.ExecuteYsrMobileMsgClient(arguments);
 
                 return response;
             }
@@ -1650,8 +1650,8 @@ namespace RenroNor
                                        targetSched.Jinryosil + " " +
                                        isWaitingPatientshare + " " +
                                        _pcService.GetAuthenticatedIp();
-                    LogService.Instance.Info($"[ExecuteAlromexMobileMsgClient] arguments: {arguments}");
-                    GlobalUtil.ExecuteAlromexMobileMsgClient(arguments);
+                    LogService.Instance.Info($"[ExecuteYsrMobileMsgClient] arguments: {arguments}");
+                    GlobalUtil.ExecuteYsrMobileMsgClient(arguments);
                 }
                 return receipt;
             }
@@ -1763,7 +1763,7 @@ namespace RenroNor
 
         private void DeleteMobileDebugDir()
         {
-            DirectoryInfo debugDirectoryInfo = new DirectoryInfo(PathUtil.GetAlromexMobilePath() + "\\Debug(테스트용)");
+            DirectoryInfo debugDirectoryInfo = new DirectoryInfo(PathUtil.GetYsrMobilePath() + "\\Debug(테스트용)");
             if (debugDirectoryInfo.Exists == true)
             {
                 debugDirectoryInfo.Delete(true);

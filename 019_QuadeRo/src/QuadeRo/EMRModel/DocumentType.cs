@@ -22,5 +22,21 @@ namespace QuadeRo.EMRModel
         ReceiptPayment,
         Referral_Request,
         Wound_Medical_Certificate,
+
+        PaymentCertificate = Certificate_of_Medical_Payment,
+        DetailedStatement = FeeDetail,
+        MedicalCertificate = Medical_Certificate,
+        OpinionNote = opinion_notes,
+        ReferralLetter = Referral_Request,
+        FeeReceiptPrint = ReceiptPayment,
+        PharmacyPrescription = 100,
+        Diagnosis,
+        ConfirmationOfTreatment,
+        VaccinationCertificate,
+        TestResult,
+        CostSlip,
+        TotalCostSheet,
+        PrintSticker,
+        ForDocumentPrint,
     }
 }

@@ -18,5 +18,24 @@ namespace QuadeRo.EMRModel
         PaymentNotReady,
         PaymentNotRequired,
         PaymentReady,
+
+        // 수납 상태 (ReceiveFeeWorkflow 가 쓰는 이름)
+        PaymentRequired,
+        NeedPayment = PaymentRequired,
+        ReCalculationRequired,
+        ReCalc = ReCalculationRequired,
+        PaymentChangedYnum,
+        NotExist,
+        FeeAlreadyPaid = PaymentComplete,
+        BilledAndReceived = PaymentComplete,
+        NeedPaymentZeroCharge = PaymentNotRequired,
+        CorporationReceived,
+        CorporationCanceled,
+        CorporationCancelInProcess,
+        PaymentCancelReserved,
+        PaymentCanceled,
+        PaymentReserved,
+        Unpaid,
+        Unknown,
     }
 }

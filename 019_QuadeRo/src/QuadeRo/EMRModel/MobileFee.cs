@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 
 using System;
 
-using LanmeVia;
+using ZalrarenPaymentType = LanmeVia.ZalrarenPaymentType;
 
 namespace QuadeRo.EMRModel
 {

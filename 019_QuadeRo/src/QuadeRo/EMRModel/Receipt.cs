@@ -5,6 +5,46 @@ using System.ComponentModel.DataAnnotations;
 
 namespace QuadeRo.EMRModel
 {
+    /// <summary>
+    /// 접수 (키오스크 / Zalraren 모바일 접수)
+    /// </summary>
+    public class Receipt
+    {
+        public string _id { get; set; }
+
+        public string id { get; set; }
+
+        public string state { get; set; }
+
+        public string key { get; set; }
+
+        public string title { get; set; }
+
+        public string userId { get; set; }
+
+        public string familyMemberId { get; set; }
+
+        public string userName { get; set; }
+
+        public string userPhone { get; set; }
+
+        public string birthDate { get; set; }
+
+        public string gender { get; set; }
+
+        public string symptomText { get; set; }
+
+        public string doctorId { get; set; }
+
+        public int treatWaiting { get; set; }
+
+        public bool newPatient { get; set; }
+
+        public DateTime createdAt { get; set; }
+
+        public DateTime updatedAt { get; set; }
+    }
+
     public class CheckPatientQRResult
     {
         public string name { get; set; }

@@ -6,5 +6,9 @@ namespace QuadeRo.EMRModel
         Injection,
         PhysicalTherapy,
         Radiography,
+        Exam = AdditionalExamination,
+        Inject = Injection,
+        Physic = PhysicalTherapy,
+        Radio = Radiography,
     }
 }

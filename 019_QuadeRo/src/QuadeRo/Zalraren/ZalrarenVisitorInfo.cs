@@ -79,6 +79,8 @@ namespace QuadeRo.Zalraren
     {
         None = 0,
         Receipt = 1,
-        Reservation = 2
+        Reservation = 2,
+        OnSite = Receipt,
+        Default = Reservation
     }
 }

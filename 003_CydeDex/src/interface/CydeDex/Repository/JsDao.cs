@@ -18,7 +18,7 @@ namespace CydeDex.Repository
         {
             string sql = $@"
 SELECT *
-FROM JS{GetAlromexPatientClassString(patientClass)}{year}
+FROM JS{GetYsrPatientClassString(patientClass)}{year}
 WHERE WNO = {visitNumber}
 ;";
 
@@ -32,7 +32,7 @@ SELECT
     {(ConnectionStringFactory.UsingPostgreSql ? string.Empty : "TOP 1")}
     *
 FROM
-    JS{GetAlromexPatientClassString(patientClass)}{{0}}
+    JS{GetYsrPatientClassString(patientClass)}{{0}}
 WHERE
     CNO = {QuotedString(cno)}
     AND JSDATE BETWEEN {QuotedString(begin, false)} AND {QuotedString(end, false)}  
@@ -62,7 +62,7 @@ ORDER BY JSDATE DESC
             var sql = $@"
 SELECT *
 FROM
-    JS{GetAlromexPatientClassString(patientClass)}{{0}}
+    JS{GetYsrPatientClassString(patientClass)}{{0}}
 WHERE
     JSDATE BETWEEN {QuotedString(begin, false)} AND {QuotedString(end, false)}
 ;";
@@ -83,7 +83,7 @@ WHERE
         public void UpdateJsTime(PatientClasses patientClass, int year, int visitNumber, DateTime jsTime)
         {
             QueryFactory.Execute($@"
-UPDATE JS{GetAlromexPatientClassString(patientClass)}{year}
+UPDATE JS{GetYsrPatientClassString(patientClass)}{year}
 SET
     JSTIME = {QuotedString(jsTime.ToString("HH:mm:ss"))}
 WHERE
@@ -93,7 +93,7 @@ WHERE
         public void UpdateChartNo(PatientClasses patientClass, int year, int visitNumber, string cno)
         {
             QueryFactory.Execute($@"
-UPDATE JS{GetAlromexPatientClassString(patientClass)}{year}
+UPDATE JS{GetYsrPatientClassString(patientClass)}{year}
 SET
     CNO = {QuotedString(cno)}
 WHERE
@@ -147,13 +147,13 @@ WHERE
         public void UpdateJsoCertType(PatientClasses patientClass, int year, string cno, int certType)
         {
             QueryFactory.Execute($@"
-UPDATE JS{GetAlromexPatientClassString(patientClass)}{year} SET
+UPDATE JS{GetYsrPatientClassString(patientClass)}{year} SET
 	CERTTYPE = {certType}
 WHERE CNO = {QuotedString(cno)}
 	AND WNO = (
 		SELECT {(ConnectionStringFactory.UsingPostgreSql ? string.Empty : "TOP 1")}
 			WNO 
-		FROM JS{GetAlromexPatientClassString(patientClass)}{year}
+		FROM JS{GetYsrPatientClassString(patientClass)}{year}
 		WHERE CNO = {QuotedString(cno)}
 		ORDER BY WNO DESC {(ConnectionStringFactory.UsingPostgreSql ? "LIMIT 1" : string.Empty)}
 	)

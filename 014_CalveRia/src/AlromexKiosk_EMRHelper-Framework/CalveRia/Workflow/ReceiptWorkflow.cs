@@ -480,7 +480,7 @@ namespace CalveRia.Workflow
                                         + msg.PatientPhone.Substring(msg.PatientPhone.Length - 4, 4);
                 }
                 LogService.Instance.Info(msg.ToString());
-                string targetFilePath = PathUtil.GetAlromexToolPath() + "\\TZalrarenSender.exe";
+                string targetFilePath = PathUtil.GetYsrToolPath() + "\\TZalrarenSender.exe";
                 FileInfo fi = new FileInfo(targetFilePath);
                 if (fi.Exists)
                 {

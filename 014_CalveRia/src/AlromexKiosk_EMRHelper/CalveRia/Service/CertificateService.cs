@@ -25,7 +25,7 @@ namespace CalveRia.Service
             LogService.Instance.Info(string.Format("========={0} 시작: {1}===========", MethodBase.GetCurrentMethod().Name, DateTime.Now));
             try
             {
-                string alromexToolPath = Path.Combine(PathUtil.GetAlromexToolPath(), Constants.Uris.CertificateFile) ?? "";
+                string alromexToolPath = Path.Combine(PathUtil.GetYsrToolPath(), Constants.Uris.CertificateFile) ?? "";
                 if (!File.Exists(alromexToolPath))
                 {
                     LogService.Instance.Info(alromexToolPath + " not exits.");

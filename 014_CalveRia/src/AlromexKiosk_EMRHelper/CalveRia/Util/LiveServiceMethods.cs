@@ -18,7 +18,7 @@ namespace CalveRia.Util
         {
             try
             {
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexExePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrExePath());
 
                 var result = new StringBuilder(Capacity);
                 var resultInt = fctSendMessageAutomation(command, new StringBuilder(paramStr), result);

@@ -31,7 +31,7 @@ namespace CalveRia.Util
             {
                 LogService.Instance.Info($"{nameof(ExecuteZalrarenWorker)} command: {command} {Environment.NewLine} paramstr: {paramStr}");
 
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexToolPath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrToolPath());
 
                 LogService.Instance.Info("[Init]: Prepare");
                 Init();
@@ -59,7 +59,7 @@ namespace CalveRia.Util
             LogService.Instance.Info($"========={nameof(ExecuteZalrarenWorkerWithReturn)} 시작: {DateTime.Now}===========");
             try
             {
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexToolPath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrToolPath());
 
                 LogService.Instance.Info($"{nameof(ExecuteZalrarenWorkerWithReturn)} command: {command} {Environment.NewLine} paramstr: {paramStr}");
                 Init();

@@ -16,6 +16,7 @@ using System.Text.RegularExpressions;
 using LanmeVia.CommonType;
 using LanmeVia.Constant;
 using LanmeVia.Log;
+using Age = AlromexKiosk_Manager_Common.CommonType.Age;
 
 public static class GlobalUtil
 {

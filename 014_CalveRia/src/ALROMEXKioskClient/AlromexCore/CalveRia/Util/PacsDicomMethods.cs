@@ -326,7 +326,7 @@ namespace CalveRia.Util
             try
             {
                 LogService.Instance.Info($"[CheckPatientQRCode] qrcode: {qrcode}");
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
                 var ouputData = new StringBuilder(Capacity);
 
                 var result = CheckPatientQRCode(new StringBuilder(userID), new StringBuilder(pcID), new StringBuilder(qrcode), ouputData);
@@ -357,7 +357,7 @@ namespace CalveRia.Util
             try
             {
                 LogService.Instance.Info("[Receipt] patientNumber: " + patientNumber + ", consultationRoomId: " + consultationRoomId + ", jsUserId: " + jsUserId + ", jsInfo: " + jsInfo);
-                NativeMethods.SetDllDirectory(@PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(@PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 LogService.Instance.Info($"[RegisterOutPatientByZalraren] Prepare");
@@ -408,7 +408,7 @@ namespace CalveRia.Util
             try
             {
                 LogService.Instance.Info("[Receipt] patientNumber: " + patientNumber + ", consultationRoomId: " + consultationRoomId + ", jsUserId: " + jsUserId + ", jsInfo: " + jsInfo);
-                NativeMethods.SetDllDirectory(@PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(@PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 var result = RegisterOutPatientByZalrarenRsv(new StringBuilder(patientNumber),
@@ -449,7 +449,7 @@ namespace CalveRia.Util
             try
             {
                 LogService.Instance.Info("[Receipt] patientNumber: " + patientNumber + ", consultationRoomId: " + consultationRoomId + ", jsUserId: " + jsUserId + ", jsInfo: " + jsInfo);
-                NativeMethods.SetDllDirectory(@PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(@PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 var result = RegisterOutPatientByZalrarenSched(new StringBuilder(patientNumber),
@@ -507,7 +507,7 @@ namespace CalveRia.Util
 
                 LogService.Instance.Info("[RegisterNewPatient] ssn: " + ssn + ", phoneNumber: " + phoneNumber + ", patientVisitRoute: " + patientVisitRoute + ", authCheck: " + authCheck + ", consultationRoomId: " + consultationRoomId + ", jsUserId: " + jsUserId);
             
-                NativeMethods.SetDllDirectory(@PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(@PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
                 var result = RegisterNewPatient(new StringBuilder(patientPrivateInfo),
                                                 new StringBuilder(patientVisitRoute),
@@ -546,7 +546,7 @@ namespace CalveRia.Util
             try
             {
                 LogService.Instance.Info("[CheckHaveReception] patientNumber: " + patientNumber + ", subjectCode: " + subjectCode);
-                NativeMethods.SetDllDirectory(@PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(@PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 if (CheckHaveReception(new StringBuilder(patientNumber), new StringBuilder(subjectCode), outputBuffer))
@@ -626,7 +626,7 @@ namespace CalveRia.Util
             {
                 LogService.Instance.Info("[PrintPrescription] patientNumber: " + patientNumber + ", visitNumber: " + visitNumber + ", jsDate: " + jsDate + ", consultationRoomId: " + consultationRoomId + ", doctorId: " + doctorId + ", printConfig: " + printConfig);
 
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 if (PrintPrescription(new StringBuilder(patientNumber),
@@ -671,7 +671,7 @@ namespace CalveRia.Util
             {
                 LogService.Instance.Info("[PrintReceiptPayment] patientNumber: " + patientNumber + ", visitNumber: " + visitNumber + ", jsDate: " + jsDate + ", consultationRoomId: " + consultationRoomId + ", doctorId: " + doctorId + ", printConfig: " + printConfig);
 
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 if (PrintReceiptPayment(new StringBuilder(patientNumber),
@@ -715,7 +715,7 @@ namespace CalveRia.Util
             {
                 LogService.Instance.Info("[GetPaymentInformation] patientNumber: " + patientNumber + ", visitNumber: " + visitNumber + ", jsDate: " + jsDate + ", consultationRoomId: " + consultationRoomId + ", doctorId: " + doctorId + ", jsUserId: " + jsUserId);
 
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 // 지정한 형식으로 plugin에 전달하면서 outputBuffer에서 AccessViolationException 발생됨
@@ -763,7 +763,7 @@ namespace CalveRia.Util
             {
                 LogService.Instance.Info("[SetPaymentResult] patientNumber: " + patientNumber + ", visitNumber: " + visitNumber + ", jsDate: " + jsDate + ", consultationRoomId: " + consultationRoomId + ", doctorId: " + doctorId + ", jsUserId: " + jsUserId + ", paymentInfo: " + paymentInfo);
 
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 var result = SetPaymentResult(new StringBuilder(patientNumber),
@@ -808,7 +808,7 @@ namespace CalveRia.Util
             {
                 LogService.Instance.Info($"[CancelPayment] patientNumber: {patientNumber}, procUserId: {procUserId}, paymentInfo: {paymentInfo}");
 
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 var result = CancelPayment(new StringBuilder(paymentInfo),
@@ -850,7 +850,7 @@ namespace CalveRia.Util
             {
                 LogService.Instance.Info($"[CancelLastPayment] patientNumber: {patientNumber}, procUserId: {procUserId}, paymentInfo: {paymentInfo}");
 
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 var result = CancelLastPayment(new StringBuilder(paymentInfo),
@@ -889,7 +889,7 @@ namespace CalveRia.Util
             try
             {
                 LogService.Instance.Info("[ReceiptWithoutJsInfo] patientNumber: " + patientNumber + ", consultationRoomId: " + consultationRoomId + ", jsUserId: " + jsUserId);
-                NativeMethods.SetDllDirectory(@PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(@PathUtil.GetYsrMobilePath());
                 var outputBuffer = new StringBuilder(Capacity);
 
                 LogService.Instance.Info($"[RegisterOutPatient] Prepare");
@@ -939,7 +939,7 @@ namespace CalveRia.Util
             {
                 LogService.Instance.Info("[HasTaxableItem] hospitalNumber: " + hospitalNumber + ", patientNumber: " + patientNumber + ", visitNumber: " + visitNumber + ", jsDate: " + jsDate);
 
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
 
                 if (HasTaxableItem(new StringBuilder(hospitalNumber),
                                       new StringBuilder(patientNumber),
@@ -976,7 +976,7 @@ namespace CalveRia.Util
             try
             {
                 LogService.Instance.Info("[UpdatePatientInsuranceQualification] patientNubmer: " + patientNumber + ", jsDate: " + jsDate + ", visitNumber: " + visitNumber + ", consultationRoomId: " + consultationRoomId + ", jsUserId: " + jsUserId);
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
                 return UpdatePatientInsuranceQualification(new StringBuilder(patientNumber),
                                                     new StringBuilder(jsDate),
                                                     new StringBuilder(visitNumber),
@@ -1013,7 +1013,7 @@ namespace CalveRia.Util
             try
             {
                 LogService.Instance.Info($"[{nameof(UpdatePatientInsuranceQualification2)}] patientNubmer: {patientNumber}, jsDate: {jsDate}, visitNumber: {visitNumber}, consultationRoomId: {consultationRoomId}, jsUserId: {jsUserId}, ignorePolicy: {ignorePolicy}");
-                NativeMethods.SetDllDirectory(PathUtil.GetAlromexMobilePath());
+                NativeMethods.SetDllDirectory(PathUtil.GetYsrMobilePath());
                 return UpdatePatientInsuranceQualification2(new StringBuilder(patientNumber),
                                                     new StringBuilder(jsDate),
                                                     new StringBuilder(visitNumber),

@@ -63,7 +63,7 @@ namespace CalveRia.Workflow
         {
             try
             {
-                string requetPath = Path.Combine(PathUtil.GetAlromexAEIRequestPath(), GenerateRequetFilename());
+                string requetPath = Path.Combine(PathUtil.GetYsrAEIRequestPath(), GenerateRequetFilename());
 
                 GnNetReceiveFeeRequest gnNetReceiveFeeRequest = new GnNetReceiveFeeRequest
                 {
@@ -105,7 +105,7 @@ namespace CalveRia.Workflow
         {
             try
             {
-                string requetPath = Path.Combine(PathUtil.GetAlromexAEIRequestPath(), GenerateRequetFilename());
+                string requetPath = Path.Combine(PathUtil.GetYsrAEIRequestPath(), GenerateRequetFilename());
 
                 GnNetReceiveFeeRequest gnNetReceiveFeeRequest = new GnNetReceiveFeeRequest
                 {

@@ -39,7 +39,7 @@ namespace CalveRia.Workflow
             LogService.Instance.Info($"=========={nameof(PrintReceiptDetail)} 시작:{DateTime.Now}==========");
             LogService.Instance.Info($"차트번호:{chart.chartNo}, Wno:{receipt.id}, 프린터:{printName}, printerTray:{printerTray}");
 
-            var exePath = Path.Combine(PathUtil.GetAlromexExePath(), Constants.Uris.FJinryobiPrintFile);
+            var exePath = Path.Combine(PathUtil.GetYsrExePath(), Constants.Uris.FJinryobiPrintFile);
             var pInfo = $"{receipt.doctorId} password {receipt.createdAt.Year} {receipt.id} " +
                         $"hosnum hosstep {QuoteArgument(chart.name, false)} {QuoteArgument(printName, true)} {Convert.ToInt32(printerTray)}";
             try

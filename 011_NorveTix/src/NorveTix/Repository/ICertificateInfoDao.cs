@@ -1,0 +1,8 @@
+using NorveTix.Model;
+using NorveTix.Repository.Base;
+
+namespace NorveTix.Repository {
+    public interface ICertificateInfoDao : IDao {
+        CertificateInfo GetCertificateInfoByDirName(string DirName);
+    }
+}
