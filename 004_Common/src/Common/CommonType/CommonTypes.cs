@@ -387,4 +387,30 @@ namespace LanmeVia.CommonType
         , ChoiceYoyangNotMatch = 2
         , PcNotFound = 3
     }
+
+    /// <summary>
+    /// ROUTE 업무 구분 (PROGID)
+    /// </summary>
+    public enum AlromexProgIdTypes
+    {
+        Reception = 2
+    }
+
+    /// <summary>
+    /// ROUTE 진행 상태 (DESTSTAT)
+    /// </summary>
+    public enum AlromexDeststatTypes
+    {
+        InLine = 0
+        , InConsultationRoom = 1
+        , Receipt = 2
+    }
+
+    /// <summary>
+    /// 본인확인 방법 (CERTIFICATION_HISTORY.VAN_MODE)
+    /// </summary>
+    public enum CertifiedType : byte
+    {
+        Emr = 1
+    }
 }

@@ -3,7 +3,6 @@ using Ninject.Modules;
 using Ninject.Parameters;
 using Ninject.Planning.Bindings;
 using System.Runtime.Remoting.Proxies;
-using LanmeVia.Config;
 using LanmeVia.Proxy;
 
 
@@ -65,7 +64,7 @@ namespace CalveRia.DI
 
         private static T Create<T>(T instance)
         {
-            return (T)new AutoTraceProxy<T>(instance).GetTransparentProxy();
+            return (T)new TraceProxy<T>(instance).GetTransparentProxy();
         }
 
         #region SubClasses

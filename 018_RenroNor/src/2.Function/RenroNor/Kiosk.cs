@@ -859,7 +859,7 @@ namespace RenroNor
                     return response;
                 }
 
-                foreach (var feeStates in feeList.Where(x => x.ReceiveFeeCheck != ReceiveFeeCheck.None))
+                foreach (var feeStates in feeList.Where(x => x.ReceiveFeeCheck != AlromexReceiveFeeCheckTypes.None))
                 {
                     LogService.Instance.Info($@"==============================[getPaymentInformation]==============================
                              차트번호: {chart.chartNo}, 진료일:{GlobalUtil.GetOperatingDatetime()}, Wno:{feeStates.receipt.id}, ReceiveFeeCheck:{feeStates.ReceiveFeeCheck}, HasTaxableItem:{feeStates.HasTaxableItem}, 상태:{feeStates.PaymentReadyState}");
@@ -1003,7 +1003,7 @@ namespace RenroNor
                 {
                     LogService.Instance.Info($@"수납처리 시작 Wno : {fees.receipt.id}");
                     //12. ReceiveFee_SetPaymentResult
-                    if (_receiveFeeWorkflow.ReceiveFee(fees, managerId, out failMessage))
+                    if (_receiveFeeWorkflow.ReceiveFee(fees, managerId, ref failMessage))
                     {
                         LogService.Instance.Info($@"수납성공 Wno : {fees.receipt.id}");
                         successSaveWno.Add(fees.receipt.id);
@@ -1085,7 +1085,7 @@ namespace RenroNor
 
                         result = _receiveFeeWorkflow.CancelLastPayment(oneFee,
                                                                        "kiosk",
-                                                                       out lastPaymentResultFailMessage);
+                                                                       ref lastPaymentResultFailMessage);
 
                         LogService.Instance.Info($@"직전 수납내역 초기화 Wno : {oneFee.receipt.id}, Result : {TypeValue.AlromexCancelPaymentResultTypeNames[result]}, FailMsg : {lastPaymentResultFailMessage}");
                     }
@@ -1164,7 +1164,7 @@ namespace RenroNor
                     cantCancelMessage = string.Empty;
                     successMessage = string.Empty;
                     failMessage = string.Empty;
-                    var result = _receiveFeeWorkflow.CancelPayment(oneFee, "kiosk", out failMessage);
+                    var result = _receiveFeeWorkflow.CancelPayment(oneFee, "kiosk", ref failMessage);
                     LogService.Instance.Info($@"수납내역 초기화 결과 : {result}, {failMessage}");
                     LogService.Instance.Info($@"승인번호 : {oneFee.authorizationNumber}");
                     switch (result)

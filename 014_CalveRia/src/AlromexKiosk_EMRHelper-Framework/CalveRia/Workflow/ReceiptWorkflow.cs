@@ -20,9 +20,10 @@ using LanmeVia.Log;
 using LanmeVia.Util;
 using NorveTix.Model;
 using QuadeRo.EMRModel;
-using QuadeRo.JSONModel;
 using PatientClasses = LanmeVia.CommonType.PatientClasses;
 using AlromexReceiptResultTypes = LanmeVia.CommonType.AlromexReceiptResultTypes;
+using ZalraRenReceipt = CalveRia.Model.ZalraRenReceipt;
+using ZalraRenRsv = CalveRia.Model.ZalraRenRsv;
 
 namespace CalveRia.Workflow
 {
@@ -515,7 +516,7 @@ namespace CalveRia.Workflow
             {
                 ZalrarenTaskManager.Set(new System.Threading.Tasks.Task(() =>
                 {
-                    CalveRia.Util.ZalrarenImplMethods.ExecuteZalrarenWorker(str: Constants.Literals.Commands.PutWaitRankEnd, jobj: uuid);
+                    CalveRia.Util.ZalrarenImplMethods.ExecuteZalrarenWorker(command: Constants.Literals.Commands.PutWaitRankEnd, paramStr: uuid);
                 }));
             }
             catch (Exception)

@@ -1,7 +1,5 @@
 using AutoMapper;
-using NorveTix.ADO.EMR;
 using NorveTix.Model;
-using QuadeRo.AppModel;
 using QuadeRo.EMRModel;
 using NorveTix;
 using NorveTix.DataBase;

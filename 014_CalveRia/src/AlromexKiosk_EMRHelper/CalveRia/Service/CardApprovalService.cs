@@ -5,7 +5,7 @@ using System.Linq;
 using CalveRia.AutoMapperProfile;
 using CalveRia.Model;
 using CalveRia.Service.Base;
-using LanmeVia;
+using ZalrarenPaymentType = LanmeVia.ZalrarenPaymentType;
 using LanmeVia.Util;
 using QuadeRo.EMRModel;
 using QuadeRo.Payment;

@@ -1,6 +1,4 @@
 using LanmeVia.Constant;
-using LanmeVia.Crypto;
-using LanmeVia.Main;
 using LanmeVia.Util;
 using QuadeRo;
 using NorveTix;

@@ -5,7 +5,6 @@ using LanmeVia.Constant;
 using LanmeVia.Log;
 using LanmeVia.Util;
 using System.Diagnostics;
-using LanmeVia.Main;
 
 namespace CalveRia.Util
 {

@@ -3,7 +3,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using LanmeVia.Log;
-using LanmeVia.Main;
 using LanmeVia.Util;
 
 namespace CalveRia.Util

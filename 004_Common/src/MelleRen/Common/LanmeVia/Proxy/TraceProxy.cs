@@ -34,13 +34,14 @@ public class TraceProxy<T> : RealProxy
 
         try
         {
-            var result = methodInfo?.Invoke(_decorated, methodCall.InArgs);
+            var args = methodCall?.Args;
+            var result = methodInfo?.Invoke(_decorated, args);
 
             Log(
                 $"After Executing '{methodCall?.MethodName}' in " +
                 $"{methodInfo?.DeclaringType?.FullName}");
 
-            return new ReturnMessage(result, null, 0, methodCall?.LogicalCallContext, methodCall);
+            return new ReturnMessage(result, args, args?.Length ?? 0, methodCall?.LogicalCallContext, methodCall);
         }
         catch (Exception e)
         {

@@ -4,7 +4,6 @@ using AutoMapper;
 
 using LanmeVia.Helper;
 
-using QuadeRo.Query;
 
 using CommonType = LanmeVia.CommonType;
 
