@@ -9,7 +9,7 @@ ver=$(ls /usr/lib/postgresql | sort -n | tail -1)
 pg_ctlcluster "$ver" main start 2>/dev/null || true
 for i in $(seq 30); do pg_isready -q -h 127.0.0.1 && break; sleep 1; done
 su postgres -c "psql -q -v ON_ERROR_STOP=1" <<SQL
-DROP DATABASE IF EXISTS ysr2000;
+DROP DATABASE IF EXISTS ysr2000 WITH (FORCE);
 DO \$\$ BEGIN
   IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = '$user') THEN CREATE ROLE $user LOGIN; END IF;
 END \$\$;

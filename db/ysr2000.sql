@@ -286,7 +286,11 @@ CREATE TABLE SCHED (
     JINRYOSIL varchar(20),
     STEL varchar(20),
     REGNO varchar(20),
-    CANCELREASON varchar(200)
+    CANCELREASON varchar(200),
+    DURATIONTIME int,
+    RSVSPACE int,
+    CONSULTANT varchar(20),
+    RSVKIND int
 );
 
 CREATE TABLE KIOSKCARDAPPINFO (RNO int, VANTYPE int);
@@ -357,3 +361,39 @@ BEGIN
     EXECUTE format('CREATE TABLE CARDAPP%s (%s)', y, $c$RNO serial PRIMARY KEY, CNO varchar(10), APCARDAMT int, APAUTHNUM varchar(20), ALLOT varchar(4), APPDATE date, APPTIME time, ISAPPROVAL int, YOYANGNUM varchar(20), CARDCOMP varchar(50), VANMODE int, ISTAX int$c$);
   END LOOP;
 END $$;
+
+-- ValdaLin (012)
+-- 로그인 (ExpressData.LoadUserInfo, UBInterface stand-in), 병원 공지 (AlromexNoticeModel), 상태줄 (ExpressData.LoadFOptionData)
+CREATE TABLE USERINFO (USERID varchar(20) PRIMARY KEY, PASSWORD varchar(100), UNAME varchar(100), YOYANGNUM varchar(20),
+    ACCESSDENY int DEFAULT 0, PWDINVALID smallint DEFAULT 0, PWDSETDATE date);
+CREATE TABLE GROUPITEM (GROUPID int PRIMARY KEY, GROUPNAME varchar(100), ISUSE int DEFAULT 1);
+CREATE TABLE GROUPUSER (USERID varchar(20), GROUPID int);
+CREATE TABLE ACCESSLEVEL (USERID varchar(20), PINFOADMIN varchar(1));
+CREATE TABLE NOTICE (ID int PRIMARY KEY, TITLE varchar(200), CONTENTS varchar(4000), RECDATE varchar(10),
+    GROUPID int DEFAULT 0, DISCOLOR int DEFAULT 0, USERID varchar(20), PASSWORD varchar(100));
+CREATE TABLE TOOLLIST (TOOLNAME varchar(100), VERSION varchar(20), EXECHK varchar(1));
+
+INSERT INTO HOSINFO (YOYANGNUM, HNAME, ADDRESS, SUJNUM) VALUES ('12345678', '알롬의원', '서울시 중구 세종대로 1', '1018212345') ON CONFLICT DO NOTHING;
+INSERT INTO PCINFO (PCID, IPADDR) SELECT '서버PC', '127.0.0.1' WHERE NOT EXISTS (SELECT 1 FROM PCINFO WHERE IPADDR = '127.0.0.1');
+INSERT INTO FOPTION (SETUPROOM, SETUPUSER, SETUPSECT, SETUPVALUE) VALUES
+    ('FINALE', 'FINALE', 'ServerIP', '127.0.0.1'), ('FINALE', 'FINALE', 'Live Service Port', '17101'),
+    ('FINALE', 'FINALE', 'Live Service IP', '127.0.0.1'), ('FINALE', 'FINALE', 'UBRSServerIP', '127.0.0.1'),
+    ('FINALE', 'FINALE', 'UBRSServerPort', '17102'), ('FINALE', 'FINALE', 'LAST BACKUP DATE', '2025-03-01 02:00:00'),
+    ('FINALE', 'FINALE', 'PGHostIpAddress', '127.0.0.1')
+    ON CONFLICT DO NOTHING;
+INSERT INTO TOOLLIST VALUES ('TETBL6.EXE', '6.0.1', 'Y');
+INSERT INTO GROUPITEM VALUES (1, '원무과', 1), (2, '진료실', 1), (3, '옛 검사실', 0);
+-- doctor: 보통, admin: 모든 공지를 본다, old: 비밀번호 7개월 전 (만료), stop: 사용 중지, newbie: 비밀번호 없음
+INSERT INTO USERINFO VALUES
+    ('doctor', '1234', '김의사', '12345678', 0, 0, current_date),
+    ('admin', '1234', '관리자', '12345678', 0, 0, current_date),
+    ('old', '1234', '박간호', '12345678', 0, 0, current_date - interval '7 months'),
+    ('stop', '1234', '이퇴사', '12345678', 1, 0, current_date),
+    ('newbie', '', '최신입', '12345678', 0, 0, current_date);
+INSERT INTO GROUPUSER VALUES ('doctor', 2), ('admin', 1), ('old', 1), ('stop', 1), ('newbie', 2);
+INSERT INTO ACCESSLEVEL VALUES ('doctor', '0'), ('admin', '1'), ('old', '0'), ('stop', '0'), ('newbie', '0');
+INSERT INTO NOTICE VALUES
+    (1, '토요일 진료', '3월부터 토요일 진료는 오후 1시까지입니다.', '2025-03-02', 0, 1408763, 'admin', ''),
+    (2, '진료실', '5번 진료실 컴퓨터 교체 예정입니다. 점심시간에 작업하니 차트를 미리 저장해 주세요. 작업은 약 30분 걸리며 그동안 3번 진료실을 함께 씁니다.', '2025-03-01', 2, 16146018, 'doctor', ''),
+    (3, '원무과', '수납 마감은 오후 6시입니다.', '2025-02-27', 1, 4742871, 'admin', ''),
+    (4, '검사실', '검사실 이전 안내', '2025-02-20', 3, 8289918, 'admin', '');
