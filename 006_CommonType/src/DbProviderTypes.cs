@@ -4,5 +4,7 @@ public enum DbProviderTypes
 {
     None,
     Sybase,
-    PostgreSql
+    PostgreSql,
+    Postgre = PostgreSql,
+    Npgsql = PostgreSql
 }

@@ -10,6 +10,7 @@ public enum IsNewReceptionAddressTypes
     /// 대표주소, 세부 주소
     /// </summary>
     RepresentAndDetails = 1,
+    Detail = RepresentAndDetails,
     /// <summary>
     /// None
     /// </summary>

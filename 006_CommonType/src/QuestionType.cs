@@ -3,6 +3,7 @@ namespace AlromexKiosk_Manager_Common.CommonType;
 public enum QuestionType
 {
     None,
+    Default = None,
     /// <summary>
     /// Y / N
     /// </summary>

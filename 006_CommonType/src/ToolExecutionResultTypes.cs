@@ -30,5 +30,20 @@ public enum ToolExecutionResultTypes
     /// <summary>
     /// Fail fill table
     /// </summary>
-    FailFillTable
+    FailFillTable,
+
+    /// <summary>
+    /// 키오스크 관리 테이블 작업(ModuleSettingWorkflow)의 결과 이름
+    /// </summary>
+    UpdateSucceed = Success,
+    Changed = Success,
+    UpdateFailed = FailChangeSchema,
+    CommandLineError = FailChangeSchema,
+    TransactionFailed = FailFillTable,
+
+    ChangedWithEmptyModuleConfiguration,
+    Valid,
+    AvailableInActiveModules,
+    NewInstall,
+    PatientClassificationLoadError
 }

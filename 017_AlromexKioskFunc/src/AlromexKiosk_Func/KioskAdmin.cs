@@ -301,7 +301,10 @@ namespace CysaLio
                 }
                 foreach (var q in questionAnswers)
                 {
-                    _questionAnswerService.InsertQuestionnaireAnswer(q);
+                    if (_questionAnswerService.InsertQuestionnaireAnswer(q) < 0)
+                    {
+                        throw new Exception("Answer Is Not Saved");
+                    }
                 }
 
                 return true;
@@ -434,6 +437,7 @@ namespace CysaLio
                     _jinryosilinfoList = _jinryosilinfoService.GetJinryosilInfo().ToList();
                     _questionnaireList = _questionnaireService.GetQuestionnaires();
                     _questionList = _questionService.GetQuestionBundles();
+                    _setting = _settingService.GetSetting();
 
                     foreach (var jinryosil in _home.Jinryosils.FindAll(x => x.isKioskUse))
                     {
@@ -461,7 +465,7 @@ namespace CysaLio
                                 Random r = new Random();
                                 foreach (string QuestionnaireKey in info.QuestionnaireKeys)
                                 {
-                                    var questionnaire = _questionnaireList.Find(x => x.PKID == QuestionnaireKey).DeepCopy();
+                                    var questionnaire = _questionnaireList.Find(x => x.PKID == QuestionnaireKey)?.DeepCopy();
                                     if (questionnaire != null)
                                     {
                                         List<QuestionBundle> QuestionBundles = _questionList.FindAll(x => x.PKID == questionnaire.PKID).OrderBy(x => x.QuestionType).ThenBy(x => x.QuestionIndex).ToList();
@@ -473,13 +477,11 @@ namespace CysaLio
                                         {
                                             Root.Childs.Clear();
 
-                                            result.Clear();
-                                            result.Add(Root.Selections[r.Next(0, Root.Selections.Count - 1)]);
+                                            result = Root.Selections.Skip(r.Next(Root.Selections.Count)).Take(1).ToList();
                                             Root.Result = result;
                                             foreach (var child in RootChilds.OrderBy((x) => x.QuestionType).ThenBy((x) => x.QuestionIndex))
                                             {
-                                                result.Clear();
-                                                result.Add(child.Selections[0]);
+                                                result = child.Selections.Take(1).ToList();
 
                                                 var filterList = QuestionBundles.FindAll((x) => x.PKID == child.PKID && x.QuestionType == child.QuestionType && x.QuestionIndex == child.QuestionIndex && x.ParentChoice == child.ParentChoice && x.ParentQuestionIndex == child.ParentQuestionIndex).Select((x) => new
                                                 {
@@ -598,7 +600,7 @@ namespace CysaLio
                             {
                                 foreach (string QuestionnaireKey in jinryosil.QuestionnaireKeys)
                                 {
-                                    var questionnaire = _questionnaireList.Find(x => x.PKID == QuestionnaireKey).DeepCopy();
+                                    var questionnaire = _questionnaireList.Find(x => x.PKID == QuestionnaireKey)?.DeepCopy();
                                     if (questionnaire != null)
                                     {
                                         List<QuestionBundle> QuestionBundles = _questionList.FindAll(x => x.PKID == questionnaire.PKID).OrderBy(x => x.QuestionType).ThenBy(x => x.QuestionIndex).ToList();

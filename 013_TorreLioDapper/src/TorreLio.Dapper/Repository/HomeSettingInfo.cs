@@ -67,7 +67,7 @@ SELECT
     KioskID
 FROM
     Kiosk_Admin_HomeSettingInfo
-WHERE KioskID = {GlobalUtil.QuotedString(DeviceID)}
+WHERE DeviceID = {GlobalUtil.QuotedString(DeviceID)}
 ;").SingleOrDefault();
         }
 

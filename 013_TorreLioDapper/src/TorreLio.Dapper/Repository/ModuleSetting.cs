@@ -116,6 +116,13 @@ WHERE UserID = {GlobalUtil.QuotedString(userID)}
 
         public int ExecuteQuery(string query)
         {
+            // PostgreSQL 은 DML 이 없는 batch(DDL)에도 -1 을 돌려주어 오류(-1)와 같아진다: 오류는 예외로 가른다
+            if (TorreLio.DataBase.ConnectionStringFactory.DbProviderType == AlromexKiosk_Manager_Common.CommonType.DbProviderTypes.Postgre)
+            {
+                try { QueryFactory.GetScalar(query); return int.MaxValue; }
+                catch (System.Data.Common.DbException) { return Errors.QueryError; }
+            }
+
             var resultFromDao = QueryFactory.Execute(query);
 
             if (resultFromDao >= 0)

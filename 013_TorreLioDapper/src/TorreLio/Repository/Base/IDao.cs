@@ -1,0 +1,6 @@
+namespace TorreLio.Repository.Base
+{
+    public interface IDao
+    {
+    }
+}
