@@ -36,12 +36,15 @@ public enum ToolExecutionResultTypes
     /// 키오스크 관리 테이블 작업(ModuleSettingWorkflow)의 결과 이름
     /// </summary>
     UpdateSucceed = Success,
-    Changed = Success,
     UpdateFailed = FailChangeSchema,
     CommandLineError = FailChangeSchema,
     TransactionFailed = FailFillTable,
 
-    ChangedWithEmptyModuleConfiguration,
+    /// <summary>
+    /// KioskAdmin.KioskAdminBaseSetting 이 성공으로 받는 결과 (Changed = 성공)
+    /// </summary>
+    Changed = Success,
+    ChangedWithEmptyModuleConfiguration = 6,
     Valid,
     AvailableInActiveModules,
     NewInstall,
