@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ValdaLin.Data;
+using TorreLio.Model;
 
 namespace ValdaLin
 {
@@ -21,7 +22,7 @@ namespace ValdaLin
 
 		public void Load()
 		{
-			var conn = UBAlromexDataConnection.AlromexDBConnection;
+			var conn = UBYsrDataConnection.YsrDBConnection;
 			if (conn == null)
 			{
 				return;
@@ -39,7 +40,7 @@ namespace ValdaLin
 				}
 				else
 				{
-					item.target = model.Data.GroupInfoes.FirstOrDefault(x => x.groupID == item.groupid).groupName;
+					item.target = model.Data.GroupInfoes.FirstOrDefault(x => x.groupID == item.groupid)?.groupName;
 				}
 
 				item.user = item.userid;
@@ -54,7 +55,7 @@ namespace ValdaLin
 
 		public void UpdateData(int id, string title, string content, int discolor, string userid, int groupID)
 		{
-			var conn = UBAlromexDataConnection.AlromexDBConnection;
+			var conn = UBYsrDataConnection.YsrDBConnection;
 			if (conn == null)
 			{
 				return;
@@ -74,13 +75,13 @@ namespace ValdaLin
 
 		protected int GetLastID()
 		{
-			var conn = UBAlromexDataConnection.AlromexDBConnection;
+			var conn = UBYsrDataConnection.YsrDBConnection;
 			if (conn == null)
 			{
 				return lastID;
 			}
 
-			string lastid = "SELECT " + (UBAlromexDataConnection.UsingPostgreSql ? string.Empty : "TOP 1") + " ID FROM NOTICE ORDER BY ID DESC " + (UBAlromexDataConnection.UsingPostgreSql ? "LIMIT 1" : string.Empty);
+			string lastid = "SELECT " + (UBYsrDataConnection.UsingPostgreSql ? string.Empty : "TOP 1") + " ID FROM NOTICE ORDER BY ID DESC " + (UBYsrDataConnection.UsingPostgreSql ? "LIMIT 1" : string.Empty);
 			var temp = conn.Query<int>(lastid);
 			List<int> temp2 = new List<int>();
 			if (temp != null)
@@ -97,7 +98,7 @@ namespace ValdaLin
 
 		public void InsertNewData(string title, string content, int discolor, string userid, int groupID, string password)
 		{
-			var conn = UBAlromexDataConnection.AlromexDBConnection;
+			var conn = UBYsrDataConnection.YsrDBConnection;
 			if (conn == null)
 			{
 				return;
@@ -123,7 +124,7 @@ namespace ValdaLin
 
 		public void DeleteData(int id)
 		{
-			var conn = UBAlromexDataConnection.AlromexDBConnection;
+			var conn = UBYsrDataConnection.YsrDBConnection;
 			if (conn == null)
 			{
 				return;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ValdaLin.Data;
+using TorreLio.Model;
 
 namespace ValdaLin
 {
@@ -39,7 +40,7 @@ namespace ValdaLin
 
 		public void Load()
 		{
-			var conn = UBAlromexDataConnection.AlromexDBConnection;
+			var conn = UBYsrDataConnection.YsrDBConnection;
 			if (conn == null)
 			{
 				return;
@@ -172,7 +173,7 @@ namespace ValdaLin
 			string endDate, string endTime,
 			int groupID, int disColor, string content, string userID)
 		{
-			var conn = UBAlromexDataConnection.AlromexDBConnection;
+			var conn = UBYsrDataConnection.YsrDBConnection;
 			if (conn == null)
 			{
 				return;
@@ -205,7 +206,7 @@ namespace ValdaLin
 			string endDate, string endTime,
 			int groupID, int disColor, string content, string userID)
 		{
-			var conn = UBAlromexDataConnection.AlromexDBConnection;
+			var conn = UBYsrDataConnection.YsrDBConnection;
 			if (conn == null)
 			{
 				return;
@@ -235,7 +236,7 @@ namespace ValdaLin
 
 		public void DeleteData(string sid)
 		{
-			var conn = UBAlromexDataConnection.AlromexDBConnection;
+			var conn = UBYsrDataConnection.YsrDBConnection;
 			if (conn == null)
 			{
 				return;

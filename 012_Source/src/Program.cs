@@ -47,7 +47,7 @@ namespace ValdaLin
 				Trace.Write("Detect Database\n");
 
 
-				if (UBAlromexDataConnection.AlromexDBConnection == null)
+				if (UBYsrDataConnection.YsrDBConnection == null)
 				{
 					UBMsgBox msg0 = new UBMsgBox();
 					msg0.MsgIcon = Properties.Resources.MsgError;
@@ -76,7 +76,7 @@ namespace ValdaLin
 			}
 			catch (Exception ex)
 			{
-				System.IO.File.AppendAllText(UBAlromexFolder.GetFolder() + @"\log\ValdaLin" + DateTime.Today.ToString("yyyyMMdd") + ".log", ex.ToString());
+				System.IO.File.AppendAllText(UBYsrFolder.GetFolder() + @"\log\ValdaLin" + DateTime.Today.ToString("yyyyMMdd") + ".log", ex.ToString());
 			}
 
 		}

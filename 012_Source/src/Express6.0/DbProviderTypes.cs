@@ -2,6 +2,6 @@ namespace ValdaLin
 {
     public enum DbProviderTypes
     {
-        None, Sybase, PostgreSql
+        None, Sybase, PostgreSql, Unknown = None
     }
 }

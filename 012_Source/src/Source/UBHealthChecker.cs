@@ -142,7 +142,7 @@ namespace ValdaLin
                 DateTime T1 = result.last_archived_time;
                 DateTime T2 = result.last_failed_time;
 
-                if (T1 <= T2)
+                if (T2 != DateTime.MinValue && T1 <= T2)
                     return false;
             }
             catch

@@ -7,6 +7,7 @@ using ValdaLin.Data;
 using System.Windows.Forms;
 using ValdaLin.Properties;
 using System.Linq;
+using TorreLio.Model;
 
 namespace ValdaLin
 {

@@ -7,7 +7,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using ValdaLin.Data;
-using ValdaLin.Model.Constants;
+using static ValdaLin.Model.Constants;
 
 namespace ValdaLin
 {
@@ -261,7 +261,7 @@ namespace ValdaLin
                         catch (NpgsqlException ex)
                         {
                             Trace.WriteLine(string.Format("[{0:yyyy-MM-dd HH:mm:ss}] {1}{2}{3}", DateTime.Now, ex.Message, Environment.NewLine, ex.StackTrace));
-                            return conn;
+                            return null;
                         }
                         finally
                         {

@@ -24,7 +24,7 @@ namespace ValdaLin.Control
             if (((UBBoardCtrlItemHospitalNotice)m_list[m_overIndex]).OverBounds)
             {
                 m_toolWnd.data = ((UBBoardCtrlItemHospitalNotice)m_list[m_overIndex]).data;
-                m_toolWnd.Show(m_toolX + 50, (int)(m_toolY + this.DrawItemHeight), this.Cursor.Wnd);
+                m_toolWnd.Show(m_toolX + 50, (int)(m_toolY + this.DrawItemHeight), cursor.Wnd);
                 m_toolWnd.Refresh();
             }
             else

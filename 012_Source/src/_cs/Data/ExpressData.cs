@@ -7,6 +7,7 @@ using System.Net;
 using System.Threading.Tasks;
 using Dapper;
 using ValdaLin.Properties;
+using TorreLio.Model;
 
 namespace ValdaLin.Data
 {

@@ -5,7 +5,7 @@ using System.Text;
 using System.Drawing;
 using ValdaLin.Data;
 using System.Windows.Forms;
-using ValdaLin.Model.Constants;
+using static ValdaLin.Model.Constants;
 using System.IO;
 using System.Data;
 using Dapper;
@@ -44,7 +44,7 @@ namespace ValdaLin.Control
 
             g.DrawString("운영서버PC", fontDataCaptiong, color, rcType, sf);
 
-            string strIniPath = Path.Combine(UBAlromexFolder.GetFolder(), IniFileName);
+            string strIniPath = Path.Combine(UBYsrFolder.GetFolder(), IniFileName);
             if (!File.Exists(strIniPath))
             {
                 throw new FileNotFoundException(Messages.Errors.DBServerINIFileNotFound);
@@ -53,15 +53,14 @@ namespace ValdaLin.Control
             IniFile ini = new IniFile(strIniPath);
             string pghost = ini.GetString("PGHostIpAddress");
 
-            IDbConnection yc = UBAlromexDataConnection.AlromexDBConnection;
-            if (yc == null) return;
+            IDbConnection yc = UBYsrDataConnection.YsrDBConnection;
 
             string sql = "SELECT pcid FROM pcinfo WHERE ipaddr = @ipaddr;";
 
-            string pcID = yc.Query<PcInfo>(sql, new { ipaddr = pghost }).AsList().Select(x => x.PcId).FirstOrDefault(); //Pc ID
+            string pcID = yc == null ? null : yc.Query<PcInfo>(sql, new { ipaddr = pghost }).AsList().Select(x => x.PcId).FirstOrDefault(); //Pc ID
 
             Bitmap bitmap = Properties.Resources.Active;
-            if (UBAlromexDataConnection.AlromexDBConnection == null) bitmap = Properties.Resources.Error;
+            if (UBYsrDataConnection.YsrDBConnection == null) bitmap = Properties.Resources.Error;
 
             RectangleF rcPho = rc;
             rcPho.X = rcType.X;
@@ -82,6 +81,7 @@ namespace ValdaLin.Control
             rcStandby.Height = 16;
             g.DrawString("예비서버PC", fontDataCaptiong, color, rcStandby, sf);
 
+            float standbyY = 90;
             foreach (KeyValuePair<String, bool> dictionaryset in model.Data.DbHaStatus)
             {
                 Bitmap pho = Properties.Resources.Active;
@@ -90,17 +90,18 @@ namespace ValdaLin.Control
                 RectangleF flagPho = rc;
 
                 flagPho.X = rcType.X;
-                flagPho.Y += 90;
+                flagPho.Y += standbyY;
                 flagPho.Width = flagPho.Height = 16;
                 g.DrawImage(pho, (int)flagPho.X, (int)flagPho.Y,
                             (int)flagPho.Width, (int)flagPho.Height);
 
                 RectangleF flagDescript = rc;
                 flagDescript.X = rcType.X + rcPho.Width;
-                flagDescript.Y += 90;
+                flagDescript.Y += standbyY;
                 flagDescript.Height = 16;
 
                 g.DrawString(dictionaryset.Key + "", fontDataCaptiong, color, flagDescript, sf);
+                standbyY += 20;
             }
             fontDatag.Dispose();
             fontDataCaptiong.Dispose();

@@ -92,7 +92,7 @@ namespace ValdaLin.View
                         break;
 
                     case 50:
-                        UBProcess.Run(UBAlromexFolder.GetRemoteFile(), "", "");
+                        UBProcess.Run(UBYsrFolder.GetRemoteFile(), "", "");
                         break;
                 }
             }

@@ -157,7 +157,7 @@ namespace ValdaLin
                                 });
                 if (!string.IsNullOrEmpty(saveData.Trim()) && saveData[0] != '\0')
                 {
-                    System.IO.File.WriteAllText(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.Config", saveData);
+                    System.IO.File.WriteAllText(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.Config", saveData);
                 }
             }
             catch
@@ -166,24 +166,24 @@ namespace ValdaLin
 
         public void LoadConfig()
         {
-            if (System.IO.File.Exists(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.Config"))
+            if (System.IO.File.Exists(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.Config"))
             {
                 try
                 {
-                    var readData = System.IO.File.ReadAllText(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.Config");
+                    var readData = System.IO.File.ReadAllText(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.Config");
                     if (!string.IsNullOrEmpty(readData.Trim()))
                     {
                         m_config = JsonConvert.DeserializeObject<Config>(readData);
                         if (m_config != null)
                         {
-                            System.IO.File.Copy(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.Config", UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.Config.Back", true);
+                            System.IO.File.Copy(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.Config", UBYsrFolder.GetFolder() + @"\\exe\\Priridex.Config.Back", true);
                         }
                         else
                         {
                             m_config = new Config();
-                            if (System.IO.File.Exists(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.ini"))
+                            if (System.IO.File.Exists(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.ini"))
                             {
-                                new UBMigrationPriridex { Config = m_config, Model = this }.Migration(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.ini");
+                                new UBMigrationPriridex { Config = m_config, Model = this }.Migration(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.ini");
                             }
                             if (Screen.AllScreens[0].WorkingArea.Width < 1280 ||
                                 Screen.AllScreens[0].WorkingArea.Height < 1024)
@@ -198,18 +198,18 @@ namespace ValdaLin
                     }
                     else
                     {
-                        if(System.IO.File.Exists(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.Config.Back"))
+                        if(System.IO.File.Exists(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.Config.Back"))
                         {
-                            var readDataBack = System.IO.File.ReadAllText(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.Config.Back");
+                            var readDataBack = System.IO.File.ReadAllText(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.Config.Back");
                             if (!string.IsNullOrEmpty(readDataBack.Trim()))
                             {
                                 m_config = JsonConvert.DeserializeObject<Config>(readDataBack);
                                 if (m_config == null)
                                 {
                                     m_config = new Config();
-                                    if (System.IO.File.Exists(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.ini"))
+                                    if (System.IO.File.Exists(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.ini"))
                                     {
-                                        new UBMigrationPriridex { Config = m_config, Model = this }.Migration(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.ini");
+                                        new UBMigrationPriridex { Config = m_config, Model = this }.Migration(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.ini");
                                     }
                                     if (Screen.AllScreens[0].WorkingArea.Width < 1280 ||
                                         Screen.AllScreens[0].WorkingArea.Height < 1024)
@@ -237,9 +237,9 @@ namespace ValdaLin
                 catch
                 {
                     // 파일 읽기에서 에러시에 이전 방식으로 파일을 읽어오기로 변경한다.
-                    if (System.IO.File.Exists(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.ini"))
+                    if (System.IO.File.Exists(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.ini"))
                     {
-                        new UBMigrationPriridex { Config = m_config, Model = this }.Migration(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.ini");
+                        new UBMigrationPriridex { Config = m_config, Model = this }.Migration(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.ini");
                     }
                     if (Screen.AllScreens[0].WorkingArea.Width < 1280 ||
                         Screen.AllScreens[0].WorkingArea.Height < 1024)
@@ -254,9 +254,9 @@ namespace ValdaLin
             }
             else
             {
-                if (System.IO.File.Exists(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.ini"))
+                if (System.IO.File.Exists(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.ini"))
                 {
-                    new UBMigrationPriridex { Config = m_config, Model = this }.Migration(UBAlromexFolder.GetFolder() + @"\\exe\\Priridex.ini");
+                    new UBMigrationPriridex { Config = m_config, Model = this }.Migration(UBYsrFolder.GetFolder() + @"\\exe\\Priridex.ini");
                 }
                 if (Screen.AllScreens[0].WorkingArea.Width < 1280 ||
                         Screen.AllScreens[0].WorkingArea.Height < 1024)
@@ -364,7 +364,7 @@ namespace ValdaLin
                     ModuleInfo moduleInfo = new ModuleInfo();
                     moduleInfo.id = libInfo.id;
                     moduleInfo.Name = libInfo.Name;
-                    moduleInfo.file = UBAlromexFolder.GetRealFileName(libInfo.file);
+                    moduleInfo.file = UBYsrFolder.GetRealFileName(libInfo.file);
                     moduleInfo.url = libInfo.url;
                     moduleInfo.SetParameter(libInfo.parameter);
                     moduleInfo.SetResourceName(libInfo.resource);
@@ -372,7 +372,7 @@ namespace ValdaLin
                     moduleInfo.SetStatus(0);
                     if (!string.IsNullOrEmpty(moduleInfo.file))
                     {
-                        if (System.IO.File.Exists(UBAlromexFolder.GetRealFileName(moduleInfo.file)))
+                        if (System.IO.File.Exists(UBYsrFolder.GetRealFileName(moduleInfo.file)))
                         {
                             moduleInfo.SetAvailable(true);
                         }
@@ -453,11 +453,11 @@ namespace ValdaLin
 
         protected void LoadCustomModuleLibrary()
         {
-            if (System.IO.File.Exists(UBAlromexFolder.GetFolder() + @"\\exe\\ValdaLin.minfo"))
+            if (System.IO.File.Exists(UBYsrFolder.GetFolder() + @"\\exe\\ValdaLin.minfo"))
             {
                 try
                 {
-                    var readString = System.IO.File.ReadAllText(UBAlromexFolder.GetFolder() + @"\\exe\\ValdaLin.minfo");
+                    var readString = System.IO.File.ReadAllText(UBYsrFolder.GetFolder() + @"\\exe\\ValdaLin.minfo");
                     if (!string.IsNullOrEmpty(readString))
                     {
                         m_moduleConfig = JsonConvert.DeserializeObject<ModuleConfig>(readString);
@@ -563,7 +563,7 @@ namespace ValdaLin
 
                 m_moduleConfig.ModuleList.Add(libInfo);
             }
-            System.IO.File.WriteAllText(UBAlromexFolder.GetFolder() + @"\\exe\\ValdaLin.minfo", JsonConvert.SerializeObject(m_moduleConfig, Newtonsoft.Json.Formatting.None,
+            System.IO.File.WriteAllText(UBYsrFolder.GetFolder() + @"\\exe\\ValdaLin.minfo", JsonConvert.SerializeObject(m_moduleConfig, Newtonsoft.Json.Formatting.None,
                             new JsonSerializerSettings
                             {
                                 NullValueHandling = NullValueHandling.Ignore
@@ -602,7 +602,7 @@ namespace ValdaLin
                                 moduleInfo.SetStatus(0);
                                 if (!string.IsNullOrEmpty(moduleInfo.file))
                                 {
-                                    if (System.IO.File.Exists(UBAlromexFolder.GetRealFileName(moduleInfo.file)))
+                                    if (System.IO.File.Exists(UBYsrFolder.GetRealFileName(moduleInfo.file)))
                                     {
                                         moduleInfo.SetAvailable(true);
                                     }
@@ -646,7 +646,7 @@ namespace ValdaLin
                                 libInfo.SetStatus(0);
                                 if (!string.IsNullOrEmpty(libInfo.file))
                                 {
-                                    if (System.IO.File.Exists(UBAlromexFolder.GetRealFileName(libInfo.file)))
+                                    if (System.IO.File.Exists(UBYsrFolder.GetRealFileName(libInfo.file)))
                                     {
                                         libInfo.SetAvailable(true);
                                     }
@@ -734,7 +734,7 @@ namespace ValdaLin
         {
             get
             {
-                var filepath = System.IO.Path.Combine(UBAlromexFolder.GetFolder(), "Updater.ini");
+                var filepath = System.IO.Path.Combine(UBYsrFolder.GetFolder(), "Updater.ini");
                 if (System.IO.File.Exists(filepath))
                 {
                     var viewer_file = System.IO.File.ReadAllLines(filepath);
