@@ -5,8 +5,7 @@ using DalviVia.WebService;
 using Newtonsoft.Json;
 using System;
 using System.Reflection;
-using AlromexAuthDataLoader;
-using AlromexZalrarenDataService_Lib.RequestModel.DataClass;
+using YsrAuthDataLoader;
 
 namespace DalviVia
 {
@@ -36,7 +35,7 @@ namespace DalviVia
                 ZalrarenReservation dRes = null;
                 try
                 {
-                    var access_token = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                    var access_token = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
 
                     dRes = JsonConvert.DeserializeObject<ZalrarenReservation>(_zalrarenReservationWebService.GetZalrarenReservation(access_token, receptionId).ToString());
                     if (string.IsNullOrEmpty(dRes.userId))
@@ -72,7 +71,7 @@ namespace DalviVia
             try
             {
 
-                var access_token = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                var access_token = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                 //예약상세
                 reservation = JsonConvert.DeserializeObject<ZalrarenReservation>(_zalrarenReservationWebService.GetZalrarenReservation(access_token, receptionId).ToString());
                 LogService.Instance.WriteLog("Zalraren API Response : Success" + Environment.NewLine + reservation.ToString());

@@ -7,7 +7,7 @@ using DalviVia.Consts;
 using DalviVia.Dao;
 using DalviVia.Dao.Model;
 using Zalraren.EMR.DataService;
-using DalviVia.Database;
+using CydeDex.Factory; using NorveTix.DataBase;
 using DalviVia.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -164,7 +164,7 @@ namespace DalviVia.Work
             {
                 // API호출 초기화
                 ZalrarenDataServiceApiManager api = new ZalrarenDataServiceApiManager(ApiUrl.ServerType);
-                String token = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                String token = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                 api.Init(token, this.zalrarenReceptionId);
 
                 // 진료비 세부내역서 업로드
@@ -285,7 +285,7 @@ namespace DalviVia.Work
             {
                 // API호출 초기화
                 ZalrarenDataServiceApiManager api = new ZalrarenDataServiceApiManager(ApiUrl.ServerType);
-                String token = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                String token = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                 api.Init(token, zalrarenReceptionId);
 
                 if (this._zalrarenDocumentInfoList.Any())

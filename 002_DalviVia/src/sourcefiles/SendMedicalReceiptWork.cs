@@ -7,7 +7,7 @@ using DalviVia.Consts;
 using DalviVia.Dao;
 using DalviVia.Dao.Model;
 using Zalraren.EMR.DataService;
-using DalviVia.Database;
+using CydeDex.Factory; using NorveTix.DataBase;
 using DalviVia.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -97,7 +97,7 @@ namespace DalviVia.Work
             {
                 // API호출 초기화
                 ZalrarenDataServiceApiManager api = new ZalrarenDataServiceApiManager(ApiUrl.ServerType);
-                String token = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                String token = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                 api.Init(token, this.zalrarenReceptionId);
 
                 // 진료비 영수증 업로드
@@ -126,7 +126,7 @@ namespace DalviVia.Work
                         string.Format("  ({0}, 0, {1}, {2}, 0, {3}, {4})", CommonUtil.QuotedString(this.chartNo),
                                       this.jsDate.Year,
                                       this.wno,
-                                      (int)Consts.EnumTrasmitToZalrarenType.MedicalReceipt,
+                                      (int)Consts.EnumTransmitToZalrarenDataType.MedicalReceipt,
                                       (int)status);
             return QueryFactory.Execute(sql);
         }
@@ -204,7 +204,7 @@ namespace DalviVia.Work
             {
                 // API호출 초기화
                 ZalrarenDataServiceApiManager api = new ZalrarenDataServiceApiManager(ApiUrl.ServerType);
-                String token = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                String token = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                 api.Init(token, this.zalrarenReceptionId);
 
                 // 진료비 영수증 업로드
@@ -326,7 +326,7 @@ namespace DalviVia.Work
             {
                 // API호출 초기화
                 ZalrarenDataServiceApiManager api = new ZalrarenDataServiceApiManager(ApiUrl.ServerType);
-                String token = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                String token = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                 api.Init(token, zalrarenReceptionId);
 
                 if(this._zalrarenDocumentInfoList.Any())

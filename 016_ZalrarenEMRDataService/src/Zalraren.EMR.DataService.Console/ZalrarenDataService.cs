@@ -1,6 +1,5 @@
 using Zalraren.API.Reception;
 using Zalraren.Api.DataService;
-using Zalraren.Crypto;
 using Zalraren.EMR.DataService.Log;
 using Zalraren.EMR.DataService.Model;
 using Zalraren.EMR.DataService.Model.Metadata;

@@ -7,7 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using DalviVia;
 using DalviVia.Consts;
-using DalviVia.Database;
+using CydeDex.Factory; using NorveTix.DataBase;
 using DalviVia.Service;
 using DalviVia.Utils;
 using DalviVia.Work;
@@ -88,14 +88,14 @@ namespace DalviVia
             }
             GetZalrarenVisitInfo zalrarenVisitInfo = new GetZalrarenVisitInfo(zalrarenReceptionId);
             SendPrescriptionWork mobilePrescriptionWork = zalrarenVisitInfo.HasMobilePrescriptionForPharmacy()
-                ? new SendPrescriptionWork(jObj, isForPharmacy: true)
+                ? new SendPrescriptionWork(jObj, isThisForPharmacy: true)
                 : null;
 
             SendDocumentWork[] workers = new SendDocumentWork[]
             {
                 new SendMedicalReceiptWork(jObj),
                 new SendDetailedMedicalExpenseWork(jObj, EnumCareServiceType.OutPatient),
-                new SendPrescriptionWork(jObj, isForPharmacy: false),
+                new SendPrescriptionWork(jObj, isThisForPharmacy: false),
                 mobilePrescriptionWork,
             };
 

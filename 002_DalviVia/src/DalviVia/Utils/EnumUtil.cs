@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using DalviVia.Consts.Messages;
+using static DalviVia.Consts.Messages;
 
 namespace DalviVia.Utils
 {

@@ -1,5 +1,5 @@
 using DalviVia.Consts;
-using DalviVia.Consts.Messages;
+using static DalviVia.Consts.Messages;
 using PaymentPlan = DalviVia.Consts.ZalrarenPayment.PaymentPlan;
 
 namespace DalviVia.Utils

@@ -7,12 +7,12 @@ using System.Linq;
 using System.Text;
 using DalviVia.Dao;
 using DalviVia.Dao.Model;
-using DalviVia.Database;
+using CydeDex.Factory; using NorveTix.DataBase;
 using DalviVia.Utils;
 using DalviVia.Work.Base;
 using Zalraren.EMR.DataService;
 using Zalraren.EMR.DataService.Model.PrescriptionModel;
-using AlromexAuthDataLoader;
+using YsrAuthDataLoader;
 using DalviVia.Consts;
 
 namespace DalviVia.Work
@@ -135,7 +135,7 @@ namespace DalviVia.Work
                 {
                     ZalrarenDataServiceApiManager zalrarenDataServiceApi = new ZalrarenDataServiceApiManager(ApiUrl.ServerType);
 
-                    string accessToken = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                    string accessToken = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                     zalrarenDataServiceApi.Init(accessToken, zalrarenReceptionId);
 
                     Prescription prescription = JsonConvert.DeserializeObject<Prescription>(File.ReadAllText(dataPath, Encoding.UTF8));
@@ -173,7 +173,7 @@ namespace DalviVia.Work
                 {
                     ZalrarenDataServiceApiManager zalrarenDataServiceApi = new ZalrarenDataServiceApiManager(ApiUrl.ServerType);
 
-                    string accessToken = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                    string accessToken = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                     zalrarenDataServiceApi.Init(accessToken, zalrarenReceptionId);
 
                     string sExpirationDate = expirationDate.ToString("yyyy-MM-dd");
@@ -290,7 +290,7 @@ namespace DalviVia.Work
             try
             {
                 ZalrarenDataServiceApiManager zalrarenDataServiceApi = new ZalrarenDataServiceApiManager(ApiUrl.ServerType);
-                string accessToken = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                string accessToken = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                 zalrarenDataServiceApi.Init(accessToken, zalrarenReceptionId);
 
                 if (_zalrarenDocumentInfoList.Any() == true)

@@ -9,7 +9,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Reflection;
 using System.Text;
-using AlromexAuthDataLoader;
+using YsrAuthDataLoader;
 
 namespace DalviVia.WorkForCheckup
 {
@@ -50,7 +50,7 @@ namespace DalviVia.WorkForCheckup
             {
                 RequestCreateZalrarenCheckupResrvationVO reqeustCreateZalrarenCheckupReservationVO = new RequestCreateZalrarenCheckupResrvationVO(request);
 
-                string accessToken = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                string accessToken = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
 
                 ZalrarenCheckupWebService zalrarenCheckupWebService = new ZalrarenCheckupWebService();
 

@@ -9,7 +9,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using AlromexAuthDataLoader;
+using YsrAuthDataLoader;
 
 namespace DalviVia.WorkForCheckup
 {
@@ -39,7 +39,7 @@ namespace DalviVia.WorkForCheckup
             {
                 RequestGetCheckupQuestionnaireFillOutStatusBulkVO reqeustGetCheckupQuestionnaireFinishedStatusBulkVO = new RequestGetCheckupQuestionnaireFillOutStatusBulkVO(_request);
 
-                string accessToken = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                string accessToken = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
 
                 ZalrarenCheckupWebService zalrarenCheckupWebService = new ZalrarenCheckupWebService();
 

@@ -77,7 +77,7 @@ namespace DalviVia.WorkForCheckup
                     jsonObject = zalrarenCheckupWebService.GetCheckupQuestionnaireFillOutStatus(accessToken, _receptionId);
                          
                     LogService.Instance.WriteLog("Zalraren API Response : Success" + Environment.NewLine + jsonObject.ToString());
-                    ResponseGetCheckupQuestionnaireFillOutStatus response = JsonConvert.DeserializeObject<ResponseGetCheckupQuestionnaireFillOutStatus>(jsonObject.ToString());
+                    ResponseGetCheckupQuestionnaireFillOutStatusBulkElement response = JsonConvert.DeserializeObject<ResponseGetCheckupQuestionnaireFillOutStatusBulkElement>(jsonObject.ToString());
                     _isCompleted = response.isCompleted;
                     _zipCode = response.address?.zipCode;
                     _baseAddress = response.address?.baseAddress;

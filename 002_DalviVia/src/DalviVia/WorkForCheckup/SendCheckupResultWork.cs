@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using Zalraren.EMR.DataService;
-using AlromexAuthDataLoader;
+using YsrAuthDataLoader;
 using DalviVia.Model;
 using DalviVia.Model.Checkup;
 using DalviVia.Utils;
@@ -104,7 +104,7 @@ namespace DalviVia.WorkForCheckup
                     {
                         LogService.Instance.WriteLog("Request To Zalraren : Update User Email");
                         var requestUpateCheckupUserEmailVo = new RequestUpateCheckupUserEmailVO(_request.receptionId, _request.email);
-                        string accessToken = AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken();
+                        string accessToken = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken();
                         try
                         {
                             response = zalrarenCheckupWebService.UpdateCheckupUserEmail(accessToken, requestUpateCheckupUserEmailVo);
@@ -230,7 +230,7 @@ namespace DalviVia.WorkForCheckup
                         try
                         {
                             var zalrarenDataServiceApiManager = new ZalrarenDataServiceApiManager(ApiUrl.ServerType);
-                            zalrarenDataServiceApiManager.Init(AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken(), _request.receptionId);
+                            zalrarenDataServiceApiManager.Init(YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken(), _request.receptionId);
                             string zalrarenDocumentId = zalrarenDataServiceApiManager.NationalMedicalExamResultUpload(_newCheckupResultFilename, _newCheckupResultDataFilenameForZalraren, true);
                             zalrarenCheckup.sentResultToZalrarenAt = DateTime.Now;
                             _zalrarenCheckupService.UpdateSendResult(zalrarenCheckup);
@@ -268,7 +268,7 @@ namespace DalviVia.WorkForCheckup
                             ddCheckupResultUnidentifiableData.age = _request.age ?? -1;
                             ddCheckupResultUnidentifiableData.gender = (_request.gender).ToString().ToUpper();
                             ddCheckupResultUnidentifiableData.checkupYear = (_request.checkupYear).ToString();
-                            response = zalrarenCheckupWebService.SendCheckupResultUnidentifiableData(AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken(), ddCheckupResultUnidentifiableData);
+                            response = zalrarenCheckupWebService.SendCheckupResultUnidentifiableData(YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken(), ddCheckupResultUnidentifiableData);
                             zalrarenCheckup.sentUnidentifiableResultToZalrarenAt = DateTime.Now;
                             _zalrarenCheckupService.UpdateSendResult(zalrarenCheckup);
 
@@ -295,7 +295,7 @@ namespace DalviVia.WorkForCheckup
                     try
                     {
                         var requestSendCheckupResultByEmailVo = new RequestSendCheckupResultByEmailVO(_request.receptionId, _newCheckupResultFilename);
-                        response = zalrarenCheckupWebService.SendCheckupResultByEmail(AlromexAuthDataLoader.AlromexAuthDataLoader.LoadAccessToken(), requestSendCheckupResultByEmailVo);
+                        response = zalrarenCheckupWebService.SendCheckupResultByEmail(YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken(), requestSendCheckupResultByEmailVo);
                         zalrarenCheckup.sentResultByEmailAt = DateTime.Now;
                         _zalrarenCheckupService.UpdateSendResult(zalrarenCheckup);
 

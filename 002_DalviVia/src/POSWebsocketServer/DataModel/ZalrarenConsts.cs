@@ -21,6 +21,15 @@ namespace DalviVia.Consts
             zalrarenReceptionApiUrl = TypeValue.ZalrarenReceptionApiUrls[serverType];
             zalrarenReceptionApiV1Url = TypeValue.ZalrarenReceptionApiV1Urls[serverType];
 
+            // ServerSettings.ini [ServerSetting] ServerUrl: 있으면 그 서버 (예: http://127.0.0.1:18080) 의 /api/v2, /api/v1 을 쓴다
+            StringBuilder serverUrl = new StringBuilder(256);
+            GetPrivateProfileString("ServerSetting", "ServerUrl", "", serverUrl, 256, PathUtil.GetAlromexIniPath() + "\\ServerSettings.ini");
+            if (serverUrl.Length > 0)
+            {
+                zalrarenReceptionApiUrl = serverUrl + "/api/v2";
+                zalrarenReceptionApiV1Url = serverUrl + "/api/v1";
+            }
+
             switch (serverType)
             {
                 case EnumZalrarenServerType.dstTest:
@@ -40,7 +49,7 @@ namespace DalviVia.Consts
 
         private EnumZalrarenServerType GetZalrarenServerType()
         {
-            string iniPath = PathUtil.GetYsrIniPath() + "\\ServerSettings.ini";
+            string iniPath = PathUtil.GetAlromexIniPath() + "\\ServerSettings.ini";
             StringBuilder isRealServer = new StringBuilder();
             GetPrivateProfileString("ServerSetting", "IsRealServer", "1", isRealServer, 10, iniPath);
             return (EnumZalrarenServerType)int.Parse(isRealServer.ToString());
@@ -63,7 +72,7 @@ namespace DalviVia.Consts
 
         private int GetAgentPort()
         {
-            string iniPath = PathUtil.GetYsrIniPath() + "\\Zalraren.ini";            
+            string iniPath = PathUtil.GetAlromexIniPath() + "\\Zalraren.ini";            
             StringBuilder port = new StringBuilder ();
             GetPrivateProfileString("DalviVia", "Port", "45041", port, 10, iniPath);
             return int.Parse(port.ToString());

@@ -167,6 +167,9 @@ namespace CydeDex.Factory
             }
         }
 
+        // 002 DalviVia: bigint 식별자 (identityCol 이 있으면 새 id, 없으면 처리한 행 수)
+        public static long ExecuteBigInt(string query, string identityCol = null) => Execute(query, identityCol);
+
         public static int ExecuteTransaction(string query)
         {
             using (var conn = DbProviderFactory.GetDbProvider(ConnectionStringFactory.DbProviderType).GetDbConnection(ConnectionStringFactory.AlromexConnectionString))

@@ -6,7 +6,8 @@ namespace Zalraren
         Stage,
         Test,
         RC,
-        Dummy
+        Dummy,
+        Production = Prod,
     }
     public class ServerInfo
     {
@@ -57,6 +58,10 @@ namespace Zalraren
 
         //헥톤 Hecton
         HECTON = 5,
+
+        // 016 이 쓰는 이름
+        NORLADOR = UBCARE,
+        TELTEREN = NEOSOFTBANK,
 
     }
     #endregion

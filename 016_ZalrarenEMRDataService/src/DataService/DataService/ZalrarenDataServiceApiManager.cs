@@ -11,7 +11,6 @@ using Zalraren.EMR.DataService.Model.PaymentReceipt;
 using Zalraren.EMR.DataService.Model.PrescriptionModel;
 using Zalraren.EMR.DataService.Util;
 using Zalraren.Payment.Cryptography;
-using Zalraren.Payment.Cryptography.Prescription;
 using Newtonsoft.Json;
 
 using PaymentMetadata = Zalraren.EMR.DataService.Model.Metadata.Metadata;

@@ -1,5 +1,5 @@
 using DalviVia.Dao.Model;
-using DalviVia.Database;
+using CydeDex.Factory; using NorveTix.DataBase;
 using DalviVia.Utils;
 using System.Collections.Generic;
 
@@ -121,7 +121,7 @@ VALUES
 )
 ;";
 
-            return QueryFactory.ExecuteBigInt(query);
+            return QueryFactory.ExecuteBigInt(query, "Id");
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using DalviVia.Dao.Model;
-using DalviVia.Database;
+using CydeDex.Factory; using NorveTix.DataBase;
 using DalviVia.Utils;
 using System;
 using System.Collections.Generic;
@@ -73,10 +73,10 @@ WHERE
                 query = $@"
 UPDATE ZalrarenCheckup
 SET
-    SentResultToZalrarenAt = {CommonUtil.QuotedString(entity.sentResultToZalrarenAt, useNull: true)},
-    SentUnidentifiableResultToZalrarenAt = {CommonUtil.QuotedString(entity.sentUnidentifiableResultToZalrarenAt, useNull: true)},
-    SentResultByEmailAt = {CommonUtil.QuotedString(entity.sentResultByEmailAt, useNull: true)},
-    SentResultAt = {CommonUtil.QuotedString(entity.sentResultAt, useNull: true)},
+    SentResultToZalrarenAt = {CommonUtil.QuotedString(entity.sentResultToZalrarenAt, isTimeIncluded: true)},
+    SentUnidentifiableResultToZalrarenAt = {CommonUtil.QuotedString(entity.sentUnidentifiableResultToZalrarenAt, isTimeIncluded: true)},
+    SentResultByEmailAt = {CommonUtil.QuotedString(entity.sentResultByEmailAt, isTimeIncluded: true)},
+    SentResultAt = {CommonUtil.QuotedString(entity.sentResultAt, isTimeIncluded: true)},
     IsResultSent = {Convert.ToInt32(entity.isResultSent)}, 
     updatedat = now()
 WHERE
@@ -88,10 +88,10 @@ WHERE
                 query = $@"
 UPDATE ZalrarenCheckup
 SET
-    SentResultToZalrarenAt = {CommonUtil.QuotedString(entity.sentResultToZalrarenAt, useNull: true)},
-    SentUnidentifiableResultToZalrarenAt = {CommonUtil.QuotedString(entity.sentUnidentifiableResultToZalrarenAt, useNull: true)},
-    SentResultByEmailAt = {CommonUtil.QuotedString(entity.sentResultByEmailAt, useNull: true)},
-    SentResultAt = {CommonUtil.QuotedString(entity.sentResultAt, useNull: true)},
+    SentResultToZalrarenAt = {CommonUtil.QuotedString(entity.sentResultToZalrarenAt, isTimeIncluded: true)},
+    SentUnidentifiableResultToZalrarenAt = {CommonUtil.QuotedString(entity.sentUnidentifiableResultToZalrarenAt, isTimeIncluded: true)},
+    SentResultByEmailAt = {CommonUtil.QuotedString(entity.sentResultByEmailAt, isTimeIncluded: true)},
+    SentResultAt = {CommonUtil.QuotedString(entity.sentResultAt, isTimeIncluded: true)},
     IsResultSent = {Convert.ToInt32(entity.isResultSent)}
 WHERE
     Id = {entity.id}

@@ -1,5 +1,5 @@
 using DalviVia.Dao.Model;
-using DalviVia.Database;
+using CydeDex.Factory; using NorveTix.DataBase;
 using DalviVia.Utils;
 using System.Linq;
 using Dapper;

@@ -1,4 +1,4 @@
-using DalviVia.Database;
+using CydeDex.Factory; using NorveTix.DataBase;
 using System.Collections.Generic;
 using Dapper;
 using DalviVia.Dao.Model;

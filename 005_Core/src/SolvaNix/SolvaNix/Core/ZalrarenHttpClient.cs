@@ -8,6 +8,8 @@ namespace Zalraren.Rest
 {
     public class ZalrarenHttpClient : HttpClient
     {
+        public const string CONTENT_TYPE_JSON = "application/json";
+
         public ZalrarenHttpClient(string uri)
         {
             if (string.IsNullOrWhiteSpace(uri))

@@ -1,0 +1,53 @@
+using DalviVia.Consts;
+using DalviVia.WebService;
+using DalviVia.WebService.Request;
+using DalviVia.WorkV2.Request;
+using DalviVia.WorkV2.Response;
+using Newtonsoft.Json;
+using System;
+
+namespace DalviVia.WorkV2
+{
+    /// <summary>
+    /// 접수 처리 상태를 변경합니다.
+    /// </summary>
+    public class ChangeZalrarenReceiptStatusWorkV2 : BaseWorkV2
+    {
+        private ChangeZalrarenReceiptStatusRequest _request;
+        private readonly ChangeZalrarenReceiptStatusResponse _response = new ChangeZalrarenReceiptStatusResponse();
+
+        public override void ParseRequestData(string requestData)
+        {
+            _request = JsonConvert.DeserializeObject<ChangeZalrarenReceiptStatusRequest>(requestData);
+            _needResponse = _request.NeedResponse;
+        }
+
+        public override bool SendResponse()
+        {
+            return SendResponse(_response);
+        }
+
+        public override void Execute()
+        {
+            try
+            {
+                new ZalrarenReceiptApiService().ChangeReceiptStatus(new ChangeReceiptStatusRequest
+                {
+                    AccessToken = YsrAuthDataLoader.YsrAuthDataLoader.LoadAccessToken(),
+                    ZalrarenReceptionId = _request.ZalrarenReceptionId,
+                    StatusStr = ZalrarenReceipt.StatusStr[(ZalrarenReceipt.Status)_request.NewStatus],
+                    CancelMessage = _request.CancelReanson,
+                });
+                _response.Result = true;
+            }
+            catch (Exception ex)
+            {
+                _response.Message = GetErrorMessage(ex);
+            }
+            finally
+            {
+                Finish();
+            }
+        }
+    }
+}
