@@ -23,11 +23,6 @@ namespace ValdaLin.Control
             Owner = owner.mainForm;
         }
 
-        public UBControl Content
-        {
-            get { return m_content; }
-        }
-
         /// <summary>
         /// 화면 좌표 (sx, sy) 에 w x h 크기로 content 를 띄운다
         /// </summary>
