@@ -24,12 +24,8 @@ public class ValdaLinTests
         Directory.CreateDirectory(@"C:\YSR2000");
         File.WriteAllText(Path.Combine(@"C:\YSR2000", "DBServer.ini"), Ini);
         File.WriteAllText(Path.Combine(@"C:\YSR2000", @"exe\\YSRCrypto.dll"), "");
-        // 다른 부품의 시험도 쓰는 EMR 테이블: 이 시험에 필요한 행을 다시 넣는다
-        Sql(@"INSERT INTO FOPTION VALUES ('FINALE','FINALE','ServerIP','127.0.0.1'), ('FINALE','FINALE','Live Service Port','17101'),
-                ('FINALE','FINALE','UBRSServerIP','127.0.0.1'), ('FINALE','FINALE','UBRSServerPort','17102'),
-                ('FINALE','FINALE','LAST BACKUP DATE','2025-03-01 02:00:00'), ('FINALE','FINALE','PGHostIpAddress','127.0.0.1')
-              ON CONFLICT (SETUPROOM, SETUPUSER, SETUPSECT) DO UPDATE SET SETUPVALUE = EXCLUDED.SETUPVALUE;
-              INSERT INTO PCINFO (PCID, IPADDR) SELECT '서버PC', '127.0.0.1' WHERE NOT EXISTS (SELECT 1 FROM PCINFO WHERE IPADDR = '127.0.0.1')");
+        // 표본 자료 (사용자, 공지, 상태줄 설정; 다른 부품의 시험도 쓰는 EMR 테이블의 행은 다시 넣는다)
+        Sql(File.ReadAllText("sample.sql"));
     }
 
     static void Sql(string sql) => UBYsrDataConnection.YsrDBConnection.Execute(sql);

@@ -48,7 +48,8 @@ namespace TorreLio.Model
         {
             var dateTime = pwdSetDate;
             dateTime = dateTime.Replace("-", "");
-            DateTime dt = new DateTime(Convert.ToInt32(dateTime.Substring(0, 4)), Convert.ToInt32(dateTime.Substring(4, 2)), Convert.ToInt32(dateTime.Substring(6, 2)));
+            if (!DateTime.TryParseExact(pwdSetDate, "MM/dd/yyyy hh:mm:ss", null, System.Globalization.DateTimeStyles.None, out DateTime dt))
+                dt = new DateTime(Convert.ToInt32(dateTime.Substring(0, 4)), Convert.ToInt32(dateTime.Substring(4, 2)), Convert.ToInt32(dateTime.Substring(6, 2)));
             dt = dt.AddMonths(6);
             TimeSpan span =new TimeSpan();
             span = (dt - DateTime.Today);
