@@ -42,7 +42,7 @@ CREATE TABLE PATIENT (
 );
 
 CREATE TABLE PATIENT1 (
-    CNO varchar(10),
+    CNO varchar(10) REFERENCES PATIENT (CNO) ON UPDATE CASCADE, -- 차트번호를 바꾸면 (신환 차트 발급) 따라 바뀐다
     POSTNUM1 varchar(100),
     ADDR1 varchar(100),
     TEL1 varchar(100),
@@ -390,3 +390,6 @@ CREATE TABLE ZALRARENCHECKUP (
 CREATE TABLE DATATRANSMITTOZALRARENLOG (
     CNO varchar(10), ADMOPD smallint, ATTACHEDYEAR int, WNO int, ADMNO int, DATATYPE smallint, STATE smallint
 );
+
+-- EMR 연동 (014/018): 의사랑 DLL stand-in (stubs/native/AlromexMobileSelfCounter.c) 이 PREGI 를 UbEncrypt 와 같이 암호화하는 데 쓴다
+CREATE EXTENSION IF NOT EXISTS pgcrypto;

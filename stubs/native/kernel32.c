@@ -34,3 +34,10 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
     if (f) fclose(f);
     return (int)strlen(retVal);
 }
+
+/* Stand-in for SetDllDirectory of kernel32.dll (adds a folder to the DLL search path): Linux doesn't use it, the .so
+   files are found through the <dllmap> of the calling assembly. Answers TRUE. */
+int SetDllDirectory(const char *pathName)
+{
+    return 1;
+}

@@ -30,7 +30,7 @@ namespace RenroNor.Tests
         public KioskTests(KioskFixture fixture) => _kiosk = fixture.Kiosk;
 
         /// <summary>차트번호에서 만든 주민번호(800102-1xxxxxx)와 휴대폰(010-xxxx-xxxx)의 새 환자</summary>
-        private static string NewPatient(out string ssn, out string phone)
+        internal static string NewPatient(out string ssn, out string phone)
         {
             var cno = EmrDatabase.NewChartNo();
             ssn = "800102-1" + cno.Substring(4);

@@ -291,7 +291,7 @@ namespace LanmeVia.CommonType
         , NotHaveRightPc = NotExistPcId
         , AlreadyHasTreatWaiting = 4
         , DoNotHaveRoute = 5
-        , NoRecipient = 6
+        , NoRecipient = NotExistPcId
         , NullBirthday = 7
         , NoTreatmentRoom = 8
     }
@@ -310,7 +310,7 @@ namespace LanmeVia.CommonType
         , TreatCompleted = 5
         , Defer = 6
         , TempReceipt = 7
-        , Done = VisitHospital
+        , Done = TreatCompleted
         , Arriving = VisitHospital
         , Temporary = TempReceipt
         , TempArriving = TempReceipt
@@ -347,7 +347,7 @@ namespace LanmeVia.CommonType
         , Cancelled = 2
         , Modified = 3
         , Absenced = 4
-        , Reservation = Reserved
+        , Reservation = Completed
         , NotAccepted = Reserved
         , Done = Completed
     }

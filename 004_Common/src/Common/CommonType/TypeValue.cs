@@ -62,7 +62,9 @@ namespace LanmeVia.CommonType
                 { AlromexReceiptResultTypes.Success, "" },
                 { AlromexReceiptResultTypes.NotExistPcId, "선택한 진료실은 현재 접수할 수 없습니다.\n데스크에 문의하시기 바랍니다.\n(오류코드 : {0} PC정보 확인)" },
                 { AlromexReceiptResultTypes.FailAuth, $"수진자 자격조회가 되지 않습니다.{System.Environment.NewLine}데스크에서 접수해주세요." },
-                { AlromexReceiptResultTypes.FailAuthChoiceYoyangNotMatch, $"진료의뢰 여부 확인이 필요합니다.{System.Environment.NewLine}데스크에서 접수해주세요." }
+                { AlromexReceiptResultTypes.FailAuthChoiceYoyangNotMatch, $"진료의뢰 여부 확인이 필요합니다.{System.Environment.NewLine}데스크에서 접수해주세요." },
+                { AlromexReceiptResultTypes.AlreadyHasTreatWaiting, $"이미 진료 대기 중인 접수가 있습니다.{System.Environment.NewLine}데스크에 문의하시기 바랍니다." },
+                { AlromexReceiptResultTypes.DoNotHaveRoute, "선택한 진료실로 접수할 수 없습니다.\n데스크에 문의하시기 바랍니다.\n(오류코드 : {0} 진료실 확인)" }
             };
 
         #endregion
@@ -75,7 +77,8 @@ namespace LanmeVia.CommonType
                 { AlromexUpdatePatientInsuranceQualificationResultType.Success, "" },
                 { AlromexUpdatePatientInsuranceQualificationResultType.Fail, $"수진자 자격조회가 되지 않습니다.{System.Environment.NewLine}데스크에서 접수해주세요." },
                 { AlromexUpdatePatientInsuranceQualificationResultType.Cancelled, $"수진자 자격조회가 취소되었습니다.{System.Environment.NewLine}데스크에서 접수해주세요." },
-                { AlromexUpdatePatientInsuranceQualificationResultType.ChoiceYoyangNotMatch, $"진료의뢰 여부 확인이 필요합니다.{System.Environment.NewLine}데스크에서 접수해주세요." }
+                { AlromexUpdatePatientInsuranceQualificationResultType.ChoiceYoyangNotMatch, $"진료의뢰 여부 확인이 필요합니다.{System.Environment.NewLine}데스크에서 접수해주세요." },
+                { AlromexUpdatePatientInsuranceQualificationResultType.PcNotFound, $"접수한 진료실을 찾을 수 없습니다.{System.Environment.NewLine}데스크에서 접수해주세요." }
             };
 
         #endregion

@@ -1544,7 +1544,8 @@ namespace RenroNor
                 string ssn = chart.ssn.Replace("-", "").Trim();
 
                 // 14세 이상 성인일 경우 자격조회(의료급여수급권 조회)를 하면 주민등록번호를 업데이트 하도록 변경
-                if (!CheckValidationOfSsn(chart.chartNo, ssn))
+                bool hadSsn = CheckValidationOfSsn(chart.chartNo, ssn);
+                if (!hadSsn)
                 {
                     // 이전에 주민등록번호가 없었을 경우
                     // 차트번호가 변경되기 전 의사랑마스터(EMR)에 미리 진료로를 업데이트 해준다.
@@ -1602,7 +1603,7 @@ namespace RenroNor
 
                 // 신환일 경우 차트번호 변경을 위해 의사랑마스터에 주민등록번호 업데이트
                 // Sched의 키오스크 예약 환자의 주민등록번호 저장(신환일 경우만)
-                if (!CheckValidationOfSsn(chart.chartNo, ssn))
+                if (!hadSsn)
                 {
                     ssn = ssn.Insert(6, "-");
                     _routeService.UpdateSsn(PatientClasses.External, Convert.ToInt32(birthday), Convert.ToInt32(wno), ssn);

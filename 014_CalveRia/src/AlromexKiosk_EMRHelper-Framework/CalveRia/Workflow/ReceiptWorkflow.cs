@@ -134,6 +134,7 @@ namespace CalveRia.Workflow
                                 return AlromexReceiptResultTypes.DoNotHaveRoute;
                             }
                         }
+                        return AlromexReceiptResultTypes.FailAuth;
                     }
                     return AlromexReceiptResultTypes.Success;
                 }
@@ -181,6 +182,7 @@ namespace CalveRia.Workflow
                             return AlromexReceiptResultTypes.DoNotHaveRoute;
                         }
                     }
+                    return AlromexReceiptResultTypes.FailAuth;
                 }
 
                 LogService.Instance.Info($"[{nameof(DoReceipt)} outputData]: {outputData}");
@@ -230,6 +232,7 @@ namespace CalveRia.Workflow
                             return AlromexReceiptResultTypes.DoNotHaveRoute;
                         }
                     }
+                    return AlromexReceiptResultTypes.FailAuth;
                 }
 
                 LogService.Instance.Info($"[{nameof(DoReceipt)} outputData]: {outputData}");

@@ -1,0 +1,255 @@
+/* Stand-in for the EMR vendor's AlromexMobileSelfCounter.dll (Windows-only): the registration and payment engine the
+   kiosk's EMR link calls (014 Util/PacsDicomMethods.cs). Like the real one it writes the EMR rows itself, in the EMR
+   database PostgreSQL ysr2000: host and port from DBServer.ini of the install folder (D:\YSR2000, C:\YSR2000, E:, F:,
+   the first that exists, as the C# code finds it), login from YSR_DB_USER / YSR_DB_PASSWORD; libpq loaded at run time.
+   PREGI is written as UbEncrypt writes it (pgcrypto: AES-256-CBC, key SHA256, IV MD5, base64).
+   Strings come in and go out as UTF-8; fields inside one string are split by \a (BEL). Outputs are JSON.
+   - RegisterNewPatient(ssn\aname\aphone\a0\aaddress\azip, route, auth, pc, user) -> {Cno}: PATIENT (CNO = INTCNO =
+     MAX(INTCNO)+1, birthday and sex from the resident number) and PATIENT1 (TEL2). Fails ({"Cno":""}) on a resident
+     number that is not one (yymmdd-[1-8]nnnnnn with a real date).
+   - RegisterOutPatientByZalraren / ...Rsv / ...Sched(cno, pc, user, symptom\aauth[\atime]) -> {Wno,WaitRank,FailReason,
+     JsYear}, RegisterOutPatient(cno, pc, user) the same without symptom: a reception today, JSO{yyyy} and ROUTEO{yyyy}
+     (WNO = MAX(WNO)+1, DESTID = the room, DESTSTAT 0 in line, PROGID 2; JSTIME = the reservation time when given),
+     PATIENT.LASTVISIT. WaitRank = place in the room's line by JSTIME. FailReason: "1" no such chart, "3" no route to the PC (not a
+     consulting room), "2" already waiting for treatment today (a route in line or in a room), "4" insurance
+     qualification asked (auth 1) but the chart has no valid resident number, "9" the database can't be reached.
+   - CheckHaveReception(cno, subject) -> TRUE when today's reception of that chart in that subject is still open
+     (route in line, in the room or at payment); output {Wno}.
+   - UpdatePatientInsuranceQualification(2)(cno, date, wno, pc, user[, ignorePolicy]) -> 1 when the chart's resident
+     number is valid (the qualification can be asked), 0 when it isn't or there is no such chart.
+   - CheckPatientQRCode(user, pc, qr) -> {name,preg,resultcode,resultmessage}: the QR's text is the NHIS token the
+     real DLL resolves to the holder; here it reads as "<resident number>|<name>". resultcode C_OK, or E_QR when the
+     token holds no valid resident number and name. */
+#include <dlfcn.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <time.h>
+
+#define KEY "digest('Alromex.UbCrypto.Key', 'sha256'), decode(md5('Alromex.UbCrypto.IV'), 'hex'), 'aes-cbc/pad:pkcs'"
+#define ENC(x) "encode(encrypt_iv(convert_to(" x ", 'UTF8'), " KEY "), 'base64')"
+#define DEC(x) "convert_from(decrypt_iv(decode(" x ", 'base64'), " KEY "), 'UTF8')"
+#define OUT_SIZE 1024
+
+static void *lib, *conn;
+static void *(*pq_connectdb)(const char *);
+static int (*pq_status)(const void *);
+static void *(*pq_execParams)(void *, const char *, int, const void *, const char *const *, const int *, const int *, int);
+static int (*pq_resultStatus)(const void *);
+static int (*pq_ntuples)(const void *);
+static char *(*pq_getvalue)(const void *, int, int);
+static char *(*pq_cmdTuples)(void *);
+static void (*pq_clear)(void *);
+static void (*pq_finish)(void *);
+static char today[11], nowtime[9];
+static int year;
+
+/* opens the EMR database for one call; also sets today's date and time */
+static int open_db(void)
+{
+    static const char *dirs[] = { "D:\\YSR2000", "C:\\YSR2000", "E:\\YSR2000", "F:\\YSR2000" };
+    const char *u = getenv("YSR_DB_USER"), *p = getenv("YSR_DB_PASSWORD");
+    char path[64], line[256], host[128] = "127.0.0.1", port[16] = "5432", info[512];
+    time_t t = time(NULL);
+    struct tm *tm = localtime(&t);
+    FILE *f = NULL;
+    int i;
+    strftime(today, sizeof today, "%Y-%m-%d", tm);
+    strftime(nowtime, sizeof nowtime, "%H:%M:%S", tm);
+    year = tm->tm_year + 1900;
+    for (i = 0; i < 4 && !f; i++) { snprintf(path, sizeof path, "%s/DBServer.ini", dirs[i]); f = fopen(path, "r"); }
+    while (f && fgets(line, sizeof line, f)) {
+        line[strcspn(line, "\r\n")] = 0;
+        if (strncmp(line, "PGHostIpAddress=", 16) == 0) snprintf(host, sizeof host, "%s", line + 16);
+        if (strncmp(line, "PGPort=", 7) == 0) snprintf(port, sizeof port, "%s", line + 7);
+    }
+    if (f) fclose(f);
+    if (!u || !p || (!lib && !(lib = dlopen("libpq.so.5", RTLD_NOW))))
+        return 0;
+    pq_connectdb = dlsym(lib, "PQconnectdb"); pq_status = dlsym(lib, "PQstatus");
+    pq_execParams = dlsym(lib, "PQexecParams"); pq_resultStatus = dlsym(lib, "PQresultStatus");
+    pq_ntuples = dlsym(lib, "PQntuples"); pq_getvalue = dlsym(lib, "PQgetvalue");
+    pq_cmdTuples = dlsym(lib, "PQcmdTuples"); pq_clear = dlsym(lib, "PQclear"); pq_finish = dlsym(lib, "PQfinish");
+    snprintf(info, sizeof info, "host=%s port=%s dbname=ysr2000 user=%s password=%s client_encoding=UTF8", host, port, u, p);
+    conn = pq_connectdb(info);
+    if (pq_status(conn) == 0) return 1;
+    pq_finish(conn);
+    conn = NULL;
+    return 0;
+}
+
+static void close_db(void)
+{
+    if (conn) pq_finish(conn);
+    conn = NULL;
+}
+
+/* runs sql (%d in it = this year) with text parameters; the first value of the first row goes to out.
+   Returns the rows returned or changed, -1 on error. */
+static int q(const char *sql, int n, const char **params, char *out, int size)
+{
+    char text[4096];
+    void *r;
+    int rows = -1, st;
+    snprintf(text, sizeof text, sql, year, year, year);
+    r = pq_execParams(conn, text, n, NULL, params, NULL, NULL, 0);
+    st = pq_resultStatus(r);
+    if (st == 1) rows = atoi(pq_cmdTuples(r));          /* PGRES_COMMAND_OK */
+    if (st == 2) {                                     /* PGRES_TUPLES_OK */
+        rows = pq_ntuples(r);
+        if (out && rows > 0) snprintf(out, size, "%s", pq_getvalue(r, 0, 0));
+    }
+    if (out && rows <= 0) *out = 0;
+    pq_clear(r);
+    return rows;
+}
+
+/* splits s at \a into at most max fields (missing ones are "") */
+static void split(char *s, const char **f, int max)
+{
+    int i;
+    for (i = 0; i < max; i++) {
+        f[i] = s ? s : "";
+        if (s && (s = strchr(s, '\a'))) *s++ = 0;
+    }
+}
+
+/* resident number yymmdd[-]snnnnnn -> 13 digits, birthday yyyy-mm-dd, sex M/F; 0 when it is not one */
+static int parse_ssn(const char *s, char *digits, char *birthday, char *sex)
+{
+    int i, n = 0, mm, dd;
+    for (i = 0; s[i] && n < 14; i++) {
+        if (s[i] >= '0' && s[i] <= '9') digits[n++] = s[i];
+        else if (!(s[i] == '-' && n == 6)) return 0;
+    }
+    digits[n] = 0;
+    if (n != 13 || s[i] || digits[6] < '1' || digits[6] > '8') return 0;
+    mm = (digits[2] - '0') * 10 + digits[3] - '0';
+    dd = (digits[4] - '0') * 10 + digits[5] - '0';
+    if (mm < 1 || mm > 12 || dd < 1 || dd > 31) return 0;
+    sprintf(birthday, "%s%.2s-%.2s-%.2s", strchr("1256", digits[6]) ? "19" : "20", digits, digits + 2, digits + 4);
+    *sex = (digits[6] - '0') % 2 ? 'M' : 'F';
+    return 1;
+}
+
+/* the chart's resident number is valid */
+static int chart_has_ssn(const char *cno)
+{
+    char ssn[64], digits[16], birthday[11], sex;
+    const char *p[1] = { cno };
+    return q("SELECT " DEC("PREGI") " FROM PATIENT WHERE CNO = $1 AND coalesce(PREGI, '') <> ''", 1, p, ssn, sizeof ssn) == 1
+           && parse_ssn(ssn, digits, birthday, &sex);
+}
+
+int RegisterNewPatient(char *patientInfo, char *visitRoute, char *authCheck, char *pcId, char *userId, char *output)
+{
+    const char *f[6];
+    char digits[16], dashed[16], birthday[11], sex[2] = "", cno[32] = "";
+    const char *p[7];
+    split(patientInfo, f, 6);
+    if (parse_ssn(f[0], digits, birthday, sex) && open_db()) {
+        snprintf(dashed, sizeof dashed, "%.6s-%s", digits, digits + 6);
+        p[0] = dashed; p[1] = f[1]; p[2] = sex; p[3] = birthday; p[4] = f[4]; p[5] = f[5]; p[6] = f[2];
+        q("WITH n AS (SELECT coalesce(max(INTCNO), 0) + 1 AS i FROM PATIENT),"
+          " p AS (INSERT INTO PATIENT (CNO, PATIENT, GENDER, BIRTHDAY, PREGI, PREGI_SEARCH, ADDRESS, POSTNUM, INTCNO, LASTVISIT)"
+          "   SELECT i::text, $2, $3, $4::date, " ENC("$1") ", left($1, 8), $5, $6, i, current_date FROM n RETURNING CNO),"
+          " p1 AS (INSERT INTO PATIENT1 (CNO, TEL2, STARTDATE) SELECT CNO, $7, current_date FROM p)"
+          " SELECT CNO FROM p", 7, p, cno, sizeof cno);
+        close_db();
+    }
+    snprintf(output, OUT_SIZE, "{\"Cno\":\"%s\"}", cno);
+    return *cno != 0;
+}
+
+/* a reception today in room pcId; jsInfo symptom\aauth[\areservation time] */
+static int register_out_patient(const char *cno, const char *pcId, const char *userId, char *jsInfo, char *output)
+{
+    const char *f[3], *p[7] = { cno, pcId };
+    char room[16] = "", s2[4], wno[16] = "", rank[16] = "", jsyear[8] = "", *fail = "";
+    split(jsInfo, f, 3);
+    if (!open_db()) {
+        snprintf(output, OUT_SIZE, "{\"FailReason\":\"9\"}");
+        return 0;
+    }
+    q("SELECT coalesce(JINRYO, 0) || ',' || coalesce(SUBJECT, '') FROM PCINFO WHERE upper(PCID) = upper($1)", 1, &pcId, room, sizeof room);
+    snprintf(s2, sizeof s2, "%02d", *room ? atoi(strchr(room, ',') + 1) % 100 : 0);
+    p[1] = today;
+    if (q("SELECT 1 FROM PATIENT WHERE CNO = $1", 1, p, NULL, 0) != 1) fail = "1";
+    else if (strncmp(room, "1,", 2) != 0) fail = "3";
+    else if (q("SELECT 1 FROM ROUTEO%d WHERE CNO = $1 AND JSDATE = $2::date AND PROGID = 2 AND DESTSTAT IN (0, 1)", 2, p, NULL, 0) != 0) fail = "2";
+    else if (strcmp(f[1], "1") == 0 && !chart_has_ssn(cno)) fail = "4";
+    else {
+        p[1] = pcId; p[2] = userId; p[3] = f[0]; p[4] = s2; p[5] = today; p[6] = f[2];
+        q("WITH w AS (SELECT coalesce(max(WNO), 0) + 1 AS WNO,"
+          "   CASE WHEN $7 ~ '^\\d{1,2}:\\d{2}(:\\d{2})?$' THEN $7::time ELSE localtime(0) END AS T FROM JSO%d),"
+          " p AS (SELECT * FROM PATIENT WHERE CNO = $1),"
+          " j AS (INSERT INTO JSO%d (WNO, CNO, JSDATE, JSTIME, JINRYOSIL, SUBJECT, JSUID, UDEPT, PHENOM, STATE, CERTTYPE)"
+          "   SELECT w.WNO, p.CNO, $6::date, w.T, $2, $5, $3, p.UDEPT, $4, 0, 0 FROM w, p),"
+          " r AS (INSERT INTO ROUTEO%d (WNO, SRLNO, DESTID, DESTSTAT, USERID, CNO, PATIENT, PREGI, PREGI_SEARCH, JSDATE, GENDER, UDEPT, PROGID, JSTIME)"
+          "   SELECT w.WNO, 1, $2, 0, $3, p.CNO, p.PATIENT, p.PREGI, p.PREGI_SEARCH, $6::date, p.GENDER, p.UDEPT, 2, w.T FROM w, p)"
+          " UPDATE PATIENT SET LASTVISIT = $6::date FROM w WHERE CNO = $1 RETURNING w.WNO", 7, p, wno, sizeof wno);
+        p[0] = pcId; p[1] = today; p[2] = wno;
+        q("SELECT count(*) FROM ROUTEO%d WHERE DESTID = $1 AND JSDATE = $2::date AND PROGID = 2 AND DESTSTAT = 0"
+          " AND JSTIME <= (SELECT JSTIME FROM ROUTEO%d WHERE WNO = $3::int)", 3, p, rank, sizeof rank);
+        if (*wno) sprintf(jsyear, "%d", year); else fail = "9";
+    }
+    close_db();
+    snprintf(output, OUT_SIZE, "{\"Wno\":\"%s\",\"WaitRank\":\"%s\",\"FailReason\":\"%s\",\"JsYear\":\"%s\"}", wno, rank, fail, jsyear);
+    return !*fail;
+}
+
+int RegisterOutPatientByZalraren(char *cno, char *pcId, char *userId, char *jsInfo, char *output)
+{
+    return register_out_patient(cno, pcId, userId, jsInfo, output);
+}
+
+int RegisterOutPatientByZalrarenRsv(char *cno, char *pcId, char *userId, char *jsInfo, char *output)
+{
+    return register_out_patient(cno, pcId, userId, jsInfo, output);
+}
+
+int RegisterOutPatientByZalrarenSched(char *cno, char *pcId, char *userId, char *jsInfo, char *output)
+{
+    return register_out_patient(cno, pcId, userId, jsInfo, output);
+}
+
+int RegisterOutPatient(char *cno, char *pcId, char *userId, char *output)
+{
+    char none[1] = "";
+    return register_out_patient(cno, pcId, userId, none, output);
+}
+
+int CheckHaveReception(char *cno, char *subject, char *output)
+{
+    const char *p[3] = { cno, subject, today };
+    char wno[16] = "";
+    if (!open_db()) return 0;
+    q("SELECT j.WNO FROM JSO%d j JOIN ROUTEO%d r ON r.WNO = j.WNO WHERE j.CNO = $1 AND j.SUBJECT = $2 AND j.JSDATE = $3::date"
+      " AND r.PROGID = 2 AND r.DESTSTAT IN (0, 1, 2)", 3, p, wno, sizeof wno);
+    close_db();
+    snprintf(output, OUT_SIZE, "{\"Wno\":\"%s\"}", wno);
+    return *wno != 0;
+}
+
+int UpdatePatientInsuranceQualification(char *cno, char *jsDate, char *wno, char *pcId, char *userId)
+{
+    int ok = open_db() && chart_has_ssn(cno);
+    close_db();
+    return ok;
+}
+
+int UpdatePatientInsuranceQualification2(char *cno, char *jsDate, char *wno, char *pcId, char *userId, int ignorePolicy)
+{
+    return UpdatePatientInsuranceQualification(cno, jsDate, wno, pcId, userId);
+}
+
+int CheckPatientQRCode(char *userId, char *pcId, char *qrcode, char *output)
+{
+    char digits[16], birthday[11], sex, *name = strchr(qrcode, '|');
+    int ok = name && name[1] && (*name = 0, parse_ssn(qrcode, digits, birthday, &sex));
+    if (ok)
+        snprintf(output, OUT_SIZE, "{\"name\":\"%s\",\"preg\":\"%.6s-%s\",\"resultcode\":\"C_OK\",\"resultmessage\":\"정상\"}", name + 1, digits, digits + 6);
+    else
+        snprintf(output, OUT_SIZE, "{\"name\":\"\",\"preg\":\"\",\"resultcode\":\"E_QR\",\"resultmessage\":\"유효하지 않은 QR코드입니다.\"}");
+    return ok;
+}
