@@ -26,11 +26,11 @@ namespace RenroNor.Tests
         internal static string NewSsn() => "900505-2" + EmrDatabase.NewChartNo().Substring(4);
         internal static string Enc(string ssn) => AlromexCommonMethods.UbEncrypt(ssn);
 
-        /// <summary>이 병원의 PC (jinryo 1: 진료실)</summary>
+        /// <summary>이 병원 (없으면 만든다) 의 PC (jinryo 1: 진료실)</summary>
         internal static string Room(int jinryo = 1, string subject = "01")
         {
             var id = Id("R");
-            QueryFactory.Execute($"INSERT INTO PCINFO (PCID, IPADDR, JINRYO, SUBJECT, MANAGE2, YOYANGNUM) SELECT '{id}', '10.0.0.99', {jinryo}, '{subject}', 'nurse', min(YOYANGNUM) FROM HOSINFO");
+            QueryFactory.Execute($"INSERT INTO HOSINFO (YOYANGNUM, HNAME) SELECT '12345678', '알롬의원' WHERE NOT EXISTS (SELECT 1 FROM HOSINFO); INSERT INTO PCINFO (PCID, IPADDR, JINRYO, SUBJECT, MANAGE2, YOYANGNUM) SELECT '{id}', '10.0.0.99', {jinryo}, '{subject}', 'nurse', min(YOYANGNUM) FROM HOSINFO");
             return id;
         }
 
