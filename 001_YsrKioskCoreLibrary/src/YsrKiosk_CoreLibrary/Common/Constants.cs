@@ -6,7 +6,12 @@ namespace EldeVia.Common
         {
             GuideDoc = 0,
             TonerCheckDoc = 1,
-            GuideDocForAccessibility = 2
+            GuideDocForAccessibility = 2,
+
+            // DeviceController 가 부르는 이름
+            GuideDocument = GuideDoc,
+            TonerCheckDocument = TonerCheckDoc,
+            AccessibilityGuideDocument = GuideDocForAccessibility
         }
         
         public static class Literals

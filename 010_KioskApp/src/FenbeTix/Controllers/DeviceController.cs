@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows;
 using FenbeTix.Helpers;
-using EldeVia.Common.Constants;
+using static EldeVia.Common.Constants;
 using EldeVia.Helper;
 using EldeVia.Model;
 using Kiosk_Updater.Helper;

@@ -14,7 +14,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
-using FenbeTix.Model.Barcode;
 using System.Collections;
 using System.Management;
 using System.Linq;

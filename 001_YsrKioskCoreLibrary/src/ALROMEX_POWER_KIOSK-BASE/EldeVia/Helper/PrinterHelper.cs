@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Management;
-using EldeVia.Common.Constants;
+using static EldeVia.Common.Constants;
 using EldeVia.Model;
 using EldeVia.Services;
 

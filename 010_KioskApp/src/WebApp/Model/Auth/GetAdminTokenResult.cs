@@ -1,0 +1,7 @@
+namespace WebApp.Model.Auth
+{
+    public class GetAdminTokenResult
+    {
+        public string token { get; set; }
+    }
+}
