@@ -1,8 +1,9 @@
 /* Replacement for the Zalraren platform's web services (reception API v2 /api/v2 and v1 /api/v1), so that DalviVia runs here:
    plain HTTP on 127.0.0.1. It keeps the JSON it is sent under the request path (query left out) and answers from it:
-   - PUT/PATCH merge the body into the object kept at the path, GET hands it back (404 when nothing is kept there);
+   - PUT/PATCH merge the body into the object kept at the path (answer 204, no body), GET hands it back (404 when nothing is kept there);
      that is also how the other side of the platform (the patient's app, the payment) is played: by PUTting at the path
-     the clients read, e.g. /api/v2/receptions/{id}/pay-type, /api/v1/reservations/{id}, /api/v2/payments/{id}/state.
+     the clients read, e.g. /api/v2/receptions/{id}/pay-type, /api/v1/reservations/{id}, /api/v2/payments/{id}/state,
+     /api/v2/national-medical-exam-reservation/check-answer-exists/{id} (hasAnswer, address, email, lifestyle) and …/answers/{id}.
    - the routes in the constructor do what the platform does when something is created or asked for.
    Errors answer the platform's body {"error":{"status","name","message"}}; a request without "Authorization: Bearer <token>" gets 401.
    Start: mono ZalrarenServer.exe [port]   (default 18080; DalviVia: ServerSettings.ini [ServerSetting] ServerUrl=http://127.0.0.1:<port>) */
@@ -83,13 +84,6 @@ namespace ZalrarenServer
                 ["request"] = c.Body, ["receptionId"] = c.Body["receptionId"], ["hasAnswer"] = false, ["lifestyle"] = new JArray(),
                 ["type"] = new JArray(QuestionnaireTypes.Where(t => (bool?)c.Body[t.Key] == true).Select(t => t.Value)),
             }));
-            // 환자 앱 쪽: 문진 답변 (10 에서 읽는다) → 답변 여부(8)에 주소, 이메일, 작성한 생활습관 문진
-            Route("PUT", Exam + "/answers/([^/]+)", c =>
-            {
-                Merge(Exam + "/check-answer-exists/" + c.Id, new JObject
-                    { ["hasAnswer"] = true, ["address"] = c.Body["address"], ["email"] = c.Body["email"], ["lifestyle"] = c.Body["lifestyle"] });
-                return Merge(c.Request.Url.AbsolutePath, c.Body);
-            });
             // 9. 답변 여부 일괄 조회
             Route("POST", Exam + "/bulk-check-answer-exists", c => new JObject
             {
@@ -171,8 +165,9 @@ namespace ZalrarenServer
                 status = 400;
                 reply = new JObject { ["error"] = new JObject { ["status"] = 400, ["name"] = "BadRequest", ["message"] = e.Message } };
             }
+            status = reply == null ? 204 : status;
             Console.WriteLine("{0} {1} -> {2}", request.HttpMethod, path, status);
-            var bytes = Encoding.UTF8.GetBytes(reply?.ToString() ?? "{}");
+            var bytes = Encoding.UTF8.GetBytes(reply?.ToString() ?? "");
             context.Response.StatusCode = status;
             context.Response.ContentType = "application/json; charset=utf-8";
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -188,7 +183,10 @@ namespace ZalrarenServer
                     return route.Item3(call);
             }
             if (method == "PUT" || method == "PATCH")
-                return Merge(path, call.Body);
+            {
+                Merge(path, call.Body);
+                return null;
+            }
             if (method == "GET")
                 return Get(path);
             throw new PlatformError(404, "NotFound", method + " " + path + " 없음");
