@@ -314,7 +314,10 @@ CREATE TABLE BILLO (
     CNO varchar(10),
     ATTACHEDYEAR int,
     WNO int,
-    ACTIVE int
+    ACTIVE int,
+    -- 외래 계산서 금액 (의사랑 DLL stand-in 이 수납할 금액을 셈하고 수납을 적는다): 진료비, 공단부담, 감면, 기수납, 수납액 / 과세분
+    JINRYOBI int DEFAULT 0, CHUNGGUPRI int DEFAULT 0, DCPRICE int DEFAULT 0, PREPROCPRI int DEFAULT 0, RECVAMOUNT int DEFAULT 0,
+    TAXJINRYOBI int DEFAULT 0, TAXDCPRICE int DEFAULT 0, PREPROCTAXPRI int DEFAULT 0, RECVTAXAMOUNT int DEFAULT 0, CUTTAXPRICE int DEFAULT 0, SNADDTAXPRI int DEFAULT 0
 );
 
 -- 003 SysColumnDao.CreateCardPaymentTable 의 PostgreSQL DDL + RequestId (002 DalviVia 가 쓴다)
@@ -393,3 +396,22 @@ CREATE TABLE DATATRANSMITTOZALRARENLOG (
 
 -- EMR 연동 (014/018): 의사랑 DLL stand-in (stubs/native/AlromexMobileSelfCounter.c) 이 PREGI 를 UbEncrypt 와 같이 암호화하는 데 쓴다
 CREATE EXTENSION IF NOT EXISTS pgcrypto;
+
+-- 과세 항목 스키마: DBSchemaService.TaxableItemSchemaExists 가 있는지 본다 (있어야 수납 취소가 의사랑 DLL 로 간다). CLOSINGALLO.CLOSEDATE: 일마감한 날
+ALTER TABLE PATIENT1 ADD ADMISSIVECHANNEL varchar(100), ADD RECOMMENDER varchar(100);
+CREATE TABLE UNCOLLECTEDBILL (CNO varchar(10), TAXGUBUN int);
+CREATE TABLE DISCOUNTO (CNO varchar(10), ISTAX int);
+CREATE TABLE SMSLIB (PGTYPE int, SMSOPTION int);
+CREATE TABLE SMSCODE (PGTYPE int, SMSOPTION int);
+DO $$
+DECLARE y int; t text;
+BEGIN
+  FOREACH t IN ARRAY ARRAY['ALLO', 'DOCTORO', 'PCO', 'SUBJECTO', 'CASHIERO'] LOOP
+    EXECUTE format('CREATE TABLE CLOSING%s (CLOSEDATE date, TOTALPRICE int, TAXCOST int, TAXCARDAMOUNT int, TAXCASHAMOUNT int, TAXBANKAMOUNT int, SNADDTAXPRI int)', t);
+  END LOOP;
+  FOR y IN extract(year FROM now())::int - 1 .. extract(year FROM now())::int + 1 LOOP
+    EXECUTE format('CREATE TABLE TSUNABO%s (WNO int, TAXJINRYOBI int, ALRDRCPTTAX int, DISCOUNTPRITAX int, RECVMONEYTAX int, CUTPRICETAX int, RCVBLTAX int, REFNDPRITAX int, SNADDTAXPRI int)', y);
+    EXECUTE format('CREATE TABLE CHOICEETC_SUNABO%s (WNO int, E_TAXJINRYOBI int)', y);
+    EXECUTE format('CREATE TABLE CASHRECEIPT%s (RNO int, ISTAX int)', y);
+  END LOOP;
+END $$;

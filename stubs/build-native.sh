@@ -1,9 +1,14 @@
 #!/usr/bin/env bash
 # Builds the native stand-ins stubs/native/<Name>.c into stubs/native/lib<Name>.so
-# (Mono finds them through the <dllmap> of the calling assembly's .config).
+# (Mono finds them through the <dllmap> of the calling assembly's .config);
+# a stand-in for a program (one with a main) into the executable stubs/native/bin/<Name>.exe.
 set -euo pipefail
 cd "$(dirname "$0")/native"
 for c in *.c; do
   n=${c%.c}
-  [ "lib$n.so" -nt "$c" ] || gcc -shared -fPIC -O2 -o "lib$n.so" "$c"
+  if grep -q '^int main(' "$c"; then
+    mkdir -p bin; [ "bin/$n.exe" -nt "$c" ] || gcc -O2 -o "bin/$n.exe" "$c"
+  else
+    [ "lib$n.so" -nt "$c" ] || gcc -shared -fPIC -O2 -o "lib$n.so" "$c"
+  fi
 done

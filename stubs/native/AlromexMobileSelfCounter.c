@@ -19,7 +19,23 @@
      number is valid (the qualification can be asked), 0 when it isn't or there is no such chart.
    - CheckPatientQRCode(user, pc, qr) -> {name,preg,resultcode,resultmessage}: the QR's text is the NHIS token the
      real DLL resolves to the holder; here it reads as "<resident number>|<name>". resultcode C_OK, or E_QR when the
-     token holds no valid resident number and name. */
+     token holds no valid resident number and name.
+   Payment works on the visit's bill, BILLO (CNO, WNO, ATTACHEDYEAR of the date, ACTIVE 1): amount due = JINRYOBI - CHUNGGUPRI
+   (corporation part) - DCPRICE (discount) - PREPROCPRI (paid before) - RECVAMOUNT (received), taxable part alike
+   (TAXJINRYOBI - TAXDCPRICE - PREPROCTAXPRI - RECVTAXAMOUNT). The date comes as the caller's short date; its year is read.
+   - GetPaymentInformation(cno, wno, date, pc, user, doctor) -> the ReceiveFee JSON of the bill (charges, paid, due Price /
+     PriceTax, HasTaxableItem; ReceiveFeeCheck 11 billed and received, 15 nothing to pay, 9 corporation part and amount
+     due, 8 amount due); FALSE when the visit has no bill yet (the room has not finished it).
+   - SetPaymentResult(cno, wno, date, pc, user, doctor, totalcardauthNodatetimeallotamountuservannonTax
+     tax...) -> receives the card payment: RECVAMOUNT/RECVTAXAMOUNT grow by the non-taxable/taxable amounts and an
+     APPROVALLINK (PAYMETHOD 9) joins the bill to the CARDAPP rows of that approval number and date. FALSE with
+     {ReceiveResult} when there is no bill, nothing is due, or the amounts are not the ones due.
+   - CancelPayment / CancelLastPayment(cnownoauthNodate..., user) -> 0 after resetting the bill's received
+     amounts and deactivating its APPROVALLINKs; 3 no such bill, 17 the day is closed (CLOSINGALLO.CLOSEDATE), 4 nothing
+     received; the message in the output.
+   - HasTaxableItem(hospital, cno, wno, date) -> 1 when the bill has a taxable part.
+   - PrintPrescription(cno, wno, date, pc, doctor, printer...) prints when the visit exists (JSO), PrintReceiptPayment
+     when its bill has been received; the output says where, or why not. */
 #include <dlfcn.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -252,4 +268,112 @@ int CheckPatientQRCode(char *userId, char *pcId, char *qrcode, char *output)
     else
         snprintf(output, OUT_SIZE, "{\"name\":\"\",\"preg\":\"\",\"resultcode\":\"E_QR\",\"resultmessage\":\"유효하지 않은 QR코드입니다.\"}");
     return ok;
+}
+
+#define BILL " FROM BILLO WHERE CNO = $1 AND WNO = nullif($2, '')::int AND ATTACHEDYEAR = $3::int AND ACTIVE = 1"
+#define DUE "(JINRYOBI - CHUNGGUPRI - DCPRICE - PREPROCPRI - RECVAMOUNT)"
+#define DUETAX "(TAXJINRYOBI - TAXDCPRICE - PREPROCTAXPRI - RECVTAXAMOUNT)"
+
+/* opens the database with the year of date (the first four digits in a row) as this year, its text in y */
+static int open_db_for(const char *date, char *y)
+{
+    int i, ok = open_db();
+    for (i = 0; date[i]; i++)
+        if (strspn(date + i, "0123456789") >= 4) { sprintf(y, "%.4s", date + i); year = atoi(y); break; }
+    sprintf(y, "%d", year);
+    return ok;
+}
+
+int GetPaymentInformation(char *cno, char *wno, char *jsDate, char *pcId, char *userId, char *doctorId, char *output)
+{
+    char y[8];
+    const char *p[3] = { cno, wno, y };
+    int found = open_db_for(jsDate, y) &&
+        q("SELECT json_build_object('ReceiveFeeCheck', CASE WHEN d + t = 0 THEN CASE WHEN RECVAMOUNT + RECVTAXAMOUNT > 0 THEN 11 ELSE 15 END"
+          "   WHEN CHUNGGUPRI > 0 THEN 9 ELSE 8 END, 'HasTaxableItem', TAXJINRYOBI > 0, 'IsTax', TAXJINRYOBI > 0,"
+          " 'MedicalCharge', JINRYOBI, 'CorporationCharge', CHUNGGUPRI, 'PatientCharge', JINRYOBI - CHUNGGUPRI, 'Discount', DCPRICE,"
+          " 'AlreadyPaid', PREPROCPRI + RECVAMOUNT, 'Price', d, 'UnPaid', d, 'MedicalChargeTax', TAXJINRYOBI, 'PatientChargeTax', TAXJINRYOBI,"
+          " 'DiscountTax', TAXDCPRICE, 'AlreadyPaidTax', PREPROCTAXPRI + RECVTAXAMOUNT, 'PriceTax', t, 'UnPaidTax', t)"
+          " FROM (SELECT *, " DUE " AS d, " DUETAX " AS t" BILL ") b", 3, p, output, OUT_SIZE) == 1;
+    close_db();
+    return found;
+}
+
+char SetPaymentResult(char *cno, char *wno, char *jsDate, char *pcId, char *userId, char *doctorId, char *paymentInfo, char *output)
+{
+    const char *f[16], *p[8];
+    char y[8], due[32] = "";
+    const char *msg = NULL;
+    split(paymentInfo, f, 16);
+    p[0] = cno; p[1] = wno; p[2] = y; p[3] = f[9]; p[4] = f[10]; p[5] = f[2]; p[6] = f[3]; p[7] = f[7];
+    if (!open_db_for(jsDate, y)) msg = "EMR 데이터베이스에 연결할 수 없습니다.";
+    else if (q("SELECT " DUE " || ',' || " DUETAX BILL, 3, p, due, sizeof due) != 1) msg = "수납할 진료비 내역이 없습니다.";
+    else if (strcmp(due, "0,0") == 0) msg = "이미 수납되었습니다.";
+    else if (atoi(due) != atoi(f[9]) || atoi(strchr(due, ',') + 1) != atoi(f[10])) msg = "결제 금액이 수납할 금액과 다릅니다.";
+    else
+        q("WITH b AS (UPDATE BILLO SET RECVAMOUNT = RECVAMOUNT + $4::int, RECVTAXAMOUNT = RECVTAXAMOUNT + $5::int"
+          "   WHERE CNO = $1 AND WNO = $2::int AND ATTACHEDYEAR = $3::int AND ACTIVE = 1 RETURNING BNO, ATTACHEDYEAR)"
+          " INSERT INTO APPROVALLINK (ADMOPD, BNO, PAYMETHOD, ATTACHEDYEAR, RNO, ISSUEUSERID, ISSUEDATE, ISSUETIME, ACTIVE)"
+          " SELECT 1, b.BNO, 9, b.ATTACHEDYEAR, c.RNO, $8, current_date, localtime(0), 1 FROM b, CARDAPP%d c"
+          " WHERE c.CNO = $1 AND c.APAUTHNUM = $6 AND c.APPDATE = $7::date AND c.ISAPPROVAL = 1", 8, p, NULL, 0);
+    close_db();
+    snprintf(output, OUT_SIZE, "{\"ReceiveResult\":\"%s\"}", msg ? msg : "수납 완료");
+    return !msg;
+}
+
+int CancelPayment(char *paymentInfo, char *userId, char *output)
+{
+    const char *f[9], *p[3];
+    char y[8], received[16] = "";
+    const char *msg = "수납내역을 초기화했습니다.";
+    int result = 0;
+    split(paymentInfo, f, 9);
+    p[0] = f[0]; p[1] = f[1]; p[2] = y;
+    if (!open_db_for(f[3], y)) { result = 99; msg = "EMR 데이터베이스에 연결할 수 없습니다."; }
+    else if (q("SELECT RECVAMOUNT + RECVTAXAMOUNT" BILL, 3, p, received, sizeof received) != 1) { result = 3; msg = "수납 내역을 찾을 수 없습니다."; }
+    else if (q("SELECT 1 FROM CLOSINGALLO WHERE CLOSEDATE = $1::date", 1, &f[3], NULL, 0) != 0) { result = 17; msg = "마감한 날의 수납입니다."; }
+    else if (atoi(received) == 0) { result = 4; msg = "수납완료 상태가 아닙니다."; }
+    else
+        q("WITH b AS (UPDATE BILLO SET RECVAMOUNT = 0, RECVTAXAMOUNT = 0 WHERE CNO = $1 AND WNO = $2::int AND ATTACHEDYEAR = $3::int AND ACTIVE = 1 RETURNING BNO)"
+          " UPDATE APPROVALLINK SET ACTIVE = 0 FROM b WHERE APPROVALLINK.BNO = b.BNO", 3, p, NULL, 0);
+    close_db();
+    snprintf(output, OUT_SIZE, "%s", msg);
+    return result;
+}
+
+int CancelLastPayment(char *paymentInfo, char *userId, char *output)
+{
+    return CancelPayment(paymentInfo, userId, output);
+}
+
+int HasTaxableItem(char *hospitalNo, char *cno, char *wno, char *jsDate)
+{
+    char y[8];
+    const char *p[3] = { cno, wno, y };
+    int taxable = open_db_for(jsDate, y) && q("SELECT 1" BILL " AND TAXJINRYOBI > 0", 3, p, NULL, 0) == 1;
+    close_db();
+    return taxable;
+}
+
+/* prints when the query finds the visit's row; printConfig begins with the printer's name */
+static int print(const char *sql, int n, const char *what, char *cno, char *wno, char *jsDate, char *printConfig, char *output)
+{
+    char y[8];
+    const char *p[3] = { cno, wno, y };
+    int ok = open_db_for(jsDate, y) && q(sql, n, p, NULL, 0) == 1;
+    close_db();
+    printConfig[strcspn(printConfig, "\a")] = 0;
+    if (ok) snprintf(output, OUT_SIZE, "%s을(를) %s 에 출력했습니다.", what, printConfig);
+    else snprintf(output, OUT_SIZE, "출력할 %s이(가) 없습니다.", what);
+    return ok;
+}
+
+int PrintPrescription(char *cno, char *wno, char *jsDate, char *pcId, char *doctorId, char *printConfig, char *output)
+{
+    return print("SELECT 1 FROM JSO%d WHERE CNO = $1 AND WNO = nullif($2, '')::int", 2, "처방전", cno, wno, jsDate, printConfig, output);
+}
+
+int PrintReceiptPayment(char *cno, char *wno, char *jsDate, char *pcId, char *doctorId, char *printConfig, char *output)
+{
+    return print("SELECT 1" BILL " AND RECVAMOUNT + RECVTAXAMOUNT > 0", 3, "영수증", cno, wno, jsDate, printConfig, output);
 }

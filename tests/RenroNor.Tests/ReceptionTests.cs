@@ -27,10 +27,10 @@ namespace RenroNor.Tests
         internal static string Enc(string ssn) => AlromexCommonMethods.UbEncrypt(ssn);
 
         /// <summary>이 병원 (없으면 만든다) 의 PC (jinryo 1: 진료실)</summary>
-        internal static string Room(int jinryo = 1, string subject = "01")
+        internal static string Room(int jinryo = 1, string subject = "01", string ynum = null)
         {
             var id = Id("R");
-            QueryFactory.Execute($"INSERT INTO HOSINFO (YOYANGNUM, HNAME) SELECT '12345678', '알롬의원' WHERE NOT EXISTS (SELECT 1 FROM HOSINFO); INSERT INTO PCINFO (PCID, IPADDR, JINRYO, SUBJECT, MANAGE2, YOYANGNUM) SELECT '{id}', '10.0.0.99', {jinryo}, '{subject}', 'nurse', min(YOYANGNUM) FROM HOSINFO");
+            QueryFactory.Execute($"INSERT INTO HOSINFO (YOYANGNUM, HNAME) SELECT '12345678', '알롬의원' WHERE NOT EXISTS (SELECT 1 FROM HOSINFO); INSERT INTO PCINFO (PCID, IPADDR, JINRYO, SUBJECT, MANAGE2, YOYANGNUM) SELECT '{id}', '10.0.0.99', {jinryo}, '{subject}', 'nurse', coalesce({(ynum == null ? "NULL" : $"'{ynum}'")}, min(YOYANGNUM)) FROM HOSINFO");
             return id;
         }
 
@@ -43,7 +43,7 @@ namespace RenroNor.Tests
         }
 
         /// <summary>EMR 에 이미 있는 오늘 접수 (모바일 접수가 만든 것)</summary>
-        private static string Visit(string cno, string room) =>
+        internal static string Visit(string cno, string room) =>
             Q($"WITH w AS (INSERT INTO JSO{Y} (WNO, CNO, JSDATE, JINRYOSIL) SELECT coalesce(max(WNO), 0) + 1, '{cno}', CURRENT_DATE, '{room}' FROM JSO{Y} RETURNING WNO) " +
               $"INSERT INTO ROUTEO{Y} (WNO, CNO, DESTID, DESTSTAT, PROGID, JSDATE) SELECT WNO, '{cno}', '{room}', 0, 2, CURRENT_DATE FROM w RETURNING WNO");
 

@@ -161,7 +161,7 @@ WHERE
 ;";
 
             var wno = QueryFactory.GetScalar(query);
-            return wno.ToString();
+            return wno?.ToString();
         }
 
         public IEnumerable<CardPayment> GetPaymentApprovals(DateTime begin, DateTime end)

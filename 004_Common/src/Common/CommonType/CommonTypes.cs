@@ -214,8 +214,9 @@ namespace LanmeVia.CommonType
         , KcpKtc = 14
         , ZalrarenMobilePayment = 9998
         , Kiosk = 9999
-        , KisCat = Kis, Kicc = 15, ksnet = KsNet, Unable = None
-        , ZalraRen = ZalrarenMobilePayment, ZalraRenLast = 9997, zalrarenTaxVan = 9996
+        // 키오스크 카드 결제 (CardPayment.VanMode 0 = KICC): Kiosk._vanType 으로 쓰고 KisCat, ZalraRenLast 로 읽는다
+        , KisCat = None, Kicc = None, ksnet = KsNet, Unable = None
+        , ZalraRen = ZalrarenMobilePayment, ZalraRenLast = None, zalrarenTaxVan = ZalrarenMobilePayment
     }
 
     public enum AlromexCancelPaymentResultTypes

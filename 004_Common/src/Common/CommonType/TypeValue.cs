@@ -96,7 +96,18 @@ namespace LanmeVia.CommonType
                 { AlromexCancelPaymentResultTypes.FailExistUncollectedBillAfterReceipt, "(수납이후 미수환불 처리내역 존재)" },
                 { AlromexCancelPaymentResultTypes.FailExistUncollectedBillAfterUncollectedBill, "(미수환불 처리내역 존재)" },
                 { AlromexCancelPaymentResultTypes.FailErrorDuringHistoryUpdate, "(내역생성 오류)" },
-                { AlromexCancelPaymentResultTypes.SuccessExistApprovedBohoKeepChunggu, $"건강생활유지비 차감 승인내역이 존재합니다.{System.Environment.NewLine}금일 승인내역을 반드시 취소해주세요." }
+                { AlromexCancelPaymentResultTypes.SuccessExistApprovedBohoKeepChunggu, $"건강생활유지비 차감 승인내역이 존재합니다.{System.Environment.NewLine}금일 승인내역을 반드시 취소해주세요." },
+                { AlromexCancelPaymentResultTypes.FailureToResetOrCancel, "(수납내역 초기화 실패)" },
+                { AlromexCancelPaymentResultTypes.CanNotCancelSuccessPayment, "(정상 수납 건 취소 불가)" },
+                { AlromexCancelPaymentResultTypes.CanNotCancelMemoList, "(메모 내역 존재)" },
+                { AlromexCancelPaymentResultTypes.CanNotCancelHospitalMaterialPurchaseHistory, "(원내 재료 구입 내역 존재)" },
+                { AlromexCancelPaymentResultTypes.CanNotCancelSpecimenOrderingHistory, "(검체 의뢰 내역 존재)" },
+                { AlromexCancelPaymentResultTypes.CanNotCancelLongTermCareInsuranceHistory, "(장기요양 내역 존재)" },
+                { AlromexCancelPaymentResultTypes.CanNotCancelImplantHistory, "(임플란트 내역 존재)" },
+                { AlromexCancelPaymentResultTypes.CanNotCancelChargingReceiptHistory, "(청구 접수 내역 존재)" },
+                { AlromexCancelPaymentResultTypes.CanNotCancelClosing, "(마감된 수납 건)" },
+                { AlromexCancelPaymentResultTypes.PaymentCanceledAlready, "(이미 취소된 수납 건)" },
+                { AlromexCancelPaymentResultTypes.SystemError, "(시스템 오류)" }
             };
 
         #endregion

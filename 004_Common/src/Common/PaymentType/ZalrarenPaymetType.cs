@@ -104,12 +104,12 @@ namespace LanmeVia.ZalrarenPaymentType
 
         // CardPayment.Status 의 다른 이름들 (같은 값)
         None = tsNone, Request = tsApprovalRequested, AuthorizedFailure = tsApprovalRejected, CancelFailure = tsApprovalConfirmed,
-        AccessError = tsApprovalFailed, LowVersion = tsApprovalCompleted, Authorized = tsCancelRequested, Cancel = tsCancelRejected,
-        Desired = tsCancelConfirmed, CancelTimeout = tsCancelFailed, Success = tsCancelCompleted,
+        AccessError = tsApprovalFailed, LowVersion = tsCancelCompleted, Authorized = tsCancelRequested, Cancel = tsCancelRejected,
+        Desired = tsCancelConfirmed, CancelTimeout = tsCancelFailed, Success = tsApprovalCompleted,
 
         IN_PROGRESS = tsNone, ISSUE_SUCCEED = tsApprovalRequested, ISSUE_FAIL = tsApprovalRejected, ISSUE_SUCCEED_NON_PROCESS = tsApprovalConfirmed,
-        CLOSED = tsApprovalFailed, CLOSED_CANCEL = tsApprovalCompleted, CANCEL_SUCCEED = tsCancelRequested, CANCEL_FAIL = tsCancelRejected,
-        CANCEL_SUCCEED_NOT_ADAPTION = tsCancelConfirmed, CANCEL_SUCCEED_NON_PROCESS = tsCancelFailed, CANCEL_SUCCEED_NON_PROCESS_TRNS = tsCancelCompleted,
+        CLOSED = tsApprovalFailed, CLOSED_CANCEL = tsCancelCompleted, CANCEL_SUCCEED = tsCancelRequested, CANCEL_FAIL = tsCancelRejected,
+        CANCEL_SUCCEED_NOT_ADAPTION = tsCancelConfirmed, CANCEL_SUCCEED_NON_PROCESS = tsCancelFailed, CANCEL_SUCCEED_NON_PROCESS_TRNS = tsApprovalCompleted,
 
         APPROVAL = tsApprovalCompleted, ApprovalComplete = tsApprovalCompleted,
         CANCEL = tsCancelCompleted, CancelComplete = tsCancelCompleted, Cancelled = tsCancelCompleted

@@ -211,7 +211,10 @@ namespace CalveRia.Service
         /// <returns></returns>
         private string CreateZalrarenReceptionApiUrl(EnumZalrarenServerType serverType, string key)
         {
-            return $"{ZalrarenPaymentTypeValue.ZalrarenReceptionApiUrls[serverType]}/receptions/{key}/pay-type";
+            // ServerSettings.ini [ServerSetting] ServerUrl: 있으면 그 서버 (예: http://127.0.0.1:18080) 의 /api/v2 를 쓴다
+            var serverUrl = new StringBuilder(256);
+            GetPrivateProfileString(@"ServerSetting", @"ServerUrl", "", serverUrl, 256, $"{PathUtil.GetYsrIniPath()}\\ServerSettings.ini");
+            return $"{(serverUrl.Length > 0 ? serverUrl + "/api/v2" : ZalrarenPaymentTypeValue.ZalrarenReceptionApiUrls[serverType])}/receptions/{key}/pay-type";
         }
         /// <summary>
         /// 똑닥 결제타입 변경 API 호출 시 전송 할 Request 설정

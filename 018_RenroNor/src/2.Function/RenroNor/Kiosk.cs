@@ -1161,7 +1161,6 @@ namespace RenroNor
 
                 foreach (var oneFee in fee)
                 {
-                    cantCancelMessage = string.Empty;
                     successMessage = string.Empty;
                     failMessage = string.Empty;
                     var result = _receiveFeeWorkflow.CancelPayment(oneFee, "kiosk", ref failMessage);
@@ -1190,6 +1189,7 @@ namespace RenroNor
 
                 if (!string.IsNullOrEmpty(cantCancelMessage))
                 {
+                    response.Result = false;
                     response.Message = "수납내역 초기화 실패" + Environment.NewLine + cantCancelMessage;
                 }
 

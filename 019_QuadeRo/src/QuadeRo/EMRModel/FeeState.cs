@@ -26,7 +26,7 @@ namespace QuadeRo.EMRModel
         ReCalc = ReCalculationRequired,
         PaymentChangedYnum,
         NotExist,
-        FeeAlreadyPaid = PaymentComplete,
+        FeeAlreadyPaid = NotExist, // 오늘 접수가 없음 (GetFees 가 쓰고 Kiosk 가 NotExist 로 읽는다)
         BilledAndReceived = PaymentComplete,
         NeedPaymentZeroCharge = PaymentNotRequired,
         CorporationReceived,

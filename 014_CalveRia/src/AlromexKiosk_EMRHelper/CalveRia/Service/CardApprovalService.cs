@@ -156,7 +156,7 @@ namespace CalveRia.Service
                 }
                 if (cardApp.ApTaxCardAmt > 0)
                 {
-                    var _result = _cardAppDao.Insert(cardApp, true);
+                    var _result = _cardAppDao.InsertWithKioskAppInfo(cardApp, true, kioskVanType);
                     if (!wno.HasValue)
                     {
                         wno = _result;
