@@ -109,7 +109,7 @@ namespace ValdaLin
 				return result;
 			}
 
-			string url = string.Format("https://www.board.example/CustomerCenter/CCBoardList?Page=1&PageSize=6&idx={0}&YoyangNum={1}",
+			string url = string.Format((System.Configuration.ConfigurationManager.AppSettings["FeedServer"] ?? "https://www.board.example") + "/CustomerCenter/CCBoardList?Page=1&PageSize=6&idx={0}&YoyangNum={1}",
 				(int)type, modelData.HosNumber);
 
 			try

@@ -86,7 +86,7 @@ namespace ValdaLin
 				}
 				else
 				{
-					item.target = model.Data.GroupInfoes.FirstOrDefault(x => x.groupID == item.groupId).groupName;
+					item.target = model.Data.GroupInfoes.FirstOrDefault(x => x.groupID == item.groupId)?.groupName;
 				}
 
 				if (item.endDate.CompareTo(item.startDate) < 0)
@@ -117,7 +117,7 @@ namespace ValdaLin
 						{
 							break;
 						}
-						if (loop.Month == m_month)
+						if (loop.Month == m_month && loop.Year == m_startDate.Year)
 						{
 							m_days[loop.Day - 1].Add(item);
 						}
@@ -197,7 +197,7 @@ namespace ValdaLin
 				groupID = groupID,
 				recDate = DateTime.Today.ToString("yyyyMMdd"),
 				userID = userID,
-				sid = sid
+				sid = Convert.ToInt32(sid)
 			});
 		}
 
@@ -243,7 +243,7 @@ namespace ValdaLin
 			}
 
 			string query = "DELETE FROM CLINICSCHEDULE WHERE SID=@sid";
-			var result = conn.Execute(query, new { sid = sid });
+			var result = conn.Execute(query, new { sid = Convert.ToInt32(sid) });
 
 		}
 	}

@@ -93,7 +93,7 @@ namespace ValdaLin
                 this.dtStartDate.Value = startTime;
                 if (haveStartMms)
                 {
-                    this.dtStartTime.SelectedText = string.Format("{0}:{1}", startTime.Hour, startTime.Minute);
+                    this.dtStartTime.SelectedText = string.Format("{0}:{1:00}", startTime.Hour, startTime.Minute);
                 }
                 else
                 {
@@ -106,7 +106,7 @@ namespace ValdaLin
                 this.dtEndDate.Value = endTime;
                 if (haveEndMms)
                 {
-                    this.dtEndTime.SelectedText = string.Format("{0}:{1}", endTime.Hour, endTime.Minute);
+                    this.dtEndTime.SelectedText = string.Format("{0}:{1:00}", endTime.Hour, endTime.Minute);
                 }
                 else
                 {

@@ -89,6 +89,16 @@ namespace ZalrarenServer
             {
                 ["items"] = new JArray(c.Body["receptionIds"].Select(id => Store.TryGetValue(Exam + "/check-answer-exists/" + id, out var item) ? item : null).Where(item => item != null)),
             });
+            // ValdaLin (012) 의 업체 게시판·광고 피드 (/feeds, 인증 없음; ValdaLin App.config FeedServer=http://127.0.0.1:<port>/feeds):
+            //   게시판: PUT /feeds/CustomerCenter/CCBoardList/{idx} {"result":{"Items":[{title,url,bNew}]}} 를 GET …/CCBoardList?idx={idx}&… 로 돌려준다.
+            //   광고: PUT /feeds/ValdaLin/AdList {"Result":{"Items":[{idx,title,imageURL,ClickURL,LinkURL}]}} 는 그대로 GET; 광고 클릭 GET /feeds/ValdaLin/AdClick/{idx} 는 clicks 를 센다.
+            Route("GET", "/feeds/CustomerCenter/CCBoardList", c => Get(c.Request.Url.AbsolutePath + "/" + c.Request.QueryString["idx"]));
+            Route("GET", "/feeds/ValdaLin/AdClick/([^/]+)", c =>
+            {
+                var kept = Merge(c.Request.Url.AbsolutePath);
+                lock (kept) kept["clicks"] = ((int?)kept["clicks"] ?? 0) + 1;
+                return kept;
+            });
         }
 
         public void Route(string method, string pathPattern, Func<Call, JToken> handler)
@@ -151,7 +161,7 @@ namespace ZalrarenServer
                 var call = new Call { Request = request, Raw = raw.ToArray() };
                 if (call.Raw.Length > 0 && (request.ContentType ?? "").Contains("json"))
                     call.Body = JObject.Parse(Encoding.UTF8.GetString(call.Raw));
-                if ((request.Headers["Authorization"] ?? "").Trim().Length <= "Bearer".Length)
+                if (!path.StartsWith("/feeds/") && (request.Headers["Authorization"] ?? "").Trim().Length <= "Bearer".Length)
                     throw new PlatformError(401, "Unauthorized", "인증 토큰이 없습니다.");
                 reply = Handle(request.HttpMethod, path, call);
             }

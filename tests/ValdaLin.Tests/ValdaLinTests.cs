@@ -15,7 +15,7 @@ using Xunit;
 
 // ValdaLin 의 작업을 Program/Main 이 잇는 대로 (Xvfb 의 WinForms, db/ysr2000.sql 의 PostgreSQL) 시험한다.
 // 설치 폴더는 작업 폴더의 C:\YSR2000 (DBServer.ini, exe\\YSRCrypto.dll), 로그인은 YSR_DB_USER/YSR_DB_PASSWORD.
-public class ValdaLinTests
+public partial class ValdaLinTests
 {
     const string Ini = "DBMSKind=POSTGRESQL\r\nPGHostIpAddress=127.0.0.1\r\nPGHostName=localhost\r\nPGPort=5432\r\n";
 

@@ -24,3 +24,11 @@ INSERT INTO NOTICE VALUES
     (2, '진료실', '5번 진료실 컴퓨터 교체 예정입니다. 점심시간에 작업하니 차트를 미리 저장해 주세요. 작업은 약 30분 걸리며 그동안 3번 진료실을 함께 씁니다.', '2025-03-01', 2, 16146018, 'doctor', ''),
     (3, '원무과', '수납 마감은 오후 6시입니다.', '2025-02-27', 1, 4742871, 'admin', ''),
     (4, '검사실', '검사실 이전 안내', '2025-02-20', 3, 8289918, 'admin', '') ON CONFLICT DO NOTHING;
+-- 진료 일정 (표가 비었을 때만): 오늘 학회·회식, 어제부터 나흘 검진 주간 (종일), 사흘 뒤 원무과 (종일)
+INSERT INTO CLINICSCHEDULE (TITLE, STARTDATE, STARTTIME, ENDDATE, ENDTIME, DISCOLOR, CONTENT, GROUPID, RECDATE, USERID)
+SELECT t, to_char(current_date + s, 'YYYYMMDD'), st, to_char(current_date + e, 'YYYYMMDD'), et, c, n, g, to_char(current_date, 'YYYYMMDD'), u
+FROM (VALUES ('원장 학회', 0, '093000', 0, '120000', 16711680, '오전 진료는 부원장이 봅니다.', 0, 'admin'),
+             ('진료실 회식', 0, '190000', 0, '210000', 1985252, '병원 앞 식당', 2, 'doctor'),
+             ('검진 주간', -1, '000000', 2, '000000', 1737216, '국가검진 예약이 많습니다.', 0, 'admin'),
+             ('원무과 마감', 3, '000000', 3, '000000', 6824638, '월말 청구 마감', 1, 'admin')) v(t, s, st, e, et, c, n, g, u)
+WHERE NOT EXISTS (SELECT 1 FROM CLINICSCHEDULE);

@@ -27,6 +27,7 @@ namespace ValdaLin
             this.m_text.SetBounds(72, 44, 268, 64);
             this.m_text.ForeColor = UBControl.textColor;
             this.m_text.TextAlign = ContentAlignment.MiddleLeft;
+            this.m_text.UseMnemonic = false; // 주소의 & 를 그대로 보인다
             this.Controls.Add(this.m_text);
         }
 

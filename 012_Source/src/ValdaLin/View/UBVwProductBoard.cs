@@ -113,7 +113,6 @@ namespace ValdaLin.View
         protected void ReloadNewsBoard(UBCursor cursor)
         {
             this.m_newsData = null;
-            this.m_productsData = null;
             bool flag = false;
             switch (this.m_viewMode)
             {

@@ -162,7 +162,7 @@ namespace ValdaLin
             //인터넷 끊어지면 이미지 리스트 로드 하지 않음
             if (!UBHealthChecker.IsInternetConnect) return jsonString;
 
-            string url = "https://www.clinic-ads.example/ValdaLin/AdList?yoyangNum="+ Model.Data.HosNumber;
+            string url = (System.Configuration.ConfigurationManager.AppSettings["FeedServer"] ?? "https://www.clinic-ads.example") + "/ValdaLin/AdList?yoyangNum="+ Model.Data.HosNumber;
 
             try
             {

@@ -176,6 +176,10 @@ namespace ValdaLin.Data
                 }
 
                 string sql = "select property('TcpIpAddresses')";
+                if (UBYsrDataConnection.UsingPostgreSql)
+                {
+                    sql = "select host(inet_server_addr())";
+                }
                 var result = conn.Query<string>(sql);
                 List<string> list = result.ToList();
                 string server = "";

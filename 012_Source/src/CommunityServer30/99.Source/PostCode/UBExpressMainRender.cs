@@ -89,6 +89,7 @@ namespace ValdaLin.Control
             this.m_vwProductBoard.Open(Cursor);
             this.m_vwSchedule.Open(Cursor);
             this.m_vwProgramLauncher.Open(Cursor);
+            this.m_vwBanner.Open(Cursor);
             this.m_vwStatusBar.Open(Cursor);
         }
 

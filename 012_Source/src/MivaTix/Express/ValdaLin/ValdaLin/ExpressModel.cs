@@ -399,6 +399,7 @@ namespace ValdaLin
             try
             {
                 foreach (var module in JObject.Parse(moduleLibrary)["Modules"].Children().ToList())
+                try
                 {
                     ModuleLibInfo libInfo = module.ToObject<ModuleLibInfo>();
                     ModuleInfo moduleInfo = new ModuleInfo();
@@ -447,6 +448,7 @@ namespace ValdaLin
                         moduleInfo.SetHeight(ratio * moduleInfo.GetBitmap().Height);
                     }
                 }
+                catch { }
             }
             catch { }
         }
