@@ -74,7 +74,6 @@ namespace ValdaLin.View
             {
                 this.m_scheduleBoard.AddData(new UBBoardCtrlItemSchedule { data = data, Day = this.m_date });
             }
-            this.m_scheduleBoard.date = this.m_date;
             this.m_scheduleBoard.Refresh();
         }
 
