@@ -29,7 +29,7 @@ namespace RenroNor.Tests
             _kiosk = fixture.Kiosk;
             var ip = GlobalUtil.GetAllLocalIPv4s(new[] { NetworkInterfaceType.Ethernet, NetworkInterfaceType.Wireless80211, NetworkInterfaceType.GigabitEthernet }).First();
             QueryFactory.Execute($"INSERT INTO HOSINFO (YOYANGNUM, HNAME) VALUES ('{Ynum}', '결제의원'), ('44444444', '옆의원') ON CONFLICT DO NOTHING; " +
-                                 $"UPDATE PCINFO SET IPADDR = NULL WHERE IPADDR = '{ip}'; INSERT INTO PCINFO (PCID, IPADDR, YOYANGNUM, MANAGE2) VALUES ('KIOSK', '{ip}', '{Ynum}', 'kiosk')");
+                                 $"DELETE FROM PCINFO WHERE IPADDR = '{ip}'; INSERT INTO PCINFO (PCID, IPADDR, YOYANGNUM, MANAGE2) VALUES ('KIOSK', '{ip}', '{Ynum}', 'kiosk')");
             Assert.Equal(Ynum, _kiosk.GetHospital().Hospital.Ynum);
         }
 
