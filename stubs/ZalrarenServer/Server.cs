@@ -37,7 +37,7 @@ namespace ZalrarenServer
         public PlatformError(int status, string name, string message) : base(message) { Status = status; Name = name; }
     }
 
-    public class Server
+    public partial class Server
     {
         public const string V1 = "/api/v1", V2 = "/api/v2", Exam = V2 + "/national-medical-exam-reservation";
 
@@ -57,6 +57,7 @@ namespace ZalrarenServer
         public Server(int port)
         {
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            PaperRoutes();   // 서류 토큰·서류 데이터 API, 검진 결과 이메일·비식별 결과: Papers.cs
 
             // 1. 결제 생성: 거래 상태 REQUEST
             Route("POST", V2 + "/payments", c =>

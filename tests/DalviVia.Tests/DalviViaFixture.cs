@@ -30,6 +30,7 @@ namespace DalviVia.Tests
 
             Directory.CreateDirectory(Path.Combine(dir, @"C:\YSR2000"));
             Directory.CreateDirectory(Path.Combine(dir, @"C:\ALROMEX2000", "Log"));
+            Directory.CreateDirectory(Path.Combine(dir, @"C:\ALROMEX2000", "Temp"));
             File.WriteAllText(Path.Combine(dir, @"C:\YSR2000", "DBServer.ini"), "DBMSKind=POSTGRESQL\r\nPGHostIpAddress=127.0.0.1\r\nPGPort=5432\r\n");
             File.WriteAllText(Path.Combine(dir, @"C:\ALROMEX2000", @"IniFiles\ServerSettings.ini"), "[ServerSetting]\r\nServerUrl=http://127.0.0.1:" + platformPort + "\r\n");
             File.WriteAllText(Path.Combine(dir, @"C:\ALROMEX2000", @"IniFiles\Zalraren.ini"), "[DalviVia]\r\nPort=" + Port + "\r\n");

@@ -104,6 +104,9 @@ namespace DalviVia.Work
                 var ddocDataObj = JsonConvert.DeserializeObject<Zalraren.EMR.DataService.Model.PaymentReceipt.FeeReceipt>(File.ReadAllText(this.dataPath, Encoding.UTF8));
 
                 String msg = JsonConvert.SerializeObject(ddocDataObj);
+                // 영수증은 메타데이터가 있어야 올라간다 (PaymentReceiptUpload): 없으면 만들고, 있으면 영수증 건수를 고친다
+                try { api.SetMetadata(ddocDataObj.Charge.Patient, false, 1, 0, 0); }
+                catch (Zalraren.EMR.DataService.Error.DuplicateMetadataException) { api.ChangeMetadata(feeCount: 1); }
                 String Res_document_id = api.PaymentReceiptUpload(imagePath, 
                                                                 ddocDataObj,
                                                                 false);

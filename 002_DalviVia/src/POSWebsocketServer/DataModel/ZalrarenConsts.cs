@@ -28,6 +28,7 @@ namespace DalviVia.Consts
             {
                 zalrarenReceptionApiUrl = serverUrl + "/api/v2";
                 zalrarenReceptionApiV1Url = serverUrl + "/api/v1";
+                Zalraren.ServerInfo.ServerUrl = serverUrl.ToString();   // 016 의 서류 토큰·서류 데이터 API 도
             }
 
             switch (serverType)

@@ -14,6 +14,8 @@ namespace Zalraren
         public static readonly string PROD_RECEPTION_SERVER_URL = "https://reception.clinic-service.example";  //운영서버 주소 
         public static readonly string STAGE_RECEPTION_SERVER_URL = "https://stage.reception.clinic-service.example/";   //stage서버 주소
         public static readonly string TEST_RECEPTION_SERVER_URL = "https://test.reception.clinic-service.example";  //내부 테스트서버 주소
+        /// <summary>있으면 서류 토큰·서류 데이터 서버 (016) 대신 이 주소 (DalviVia 가 ServerSettings.ini [ServerSetting] ServerUrl 에서 넣는다)</summary>
+        public static string ServerUrl;
 
 
         /// <summary>

@@ -150,7 +150,7 @@ namespace Zalraren.EMR.DataService
 			{
 				PatientAmount = tmppatientAmount,
 				HasDieaseCode = tmphasDieaseCode,
-				PaperCount = {
+				PaperCount = new PaperCount {
 					Fee = tmpfeeCount,
 					FeeDetail = tmpfeeDetailCount,
 					Prescription = tmpprescriptionCount
@@ -184,7 +184,7 @@ namespace Zalraren.EMR.DataService
 			{
 				PatientAmount = patientAmount,
 				HasDieaseCode = hasDieaseCode,
-				PaperCount = {
+				PaperCount = new PaperCount {
 					Fee = feeCount,
 					FeeDetail = feeDetailCount,
 					Prescription = prescriptionCount
@@ -643,7 +643,7 @@ namespace Zalraren.EMR.DataService
 
 				if (i == 0)
 				{
-					string encryptedPayload = encrypt.EncryptPaperPayload(dataKey.Cipher, dataFilePath);
+					string encryptedPayload = encrypt.EncryptPaperPayload(dataKey.Cipher, File.ReadAllText(dataFilePath, Encoding.UTF8));
 					string documentId = zalrarenDataServiceAPI.FeeDetailDataUpload(fileKey, encryptDataKeys[i], encryptedPayload);
 					documentIds[i] = documentId;
 				}
@@ -793,7 +793,7 @@ namespace Zalraren.EMR.DataService
 			string fileKey = zalrarenDataServiceAPI.FileUpload(encryptedFilePath, isFileDelete);
 			Console.WriteLine("FileKey : {0}", fileKey);
 
-			string payload = encrypt.EncryptPaperPayload(dataKey.Cipher, dataFilePath);
+			string payload = encrypt.EncryptPaperPayload(dataKey.Cipher, File.ReadAllText(dataFilePath, Encoding.UTF8));
 
 			string documentId = zalrarenDataServiceAPI.NationalMedicalExamResultDataUpload(fileKey, encryptedDataKey, payload);
 			Console.WriteLine("Document ID : {0}", documentId);

@@ -139,7 +139,7 @@ namespace Zalraren.Api.DataService
         }
 
         //의료기관 통합에이전트에서 사용
-        public ZalrarenDataServiceAPI(ServerEnv env, string token) : base(GetBaseUrl(env))
+        public ZalrarenDataServiceAPI(ServerEnv env, string token) : base(Zalraren.ServerInfo.ServerUrl ?? GetBaseUrl(env))
         {
             SetTokenValue(token);
         }

@@ -12,7 +12,7 @@ namespace Zalraren.API.Reception
 {
     class ZalrarenReceptionAPI : ZalrarenHttpClient
     {
-        public ZalrarenReceptionAPI(ServerEnv env, string token) : base(GetBaseUrl(env))
+        public ZalrarenReceptionAPI(ServerEnv env, string token) : base(ServerInfo.ServerUrl ?? GetBaseUrl(env))
         {
             SetTokenValue(token);
         }
