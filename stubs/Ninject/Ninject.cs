@@ -22,7 +22,7 @@ namespace Ninject.Planning.Bindings
     {
         public Type Service { get; set; }
         public Type Implementation { get; set; }
-        public string Name { get; set; }
+        public string Name { get; }
     }
 
     public class BindingToSyntax<T>

@@ -17,8 +17,6 @@ namespace iAnywhere.Data.SQLAnywhere
     {
         private ConnectionState _state = ConnectionState.Closed;
 
-        public SAConnection() { }
-
         public SAConnection(string connectionString) { ConnectionString = connectionString; }
 
         public override string ConnectionString { get; set; }
@@ -60,7 +58,7 @@ namespace iAnywhere.Data.SQLAnywhere
         public override bool DesignTimeVisible { get; set; }
         public override UpdateRowSource UpdatedRowSource { get; set; }
         protected override DbConnection DbConnection { get; set; }
-        protected override DbParameterCollection DbParameterCollection { get; } = new DataParameterList();
+        protected override DbParameterCollection DbParameterCollection => null;
         protected override DbTransaction DbTransaction { get; set; }
 
         public override void Cancel() { }
@@ -71,34 +69,6 @@ namespace iAnywhere.Data.SQLAnywhere
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { throw NotOpen(); }
 
         private static SAException NotOpen() { return new SAException("Connection is not open", -101); }
-
-        private class DataParameterList : DbParameterCollection
-        {
-            private readonly System.Collections.ArrayList _items = new System.Collections.ArrayList();
-            public override int Count => _items.Count;
-            public override object SyncRoot => _items.SyncRoot;
-            public override int Add(object value) { return _items.Add(value); }
-            public override void AddRange(System.Array values) { _items.AddRange(values); }
-            public override void Clear() { _items.Clear(); }
-            public override bool Contains(object value) { return _items.Contains(value); }
-            public override bool Contains(string value) { return IndexOf(value) >= 0; }
-            public override void CopyTo(System.Array array, int index) { _items.CopyTo(array, index); }
-            public override System.Collections.IEnumerator GetEnumerator() { return _items.GetEnumerator(); }
-            public override int IndexOf(object value) { return _items.IndexOf(value); }
-            public override int IndexOf(string parameterName)
-            {
-                for (int i = 0; i < _items.Count; i++) if (((DbParameter)_items[i]).ParameterName == parameterName) return i;
-                return -1;
-            }
-            public override void Insert(int index, object value) { _items.Insert(index, value); }
-            public override void Remove(object value) { _items.Remove(value); }
-            public override void RemoveAt(int index) { _items.RemoveAt(index); }
-            public override void RemoveAt(string parameterName) { _items.RemoveAt(IndexOf(parameterName)); }
-            protected override DbParameter GetParameter(int index) { return (DbParameter)_items[index]; }
-            protected override DbParameter GetParameter(string parameterName) { return GetParameter(IndexOf(parameterName)); }
-            protected override void SetParameter(int index, DbParameter value) { _items[index] = value; }
-            protected override void SetParameter(string parameterName, DbParameter value) { _items[IndexOf(parameterName)] = value; }
-        }
     }
 
     public class SADataAdapter : DbDataAdapter
