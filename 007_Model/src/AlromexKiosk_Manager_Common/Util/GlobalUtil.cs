@@ -31,7 +31,13 @@ namespace AlromexKiosk_Manager_Common.Util
         /// </summary>
         public static string QueryFunctionEdit(DbProviderTypes dbProviderType, QueryFunctionTypes queryFunctionType)
         {
-            return dbProviderType == DbProviderTypes.PostgreSql && queryFunctionType == QueryFunctionTypes.ISNULL ? "COALESCE" : queryFunctionType.ToString();
+            // ISNULL 은 Standard 와 같은 값이라 ToString() 이 어느 이름을 줄지 정해져 있지 않다
+            if (queryFunctionType == QueryFunctionTypes.ISNULL)
+            {
+                return dbProviderType == DbProviderTypes.PostgreSql ? "COALESCE" : "ISNULL";
+            }
+
+            return queryFunctionType.ToString();
         }
 
         /// <summary>
