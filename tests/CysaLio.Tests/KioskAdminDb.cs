@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using CydeDex.Factory;
+using CydeDex.Tests;
 using PelneZa.DI;
 using PelneZa.Service.Base;
 using TorreLio.Model;
@@ -19,8 +19,7 @@ namespace CysaLio.Tests
 
         public KioskAdminDb()
         {
-            Directory.CreateDirectory(@"C:\YSR2000");
-            File.WriteAllText(Path.Combine(@"C:\YSR2000", "DBServer.ini"), "[DBServer]\r\nDBMSKind=POSTGRESQL\r\nPGHostIpAddress=127.0.0.1\r\nPGPort=5432\r\n");
+            EmrDatabase.Setup();
             QueryFactory.Execute(@"DROP TABLE IF EXISTS ModuleSetting, Kiosk_Admin_Setting, Kiosk_Admin_HomeSetting, Kiosk_Admin_HomeSettingInfo,
   Kiosk_Admin_JinryosilInfo, Kiosk_Admin_Questionnaire, Kiosk_Admin_QuestionBundle, Kiosk_Admin_QuestionAnswer;
 DELETE FROM PCINFO WHERE PCID LIKE 'KA%';

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using AlromexKiosk_Manager_Common.CommonType;
+using AlromexKiosk_Manager_Common.Util;
 using Newtonsoft.Json.Linq;
 using PelneZa.Service.Base;
 using TorreLio.Model;
@@ -90,22 +92,12 @@ namespace CysaLio.Tests
         }
 
         [Fact]
-        public void M8_GetJinryosilsGivesRoomsWithTheirQuestionnaire()
+        public void M8_GetJinryosilsFiltersRoomsAndGivesTheirQuestionnaire()
         {
             var response = KioskAdmin.GetJinryosils("1");
+            var rooms = response.Jinryosils.Where(j => j.PCID.StartsWith("KA")).ToDictionary(j => j.PCID);
 
             Assert.True(response.Result);
-            Assert.Equal("내과", response.Jinryosils.Single(j => j.PCID == "KA1").Subject);
-            var root = Root(response, "KA1"); // 지워진 문진(99)은 건너뛴다
-            Assert.Equal("열이 있나요?", (string)root["Question"]);
-            Assert.Equal(2, root["Childs"].Count());
-        }
-
-        [Fact]
-        public void M8_M9_RoomFilters()
-        {
-            var rooms = KioskAdmin.GetJinryosils("1").Jinryosils.Where(j => j.PCID.StartsWith("KA")).ToDictionary(j => j.PCID);
-
             // 사용 안 함(KA2), 키오스크 미사용(KA6), 접수 화면에 없는 PC(KA7)는 빠지고 목록에 없는 진료실은 남는다
             Assert.Equal(new[] { "KA1", "KA3", "KA4", "KA5" }, rooms.Keys.OrderBy(k => k));
             Assert.Equal(new[] { "기침", "콧물" }, rooms["KA1"].Categorys.Single().CategoryList);
@@ -116,8 +108,17 @@ namespace CysaLio.Tests
             Assert.Equal("", rooms["KA4"].PauseReason);
             Assert.Equal("진단검사의학과", rooms["KA5"].Subject);
 
-            // 미리보기는 메인화면 목록에서 키오스크 사용인 진료실만
-            Assert.Equal(new[] { "KA1", "KA2", "KA3" }, KioskAdmin.GetQuestionnaires("1").Jinryosils.Select(j => j.PCID).OrderBy(k => k));
+            var root = Root(response, "KA1"); // 지워진 문진(99)은 건너뛴다
+            Assert.Equal("열이 있나요?", (string)root["Question"]);
+            Assert.Equal(2, root["Childs"].Count());
+        }
+
+        [Fact]
+        public void M8_RoomQueryNullFunctionPerDatabase()
+        {
+            // QueryFunctionTypes.Standard 는 ISNULL 과 같은 값이다
+            Assert.Equal("ISNULL", GlobalUtil.QueryFunctionEdit(DbProviderTypes.Sybase, QueryFunctionTypes.Standard));
+            Assert.Equal("COALESCE", GlobalUtil.QueryFunctionEdit(DbProviderTypes.Postgre, QueryFunctionTypes.Standard));
         }
 
         [Fact]
@@ -126,6 +127,8 @@ namespace CysaLio.Tests
             var response = KioskAdmin.GetQuestionnaires("1");
 
             Assert.True(response.Result);
+            // 미리보기는 메인화면 목록에서 키오스크 사용인 진료실만
+            Assert.Equal(new[] { "KA1", "KA2", "KA3" }, response.Jinryosils.Select(j => j.PCID).OrderBy(k => k));
             var root = Root(response, "KA1");
             Assert.Contains((string)root["Result"].Single(), new[] { "예", "아니오" });
             Assert.Equal("1일", (string)root["Childs"].Single(c => (string)c["Question"] == "며칠째인가요?")["Result"].Single());

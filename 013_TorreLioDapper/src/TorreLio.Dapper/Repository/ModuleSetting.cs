@@ -1,9 +1,12 @@
 using Dapper;
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Linq;
+using AlromexKiosk_Manager_Common.CommonType;
 using AlromexKiosk_Manager_Common.Util;
 using TorreLio.Dapper.Factory;
+using TorreLio.DataBase;
 using TorreLio.Model;
 using TorreLio.Repository;
 using TorreLio.Repository.Base;
@@ -117,10 +120,17 @@ WHERE UserID = {GlobalUtil.QuotedString(userID)}
         public int ExecuteQuery(string query)
         {
             // PostgreSQL 은 DML 이 없는 batch(DDL)에도 -1 을 돌려주어 오류(-1)와 같아진다: 오류는 예외로 가른다
-            if (TorreLio.DataBase.ConnectionStringFactory.DbProviderType == AlromexKiosk_Manager_Common.CommonType.DbProviderTypes.Postgre)
+            if (ConnectionStringFactory.DbProviderType == DbProviderTypes.Postgre)
             {
-                try { QueryFactory.GetScalar(query); return int.MaxValue; }
-                catch (System.Data.Common.DbException) { return Errors.QueryError; }
+                try
+                {
+                    QueryFactory.GetScalar(query);
+                    return int.MaxValue;
+                }
+                catch (DbException)
+                {
+                    return Errors.QueryError;
+                }
             }
 
             var resultFromDao = QueryFactory.Execute(query);
