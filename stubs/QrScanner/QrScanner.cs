@@ -1,6 +1,6 @@
-// 대역(stand-in): 키오스크의 QR 스캐너 (COM 포트로 읽은 코드를 한 줄씩 보내는 장치).
-// 가상 터미널(pty)을 열어 그 슬레이브를 작업 폴더에 포트 이름(기본 COM1, 키오스크의 CommPortHelper.PortName)으로 링크하고,
-// Scan 마다(명령으로 실행하면 표준 입력의 줄마다) 코드 + CR LF 를 보낸다. Linux 전용 (libc).
+// Stand-in for the kiosk's QR scanner (a device that sends each code it reads as a line on a COM port).
+// It opens a pseudo terminal (pty), links its slave in the working folder under the port name (default COM1, the kiosk's
+// CommPortHelper.PortName) and sends code + CR LF for each Scan (run as a program: for each line of standard input). Linux only (libc).
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -44,7 +44,7 @@ public class QrScanner : IDisposable
     {
         using (var scanner = new QrScanner(args.Length > 0 ? args[0] : "COM1"))
         {
-            Console.WriteLine("QR 스캐너: " + scanner.port + " (한 줄 = 스캔 한 번)");
+            Console.WriteLine("QR scanner: " + scanner.port + " (one line = one scan)");
             string line;
             while ((line = Console.ReadLine()) != null)
                 scanner.Scan(line);

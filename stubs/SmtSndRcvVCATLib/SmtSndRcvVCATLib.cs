@@ -1,6 +1,6 @@
-// 대역(stand-in): Smartro VCAT ActiveX(SmtSndRcvVCAT.ocx)의 인터롭 어셈블리 SmtSndRcvVCATLib.
-// 021 의 AxSmtSndRcvVCAT 가 부르는 컨트롤 인터페이스와 이벤트 인터페이스만 선언한다. 컨트롤 자체는 없어
-// (OCX 는 Windows 에만 있다) AxHost 의 ocx 는 null 로 남고, 래퍼의 메서드는 InvalidActiveXStateException 을 던진다.
+// Stand-in for SmtSndRcvVCATLib, the interop assembly of the Smartro VCAT ActiveX control (SmtSndRcvVCAT.ocx, Windows-only).
+// Only the control and event interfaces that 021's AxSmtSndRcvVCAT calls. There is no control behind them, so the AxHost's
+// ocx stays null and the wrapper's methods throw InvalidActiveXStateException.
 namespace SmtSndRcvVCATLib
 {
     public interface _DSmtSndRcvVCAT

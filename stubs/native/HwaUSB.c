@@ -1,6 +1,6 @@
-/* 대역(stand-in): 화성 HMK-072 영수증 프린터의 Lib\HwaUSB.dll.
- * Linux 의 USB 프린터 장치(/dev/usb/lp0)가 있으면 연결(0), 없으면 연결 안 됨(-1).
- * 상태 바이트: 열린 장치는 정상(0), 장치가 없으면 bit 7 (None). */
+/* Stand-in for Lib\HwaUSB.dll of the Hwasung HMK-072 receipt printer (Windows-only).
+   UsbOpen connects (0) when Linux has the USB printer device /dev/usb/lp0, else -1 (not connected).
+   NewRealRead's status byte: 0 (normal) for the open device, bit 7 (None) without it. */
 #include <fcntl.h>
 
 static int fd = -1;

@@ -1,6 +1,6 @@
-/* 대역(stand-in) 보조: QR 스캐너 stand-in(stubs/QrScanner)의 가상 포트는 pty 라 모뎀 신호선(DTR/RTS)이 없고,
- * Mono 의 SerialPort.Open 은 ioctl(TIOCMGET) 이 ENOTTY 로 실패하면 포트를 열지 못한다.
- * LD_PRELOAD 로 얹으면 신호선이 없는 포트의 모뎀 신호 요청을 "신호 없음, 성공" 으로 답한다 (그 밖의 ioctl 은 그대로). */
+/* Helper of the QR scanner stand-in (stubs/QrScanner): its port is a pty without modem lines (DTR/RTS), and Mono's
+   SerialPort.Open fails when ioctl(TIOCMGET) fails with ENOTTY. Put on the kiosk side's process with LD_PRELOAD, it answers
+   the modem line requests of such a port with "no lines, success" (any other ioctl goes through as it is). */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>

@@ -1,10 +1,11 @@
-/* 대역(stand-in): KSNET 카드단말 에이전트 DLL C:\KSAGENT\ksnetcomm.dll 의 KSCATApproval (에이전트와 단말까지 대신한다).
- * 단말에 꽂힌 카드는 환경 변수 KSNET_CARD(카드번호)이고, 없으면 카드가 없는 단말처럼 답한다.
- * 요청 전문을 읽어 응답 전문의 고정 위치(상태 40, 응답코드 41, 승인일 49, 카드명 62, 메시지 78, 승인번호 94,
- * VAN 거래번호 106, 마스킹 카드번호 336; 카드 확인 S4 는 11)에 답을 쓰고 응답 길이를 돌려준다.
- *  - S4 (카드 삽입 확인): 카드가 있으면 "INS"
- *  - 0200 승인: 카드가 있으면 승인(O), 승인번호와 거래번호는 시각과 금액에서 만든다; 없으면 거절(X)
- *  - 0420 취소: 원거래 승인번호를 돌려준다; 노카드 취소(KSVTR)는 카드 없이 받은 거래번호로 취소한다 */
+/* Stand-in for KSCATApproval of the KSNET card terminal agent DLL C:\KSAGENT\ksnetcomm.dll (Windows-only); it plays the agent
+   and the terminal. The card in the terminal is the setting KSNET_CARD (card number, environment); without it the terminal has no card.
+   It reads the request telegram and writes the answer at the fixed places of the response telegram (status 40, response code 41,
+   approval date 49, card name 62, message 78, approval number 94, VAN transaction number 106, masked card number 336; 11 for the
+   S4 card check), returning the response length:
+    - S4 (card inserted?): "INS" with a card, "OUT" without
+    - 0200 approval: approved (O) with a card, approval and transaction numbers made from the time and the amount; refused (X) without
+    - 0420 cancel: answers the original approval number; a no-card cancel (KSVTR) cancels by the transaction number it is given */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -28,7 +29,7 @@ int KSCATApproval(unsigned char *res, const char *ip, int port, const char *req,
     }
 
     const char *fs = memchr(req, 28, len);
-    if (len < 14 || !fs || fs - req < 150 || fs + 99 > req + len) return -1; /* 전문 오류 */
+    if (len < 14 || !fs || fs - req < 150 || fs + 99 > req + len) return -1; /* bad telegram */
     int cancel = strncmp(req + 9, "0420", 4) == 0;
     int noCard = cancel && strncmp(fs - 37, "KSVTR", 5) == 0;
     long total = strtol((snprintf(buf, 13, "%.12s", fs + 3), buf), NULL, 10);
