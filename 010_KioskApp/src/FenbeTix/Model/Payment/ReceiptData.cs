@@ -1,3 +1,5 @@
+using System;
+
 namespace FenbeTix.Model.Payment
 {
     public enum ReceiptType
@@ -5,10 +7,7 @@ namespace FenbeTix.Model.Payment
         Approval,
         Cancel
     }
-}
 
-namespace FenbeTix.Model.Payment
-{
     /// <summary>
     /// 카드 영수증 출력 데이터
     /// </summary>
@@ -22,8 +21,8 @@ namespace FenbeTix.Model.Payment
         public string Address { get; set; }
         public string CardName { get; set; }
         public string CardNum { get; set; }
-        public System.DateTime ApprovalDate { get; set; }
-        public System.DateTime CancelDate { get; set; }
+        public DateTime ApprovalDate { get; set; }
+        public DateTime CancelDate { get; set; }
         public string Installment { get; set; }
         public string ApprovalNum { get; set; }
         public long TotalAmount { get; set; }
