@@ -10,14 +10,12 @@ namespace ValdaLin
     /// <summary>
     /// 병원 공지 쓰기 (Data 가 null) / 고치기·지우기 (쓸 때 넣은 비밀번호가 있으면 그것을 넣어야 한다)
     /// </summary>
-    public class BoardDlg : Form
+    public class BoardDlg : UBDialog
     {
         public AlromexNoticeModel Model { get; set; }
         public ExpressData CommonData { get; set; }
         public AlromexNoticeData Data { get; set; }
 
-        protected List<UBControl> m_controls = new List<UBControl>();
-        protected UBCursor m_cursor = new UBCursor();
         protected UBSysButton m_btnClose = new UBSysButton();
         protected UBButton m_btnSave = new UBButton();
         protected UBButton m_btnDelete = new UBButton();
@@ -30,14 +28,9 @@ namespace ValdaLin
 
         public BoardDlg()
         {
-            this.m_cursor.Wnd = this;
             this.Text = "병원공지";
-            this.FormBorderStyle = FormBorderStyle.None;
             this.StartPosition = FormStartPosition.CenterParent;
             this.ShowInTaskbar = false;
-            this.BackColor = UBControl.windowBackColor;
-            this.DoubleBuffered = true;
-            this.Font = new Font("맑은 고딕", 9F);
             this.ClientSize = new Size(434, 540);
 
             this.cmbTarget.DrawMode = DrawMode.OwnerDrawVariable;
@@ -66,12 +59,6 @@ namespace ValdaLin
             this.m_btnDelete.Caption = "삭제";
             this.AddControl(this.m_btnClose);
             this.AddControl(this.m_btnSave);
-        }
-
-        protected void AddControl(UBControl ctrl)
-        {
-            ctrl.Cursor = this.m_cursor;
-            this.m_controls.Add(ctrl);
         }
 
         protected override void OnShown(EventArgs e)
@@ -161,90 +148,34 @@ namespace ValdaLin
             }
         }
 
-        protected override bool ProcessDialogKey(Keys keyData)
+        protected override void ButtonClick(UBControl ctrl)
         {
-            if (keyData == Keys.Escape)
+            switch (ctrl.ID)
             {
-                this.DialogResult = DialogResult.Cancel;
-                return true;
+                case 6:
+                    Save();
+                    break;
+                case 7:
+                    Delete();
+                    break;
+                default:
+                    base.ButtonClick(ctrl);
+                    break;
             }
-            return base.ProcessDialogKey(keyData);
-        }
-
-        protected override void OnMouseDown(MouseEventArgs e)
-        {
-            this.m_cursor.DownControl = null;
-            if (e.Button == MouseButtons.Left)
-            {
-                for (int i = 0; i < this.m_controls.Count; i++)
-                    this.m_controls[i].LButtonDown(e.X, e.Y, this.m_cursor);
-            }
-        }
-
-        protected override void OnMouseMove(MouseEventArgs e)
-        {
-            bool over = this.m_cursor.OverControl != null;
-            this.m_cursor.OverControl = null;
-            for (int i = 0; i < this.m_controls.Count; i++)
-                this.m_controls[i].MouseMove(e.X, e.Y, this.m_cursor);
-            if (over && this.m_cursor.OverControl == null)
-                this.Refresh();
-        }
-
-        protected override void OnMouseUp(MouseEventArgs e)
-        {
-            if (e.Button == MouseButtons.Left)
-            {
-                for (int i = 0; i < this.m_controls.Count; i++)
-                {
-                    if (this.m_controls[i].LButtonUp(e.X, e.Y, this.m_cursor))
-                    {
-                        switch (this.m_controls[i].ID)
-                        {
-                            case 6:
-                                Save();
-                                return;
-                            case 7:
-                                Delete();
-                                return;
-                            default:
-                                this.DialogResult = (DialogResult)m_controls[i].ID;
-                                return;
-                        }
-                    }
-                }
-            }
-            this.m_cursor.DownControl = null;
-            this.Refresh();
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Graphics g = e.Graphics;
-            g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            SolidBrush brush = new SolidBrush(Color.FromArgb(39, 45, 82));
-            SolidBrush brush2 = new SolidBrush(Color.FromArgb(255, 255, 255));
-            SolidBrush brush3 = new SolidBrush(UBControl.controlTextColor);
+            base.OnPaint(e);
+            SolidBrush brush = new SolidBrush(UBControl.controlTextColor);
             Font font = new Font("맑은 고딕", 9.0f, FontStyle.Bold);
-            StringFormat format = new StringFormat { LineAlignment = StringAlignment.Center };
-            g.FillRectangle(brush, 0, 0, this.Width, 28);
-            g.DrawString(this.Text, this.Font, brush2, new RectangleF(10, 0, this.Width - 40, 28), format);
-            g.DrawString("공지대상", font, brush3, new PointF(20f, 48f));
-            g.DrawString("제목", font, brush3, new PointF(20f, 116f));
-            g.DrawString("색상", font, brush3, new PointF(20f, 184f));
-            g.DrawString("내용", font, brush3, new PointF(20f, 268f));
-            g.DrawString("비밀번호", font, brush3, new PointF(20f, 416f));
-            for (int i = 0; i < this.m_controls.Count; i++)
-                this.m_controls[i].Render(g, 0f, 0f, this.m_cursor);
-
-            Pen pen = new Pen(UBControl.windowBorderColor);
-            g.DrawRectangle(pen, 0, 0, this.Width - 1, this.Height - 1);
-            pen.Dispose();
+            e.Graphics.DrawString("공지대상", font, brush, new PointF(20f, 48f));
+            e.Graphics.DrawString("제목", font, brush, new PointF(20f, 116f));
+            e.Graphics.DrawString("색상", font, brush, new PointF(20f, 184f));
+            e.Graphics.DrawString("내용", font, brush, new PointF(20f, 268f));
+            e.Graphics.DrawString("비밀번호", font, brush, new PointF(20f, 416f));
             brush.Dispose();
-            brush2.Dispose();
-            brush3.Dispose();
             font.Dispose();
-            format.Dispose();
         }
     }
 }
