@@ -1,5 +1,4 @@
-using System.IO;
-using System.Linq;
+using LanmeVia.Util;
 
 namespace ValdaLin
 {
@@ -8,11 +7,9 @@ namespace ValdaLin
     /// </summary>
     public class UBYsrFolder
     {
-        private static readonly string[] YsrPaths = new[] { @"D:\YSR2000", @"C:\YSR2000", @"E:\YSR2000", @"F:\YSR2000" };
-
         public static string GetFolder()
         {
-            return YsrPaths.FirstOrDefault(Directory.Exists) ?? string.Empty;
+            return PathUtil.GetYsrPath();
         }
 
         /// <summary>
