@@ -12,7 +12,7 @@ using ValdaLin.Control;
 using Xunit;
 using ZalrarenServer;
 
-// 메인 창에서 닿는 나머지 화면 (issue 13): 공지 쓰기, 진료 일정, 업체 게시판, 배너, 바로가기, 설정, 이전, 시스템 정보.
+// 메인 창에서 닿는 나머지 화면: 공지 쓰기, 진료 일정, 업체 게시판, 배너, 바로가기, 설정, 이전, 시스템 정보.
 // 좌표는 기본화면 (1100x700) 의 클라이언트 좌표.
 public partial class ValdaLinTests
 {

@@ -137,12 +137,6 @@ namespace ValdaLin
                 case UBCmd.IDRefreshLayout:
                     this.m_render.SetBounds(0, 0, this.ClientSize.Width, this.ClientSize.Height);
                     break;
-                case UBCmd.IDLoading:
-                    this.Cursor = Cursors.WaitCursor;
-                    break;
-                case UBCmd.IDLoaded:
-                    this.Cursor = Cursors.Default;
-                    break;
                 default:
                     this.Refresh();
                     break;
