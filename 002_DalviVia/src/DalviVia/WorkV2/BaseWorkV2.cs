@@ -17,10 +17,6 @@ namespace DalviVia.WorkV2
         // 처리결과 응답여부
         protected bool _needResponse;
 
-        public BaseWorkV2()
-        {
-        }
-
         public void SetClientSocket(Socket clientSocket)
         {
             _clientSocket = clientSocket;
@@ -31,17 +27,44 @@ namespace DalviVia.WorkV2
         public abstract void ParseRequestData(string requestData);
 
         public abstract bool SendResponse();
+    }
+
+    /// <summary>
+    /// 요청을 TRequest 로 파싱하고 TResponse 를 JSON 으로 응답하는 일감
+    /// </summary>
+    public abstract class BaseWorkV2<TRequest, TResponse> : BaseWorkV2
+        where TResponse : new()
+    {
+        // 요청
+        protected TRequest _request;
+        // 응답
+        protected readonly TResponse _response = new TResponse();
+
+        public BaseWorkV2()
+        {
+            _needResponse = true;
+        }
 
         /// <summary>
-        /// 응답 객체를 JSON 으로 보냅니다.
+        /// 요청 데이터를 파싱합니다.
         /// </summary>
-        protected bool SendResponse(object response)
+        /// <param name="requestData">json형식의 request data</param>
+        public override void ParseRequestData(string requestData)
         {
-            var responseData = JsonConvert.SerializeObject(response);
+            _request = JsonConvert.DeserializeObject<TRequest>(requestData);
+        }
+
+        /// <summary>
+        /// 응답을 보냅니다.
+        /// </summary>
+        public override bool SendResponse()
+        {
+            var responseData = JsonConvert.SerializeObject(_response);
             LogService.Instance.WriteLog("Response Data : " + Environment.NewLine + responseData);
             try
             {
                 _clientSocket.Send(Encoding.Default.GetBytes(responseData));
+                LogService.Instance.WriteLog("Send Response to Client : Success");
                 return true;
             }
             catch (Exception ex)

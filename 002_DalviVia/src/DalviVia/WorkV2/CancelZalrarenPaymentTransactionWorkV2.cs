@@ -3,7 +3,6 @@ using DalviVia.WebService.Request;
 using DalviVia.WebService.Response;
 using DalviVia.WorkV2.Request;
 using DalviVia.WorkV2.Response;
-using Newtonsoft.Json;
 using System;
 
 namespace DalviVia.WorkV2
@@ -11,27 +10,8 @@ namespace DalviVia.WorkV2
     /// <summary>
     /// 결제정보 결제취소를 요청합니다.
     /// </summary>
-    public class CancelZalrarenPaymentTransactionWorkV2 : BaseWorkV2
+    public class CancelZalrarenPaymentTransactionWorkV2 : BaseWorkV2<CancelZalrarenPaymentTransactionRequest, CancelZalrarenPaymentTransactionResponse>
     {
-        private CancelZalrarenPaymentTransactionRequest _request;
-        private readonly CancelZalrarenPaymentTransactionResponse _response = new CancelZalrarenPaymentTransactionResponse();
-
-        public CancelZalrarenPaymentTransactionWorkV2()
-            : base()
-        {
-            _needResponse = true;
-        }
-
-        public override void ParseRequestData(string requestData)
-        {
-            _request = JsonConvert.DeserializeObject<CancelZalrarenPaymentTransactionRequest>(requestData);
-        }
-
-        public override bool SendResponse()
-        {
-            return SendResponse(_response);
-        }
-
         public override void Execute()
         {
             try

@@ -3,7 +3,6 @@ using DalviVia.WebService;
 using DalviVia.WebService.Request;
 using DalviVia.WorkV2.Request;
 using DalviVia.WorkV2.Response;
-using Newtonsoft.Json;
 using System;
 
 namespace DalviVia.WorkV2
@@ -11,20 +10,12 @@ namespace DalviVia.WorkV2
     /// <summary>
     /// 접수 처리 상태를 변경합니다.
     /// </summary>
-    public class ChangeZalrarenReceiptStatusWorkV2 : BaseWorkV2
+    public class ChangeZalrarenReceiptStatusWorkV2 : BaseWorkV2<ChangeZalrarenReceiptStatusRequest, ChangeZalrarenReceiptStatusResponse>
     {
-        private ChangeZalrarenReceiptStatusRequest _request;
-        private readonly ChangeZalrarenReceiptStatusResponse _response = new ChangeZalrarenReceiptStatusResponse();
-
         public override void ParseRequestData(string requestData)
         {
-            _request = JsonConvert.DeserializeObject<ChangeZalrarenReceiptStatusRequest>(requestData);
+            base.ParseRequestData(requestData);
             _needResponse = _request.NeedResponse;
-        }
-
-        public override bool SendResponse()
-        {
-            return SendResponse(_response);
         }
 
         public override void Execute()

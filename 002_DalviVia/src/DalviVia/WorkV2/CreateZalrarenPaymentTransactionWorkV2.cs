@@ -6,7 +6,6 @@ using DalviVia.WebService;
 using DalviVia.WebService.Request;
 using DalviVia.WebService.Response;
 using DalviVia.WorkV2.Request;
-using Newtonsoft.Json;
 using System;
 
 namespace DalviVia.WorkV2
@@ -14,27 +13,8 @@ namespace DalviVia.WorkV2
     /// <summary>
     /// 결제정보를 생성합니다. (거래 생성 후 카드결제내역 저장)
     /// </summary>
-    public class CreateZalrarenPaymentTransactionWorkV2 : BaseWorkV2
+    public class CreateZalrarenPaymentTransactionWorkV2 : BaseWorkV2<CreateZalrarenPaymentTransactionRequest, CreateZalrarenPaymentTransactionResponse>
     {
-        private CreateZalrarenPaymentTransactionRequest _request;
-        private readonly CreateZalrarenPaymentTransactionResponse _response = new CreateZalrarenPaymentTransactionResponse();
-
-        public CreateZalrarenPaymentTransactionWorkV2()
-            : base()
-        {
-            _needResponse = true;
-        }
-
-        public override void ParseRequestData(string requestData)
-        {
-            _request = JsonConvert.DeserializeObject<CreateZalrarenPaymentTransactionRequest>(requestData);
-        }
-
-        public override bool SendResponse()
-        {
-            return SendResponse(_response);
-        }
-
         public override void Execute()
         {
             try

@@ -5,7 +5,6 @@ using DalviVia.WebService.Request;
 using DalviVia.WebService.Response;
 using DalviVia.WorkV2.Request;
 using DalviVia.WorkV2.Response;
-using Newtonsoft.Json;
 using System;
 using System.Linq;
 
@@ -14,27 +13,8 @@ namespace DalviVia.WorkV2
     /// <summary>
     /// 또박또박 결제 플랜을 조회합니다.
     /// </summary>
-    public class GetZalrarenPaymentPlanWorkV2 : BaseWorkV2
+    public class GetZalrarenPaymentPlanWorkV2 : BaseWorkV2<GetZalrarenPaymentPlanRequest, GetZalrarenPaymentPlanResponse>
     {
-        private GetZalrarenPaymentPlanRequest _request;
-        private readonly GetZalrarenPaymentPlanResponse _response = new GetZalrarenPaymentPlanResponse();
-
-        public GetZalrarenPaymentPlanWorkV2()
-            : base()
-        {
-            _needResponse = true;
-        }
-
-        public override void ParseRequestData(string requestData)
-        {
-            _request = JsonConvert.DeserializeObject<GetZalrarenPaymentPlanRequest>(requestData);
-        }
-
-        public override bool SendResponse()
-        {
-            return SendResponse(_response);
-        }
-
         public override void Execute()
         {
             try
