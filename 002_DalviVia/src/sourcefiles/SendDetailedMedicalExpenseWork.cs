@@ -7,7 +7,7 @@ using DalviVia.Consts;
 using DalviVia.Dao;
 using DalviVia.Dao.Model;
 using Zalraren.EMR.DataService;
-using CydeDex.Factory; using NorveTix.DataBase;
+using CydeDex.Factory;
 using DalviVia.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -7,7 +7,7 @@ using DalviVia.Consts;
 using DalviVia.Dao;
 using DalviVia.Dao.Model;
 using Zalraren.EMR.DataService;
-using CydeDex.Factory; using NorveTix.DataBase;
+using CydeDex.Factory;
 using DalviVia.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -105,8 +105,14 @@ namespace DalviVia.Work
 
                 String msg = JsonConvert.SerializeObject(ddocDataObj);
                 // 영수증은 메타데이터가 있어야 올라간다 (PaymentReceiptUpload): 없으면 만들고, 있으면 영수증 건수를 고친다
-                try { api.SetMetadata(ddocDataObj.Charge.Patient, false, 1, 0, 0); }
-                catch (Zalraren.EMR.DataService.Error.DuplicateMetadataException) { api.ChangeMetadata(feeCount: 1); }
+                try
+                {
+                    api.SetMetadata(ddocDataObj.Charge.Patient, false, 1, 0, 0);
+                }
+                catch (Zalraren.EMR.DataService.Error.DuplicateMetadataException)
+                {
+                    api.ChangeMetadata(feeCount: 1);
+                }
                 String Res_document_id = api.PaymentReceiptUpload(imagePath, 
                                                                 ddocDataObj,
                                                                 false);

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text;
 using DalviVia.Dao;
 using DalviVia.Dao.Model;
-using CydeDex.Factory; using NorveTix.DataBase;
+using CydeDex.Factory;
 using DalviVia.Utils;
 using DalviVia.Work.Base;
 using Zalraren.EMR.DataService;

@@ -1,5 +1,5 @@
 using DalviVia.Dao.Model;
-using CydeDex.Factory; using NorveTix.DataBase;
+using CydeDex.Factory;
 using DalviVia.Utils;
 using System.Collections.Generic;
 

@@ -1,5 +1,6 @@
 using DalviVia.Dao.Model;
-using CydeDex.Factory; using NorveTix.DataBase;
+using CydeDex.Factory;
+using NorveTix.DataBase;
 using DalviVia.Utils;
 using System.Linq;
 using Dapper;

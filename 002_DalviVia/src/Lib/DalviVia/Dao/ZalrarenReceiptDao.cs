@@ -1,5 +1,5 @@
 using DalviVia.Dao.Model;
-using CydeDex.Factory; using NorveTix.DataBase;
+using CydeDex.Factory;
 using DalviVia.Utils;
 using Dapper;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using CydeDex.Factory; using NorveTix.DataBase;
+using CydeDex.Factory;
 using System.Collections.Generic;
 using Dapper;
 using DalviVia.Dao.Model;
