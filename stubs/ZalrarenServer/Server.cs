@@ -52,7 +52,7 @@ namespace ZalrarenServer
         public readonly ConcurrentDictionary<string, JObject> Store = new ConcurrentDictionary<string, JObject>();
         private readonly List<Tuple<string, Regex, Func<Call, JToken>>> routes = new List<Tuple<string, Regex, Func<Call, JToken>>>();
         private readonly HttpListener listener = new HttpListener();
-        private int lastId;
+        private long lastId = DateTime.UtcNow.Ticks;   // 새 id 는 시작 시각부터 세어 다시 띄워도 겹치지 않는다 (같은 DB 의 CARDPAYMENT.PaymentId)
 
         public Server(int port)
         {
