@@ -36,62 +36,28 @@
    - HasTaxableItem(hospital, cno, wno, date) -> 1 when the bill has a taxable part.
    - PrintPrescription(cno, wno, date, pc, doctor, printer...) prints when the visit exists (JSO), PrintReceiptPayment
      when its bill has been received; the output says where, or why not. */
-#include <dlfcn.h>
-#include <stdio.h>
-#include <stdlib.h>
-#include <string.h>
 #include <time.h>
+#include "EmrDatabase.h"
 
 #define KEY "digest('Alromex.UbCrypto.Key', 'sha256'), decode(md5('Alromex.UbCrypto.IV'), 'hex'), 'aes-cbc/pad:pkcs'"
 #define ENC(x) "encode(encrypt_iv(convert_to(" x ", 'UTF8'), " KEY "), 'base64')"
 #define DEC(x) "convert_from(decrypt_iv(decode(" x ", 'base64'), " KEY "), 'UTF8')"
 #define OUT_SIZE 1024
 
-static void *lib, *conn;
-static void *(*pq_connectdb)(const char *);
-static int (*pq_status)(const void *);
-static void *(*pq_execParams)(void *, const char *, int, const void *, const char *const *, const int *, const int *, int);
-static int (*pq_resultStatus)(const void *);
-static int (*pq_ntuples)(const void *);
-static char *(*pq_getvalue)(const void *, int, int);
-static char *(*pq_cmdTuples)(void *);
-static void (*pq_clear)(void *);
-static void (*pq_finish)(void *);
+static void *conn;
 static char today[11], nowtime[9];
 static int year;
 
 /* opens the EMR database for one call; also sets today's date and time */
 static int open_db(void)
 {
-    static const char *dirs[] = { "D:\\YSR2000", "C:\\YSR2000", "E:\\YSR2000", "F:\\YSR2000" };
-    const char *u = getenv("YSR_DB_USER"), *p = getenv("YSR_DB_PASSWORD");
-    char path[64], line[256], host[128] = "127.0.0.1", port[16] = "5432", info[512];
     time_t t = time(NULL);
     struct tm *tm = localtime(&t);
-    FILE *f = NULL;
-    int i;
     strftime(today, sizeof today, "%Y-%m-%d", tm);
     strftime(nowtime, sizeof nowtime, "%H:%M:%S", tm);
     year = tm->tm_year + 1900;
-    for (i = 0; i < 4 && !f; i++) { snprintf(path, sizeof path, "%s/DBServer.ini", dirs[i]); f = fopen(path, "r"); }
-    while (f && fgets(line, sizeof line, f)) {
-        line[strcspn(line, "\r\n")] = 0;
-        if (strncmp(line, "PGHostIpAddress=", 16) == 0) snprintf(host, sizeof host, "%s", line + 16);
-        if (strncmp(line, "PGPort=", 7) == 0) snprintf(port, sizeof port, "%s", line + 7);
-    }
-    if (f) fclose(f);
-    if (!u || !p || (!lib && !(lib = dlopen("libpq.so.5", RTLD_NOW))))
-        return 0;
-    pq_connectdb = dlsym(lib, "PQconnectdb"); pq_status = dlsym(lib, "PQstatus");
-    pq_execParams = dlsym(lib, "PQexecParams"); pq_resultStatus = dlsym(lib, "PQresultStatus");
-    pq_ntuples = dlsym(lib, "PQntuples"); pq_getvalue = dlsym(lib, "PQgetvalue");
-    pq_cmdTuples = dlsym(lib, "PQcmdTuples"); pq_clear = dlsym(lib, "PQclear"); pq_finish = dlsym(lib, "PQfinish");
-    snprintf(info, sizeof info, "host=%s port=%s dbname=ysr2000 user=%s password=%s client_encoding=UTF8", host, port, u, p);
-    conn = pq_connectdb(info);
-    if (pq_status(conn) == 0) return 1;
-    pq_finish(conn);
-    conn = NULL;
-    return 0;
+    conn = emr_connect();
+    return conn != NULL;
 }
 
 static void close_db(void)

@@ -5,13 +5,13 @@
    files in <ALROMEX2000>\Temp (the first of D:\ALROMEX2000, C:\, E:, F: that exists, as DalviVia's PathUtil finds it; else .\Temp):
    <kind>_<chart>_<wno>_<date> .png (a blank page), .pdf (one blank page), .json (the data the 016 models read, built by the
    database from the visit's rows) and, for the pharmacy, _QR.bmp. The data JSON depends only on the rows, so it changes when they do. */
-#include <dlfcn.h>
 #include <stdarg.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <sys/stat.h>
+#include "EmrDatabase.h"
 
 #define OUT_CHARS 4096   /* the callers' StringBuilder capacity */
 
@@ -78,33 +78,13 @@ static const char *install(const char *name)
 /* the first value of the first row of sql run with text parameters (malloc'd), NULL when there is none or no database */
 static char *query(const char *sql, int n, const char *const *params)
 {
-    static void *lib;
-    static void *(*connectdb)(const char *), *(*execParams)(void *, const char *, int, const void *, const char *const *, const int *, const int *, int);
-    static int (*status)(const void *), (*ntuples)(const void *);
-    static char *(*getvalue)(const void *, int, int);
-    static void (*clear)(void *), (*finish)(void *);
-    const char *ysr = install("YSR2000"), *user = getenv("YSR_DB_USER"), *password = getenv("YSR_DB_PASSWORD");
-    char path[80], line[256], host[128] = "127.0.0.1", port[16] = "5432", info[512], *value = NULL;
-    void *conn, *r;
-    FILE *f;
-    snprintf(path, sizeof path, "%s/DBServer.ini", ysr ? ysr : ".");
-    for (f = fopen(path, "r"); f && fgets(line, sizeof line, f); ) {
-        line[strcspn(line, "\r\n")] = 0;
-        if (!strncmp(line, "PGHostIpAddress=", 16)) snprintf(host, sizeof host, "%s", line + 16);
-        if (!strncmp(line, "PGPort=", 7)) snprintf(port, sizeof port, "%s", line + 7);
-    }
-    if (f) fclose(f);
-    if (!user || !password || (!lib && !(lib = dlopen("libpq.so.5", RTLD_NOW)))) return NULL;
-    connectdb = dlsym(lib, "PQconnectdb"); execParams = dlsym(lib, "PQexecParams"); status = dlsym(lib, "PQstatus");
-    ntuples = dlsym(lib, "PQntuples"); getvalue = dlsym(lib, "PQgetvalue"); clear = dlsym(lib, "PQclear"); finish = dlsym(lib, "PQfinish");
-    snprintf(info, sizeof info, "host=%s port=%s dbname=ysr2000 user=%s password=%s client_encoding=UTF8", host, port, user, password);
-    conn = connectdb(info);
-    if (status(conn) == 0) {
-        r = execParams(conn, sql, n, NULL, params, NULL, NULL, 0);
-        if (ntuples(r) > 0) value = strdup(getvalue(r, 0, 0));
-        clear(r);
-    }
-    finish(conn);
+    void *conn = emr_connect(), *r;
+    char *value = NULL;
+    if (!conn) return NULL;
+    r = pq_execParams(conn, sql, n, NULL, params, NULL, NULL, 0);
+    if (pq_ntuples(r) > 0) value = strdup(pq_getvalue(r, 0, 0));
+    pq_clear(r);
+    pq_finish(conn);
     return value;
 }
 

@@ -1,5 +1,5 @@
 /* Stand-in for the vendor's UBInterface.dll (Windows-only): the EMR's sign-in check.
-   COpenUBInterface opens the EMR database (PostgreSQL ysr2000 on PGHOST or 127.0.0.1, login from
+   COpenUBInterface opens the EMR database (EmrDatabase.h: PostgreSQL ysr2000 of DBServer.ini, login from
    YSR_DB_USER / YSR_DB_PASSWORD as the YSRSConst stand-in hands out), through libpq loaded at run time.
    CUBInterfaceRequest answers from its input (fields ending in \x08) and the user's USERINFO row:
      kind 0 (login) [id, password, ..]: 1 when the password is the user's PASSWORD (2 when PWDINVALID
@@ -8,34 +8,14 @@
        nothing can be typed, so the password stays and only its date is renewed (PWDSETDATE today,
        PWDINVALID 0). 1 when the user exists, 0 otherwise.
    Other kinds answer 0. */
-#include <dlfcn.h>
-#include <stdio.h>
-#include <stdlib.h>
-#include <string.h>
+#include "EmrDatabase.h"
 
-static void *lib, *conn;
-static void *(*pq_connectdb)(const char *);
-static int (*pq_status)(const void *);
-static void *(*pq_execParams)(void *, const char *, int, const void *, const char *const *, const int *, const int *, int);
-static int (*pq_ntuples)(const void *);
-static char *(*pq_getvalue)(const void *, int, int);
-static char *(*pq_cmdTuples)(void *);
-static void (*pq_clear)(void *);
-static void (*pq_finish)(void *);
+static void *conn;
 
 int COpenUBInterface(char *serviceNumber, char *companyCode, char *softwareCode, char *dbConnectionInfo, char *keyValue)
 {
-    const char *u = getenv("YSR_DB_USER"), *p = getenv("YSR_DB_PASSWORD"), *h = getenv("PGHOST");
-    char info[512];
-    if (!u || !p || (!lib && !(lib = dlopen("libpq.so.5", RTLD_NOW))))
+    if (!(conn = emr_connect()))
         return 0;
-    pq_connectdb = dlsym(lib, "PQconnectdb"); pq_status = dlsym(lib, "PQstatus");
-    pq_execParams = dlsym(lib, "PQexecParams"); pq_ntuples = dlsym(lib, "PQntuples");
-    pq_getvalue = dlsym(lib, "PQgetvalue"); pq_cmdTuples = dlsym(lib, "PQcmdTuples");
-    pq_clear = dlsym(lib, "PQclear"); pq_finish = dlsym(lib, "PQfinish");
-    snprintf(info, sizeof info, "host=%s dbname=ysr2000 user=%s password=%s", h ? h : "127.0.0.1", u, p);
-    conn = pq_connectdb(info);
-    if (pq_status(conn) != 0) { pq_finish(conn); conn = NULL; return 0; }
     strcpy(keyValue, "1");
     return 1;
 }
