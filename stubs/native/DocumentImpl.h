@@ -1,7 +1,7 @@
 /* Shared part of the stand-ins for the vendor's document renderers MedicalReceiptImpl.dll, DetailedMedicalExpenseImpl.dll and
    PrescriptionImpl.dll (Windows-only; 002 DalviVia calls them through Utils/<Name>ImplMethods.cs: stdcall, UTF-16 strings, JSON out).
    Like the real ones they read the visit from the EMR database, PostgreSQL ysr2000 (host and port from DBServer.ini of the install
-   folder D:\YSR2000, C:\YSR2000, E:, F:, login from YSR_DB_USER / YSR_DB_PASSWORD, libpq loaded at run time), and leave their
+   folder, login from YSR_DB_USER / YSR_DB_PASSWORD, libpq loaded at run time), and leave their
    files in <ALROMEX2000>\Temp (the first of D:\ALROMEX2000, C:\, E:, F: that exists, as DalviVia's PathUtil finds it; else .\Temp):
    <kind>_<chart>_<wno>_<date> .png (a blank page), .pdf (one blank page), .json (the data the 016 models read, built by the
    database from the visit's rows) and, for the pharmacy, _QR.bmp. The data JSON depends only on the rows, so it changes when they do. */
@@ -10,7 +10,6 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
-#include <sys/stat.h>
 #include "EmrDatabase.h"
 
 #define OUT_CHARS 4096   /* the callers' StringBuilder capacity */
@@ -60,19 +59,6 @@ static int answer(uint16_t *output, int ok, const char *fmt, ...)
     }
     *output = 0;
     return ok;
-}
-
-/* D:\<name>, C:\<name>, E:\<name>, F:\<name>: the first that exists (relative to the working folder, as the C# code finds it) */
-static const char *install(const char *name)
-{
-    static char dir[64];
-    struct stat st;
-    const char *d;
-    for (d = "DCEF"; *d; d++) {
-        snprintf(dir, sizeof dir, "%c:\\%s", *d, name);
-        if (stat(dir, &st) == 0) return dir;
-    }
-    return NULL;
 }
 
 /* the first value of the first row of sql run with text parameters (malloc'd), NULL when there is none or no database */

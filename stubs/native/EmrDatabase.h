@@ -1,11 +1,11 @@
 /* Shared by the native stand-ins that reach the EMR database (AlromexMobileSelfCounter, UBInterface, the document
    renderers): libpq (libpq.so.5) loaded at run time, and a connection to PostgreSQL ysr2000 found as the C# code finds it:
-   DBServer.ini (PGHostIpAddress, PGPort) of the install folder, the first of D:\YSR2000, C:\YSR2000, E:\YSR2000,
-   F:\YSR2000 that holds one (relative to the working folder), login from YSR_DB_USER / YSR_DB_PASSWORD. */
+   DBServer.ini (PGHostIpAddress, PGPort) of the install folder (install("YSR2000")), login from YSR_DB_USER / YSR_DB_PASSWORD. */
 #include <dlfcn.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/stat.h>
 
 static void *(*pq_connectdb)(const char *);
 static int (*pq_status)(const void *);
@@ -17,17 +17,29 @@ static char *(*pq_cmdTuples)(void *);
 static void (*pq_clear)(void *);
 static void (*pq_finish)(void *);
 
+/* D:\<name>, C:\<name>, E:\<name>, F:\<name>: the first that exists (relative to the working folder, as the C# code finds it) */
+static const char *install(const char *name)
+{
+    static char dir[64];
+    struct stat st;
+    const char *d;
+    for (d = "DCEF"; *d; d++) {
+        snprintf(dir, sizeof dir, "%c:\\%s", *d, name);
+        if (stat(dir, &st) == 0) return dir;
+    }
+    return NULL;
+}
+
 /* a new connection to the EMR database, or NULL (no login, no libpq, or the database can't be reached) */
 static void *emr_connect(void)
 {
     static void *lib;
-    static const char *dirs[] = { "D:\\YSR2000", "C:\\YSR2000", "E:\\YSR2000", "F:\\YSR2000" };
     const char *u = getenv("YSR_DB_USER"), *p = getenv("YSR_DB_PASSWORD");
+    const char *dir = install("YSR2000");
     char path[64], line[256], host[128] = "127.0.0.1", port[16] = "5432", info[512];
     FILE *f = NULL;
     void *conn;
-    int i;
-    for (i = 0; i < 4 && !f; i++) { snprintf(path, sizeof path, "%s/DBServer.ini", dirs[i]); f = fopen(path, "r"); }
+    if (dir) { snprintf(path, sizeof path, "%s/DBServer.ini", dir); f = fopen(path, "r"); }
     while (f && fgets(line, sizeof line, f)) {
         line[strcspn(line, "\r\n")] = 0;
         if (strncmp(line, "PGHostIpAddress=", 16) == 0) snprintf(host, sizeof host, "%s", line + 16);

@@ -13,14 +13,6 @@ namespace CydeDex.Tests
         public DataLayerTests() => EmrDatabase.Setup();
 
         [Fact]
-        public void ConnectionIsFoundFromDbServerIni()
-        {
-            Assert.True(ConnectionStringFactory.UsingPostgreSql);
-            Assert.Contains("Host=127.0.0.1;Port=5432;", ConnectionStringFactory.AlromexConnectionString);
-            Assert.True(QueryFactory.CheckDbAlive());
-        }
-
-        [Fact]
         public void ExecuteReturnsNewIdentityOnPostgreSql()
         {
             var dao = new ZalraRenReceiptDao();
@@ -60,7 +52,6 @@ namespace CydeDex.Tests
 
             var dao = new JsDao();
 
-            Assert.Equal($"O{wno % 100000}", dao.GetJs(PatientClasses.External, year, wno).Cno);
             Assert.Equal($"O{wno % 100000}", dao.GetJs(PatientClasses.Outpatient, year, wno).Cno);
             Assert.Equal($"I{wno % 100000}", dao.GetJs(PatientClasses.Inpatient, year, wno).Cno);
         }

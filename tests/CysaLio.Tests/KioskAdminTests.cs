@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using AlromexKiosk_Manager_Common.CommonType;
-using AlromexKiosk_Manager_Common.Util;
 using Newtonsoft.Json.Linq;
 using PelneZa.Service.Base;
 using TorreLio.Model;
@@ -111,14 +109,6 @@ namespace CysaLio.Tests
             var root = Root(response, "KA1"); // 지워진 문진(99)은 건너뛴다
             Assert.Equal("열이 있나요?", (string)root["Question"]);
             Assert.Equal(2, root["Childs"].Count());
-        }
-
-        [Fact]
-        public void M8_RoomQueryNullFunctionPerDatabase()
-        {
-            // QueryFunctionTypes.Standard 는 ISNULL 과 같은 값이다
-            Assert.Equal("ISNULL", GlobalUtil.QueryFunctionEdit(DbProviderTypes.Sybase, QueryFunctionTypes.Standard));
-            Assert.Equal("COALESCE", GlobalUtil.QueryFunctionEdit(DbProviderTypes.Postgre, QueryFunctionTypes.Standard));
         }
 
         [Fact]

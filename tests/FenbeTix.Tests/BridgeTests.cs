@@ -66,9 +66,17 @@ namespace FenbeTix.Tests
         [Fact]
         public void A6_GuideAccessibilityAndTonerSheetsPrintOnTheDefaultPrinter()
         {
+            // 끝난 인쇄 작업 수 (CUPS), 기본 프린터 CUPS-PDF 는 ~/PDF 에 쓴다
+            Func<int> printed = () => Process.Start(new ProcessStartInfo("lpstat", "-W completed -o") { UseShellExecute = false, RedirectStandardOutput = true })
+                .StandardOutput.ReadToEnd().Split('\n').Count(l => l != "");
+            int before = printed();
+            var start = DateTime.Now.AddSeconds(-1);
             Data("APP DeviceController PrintGuideDocument");
             Data("APP DeviceController PrintGuideDocumentForAccessibility");
             Data("APP DeviceController PrintTonerCheckDocument");
+            for (int i = 0; i < 50 && printed() < before + 3; i++) System.Threading.Thread.Sleep(200);
+            Assert.Equal(before + 3, printed());
+            Assert.Contains(Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF"), "*.pdf"), f => File.GetLastWriteTime(f) >= start);
         }
 
         [Fact]

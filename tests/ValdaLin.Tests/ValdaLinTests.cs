@@ -146,13 +146,14 @@ public partial class ValdaLinTests
         Assert.Equal("데이터베이스 연결에 실패하였습니다.", message);
     }
 
-    // 로그인 규칙: 없는 ID, 사용 중지, 틀린 비밀번호, 6개월 만료 (안내 후 UBInterface 로 갱신), 비밀번호 없는 사용자 (초기화)
+    // 로그인 규칙: 없는 ID, 사용 중지, 틀린 비밀번호, 6개월 만료 (안내 후 변경 요청), 비밀번호 없는 사용자 (변경 요청).
+    // 비밀번호를 바꿀 의사랑 창이 없어 변경 요청은 거절되고 로그인되지 않는다
     [Theory]
     [InlineData("nobody", "1234", false, "사용자ID를 잘못입력하셨습니다.")]
     [InlineData("stop", "1234", false, "사용 중지된 사용자ID입니다.")]
     [InlineData("doctor", "9999", false, null)]
-    [InlineData("old", "1234", true, "비밀번호 유효기간(6개월)이 만료되었습니다.\n비밀번호 재설정 화면으로 이동합니다.")]
-    [InlineData("newbie", "", true, null)]
+    [InlineData("old", "1234", false, "비밀번호 유효기간(6개월)이 만료되었습니다.\n비밀번호 재설정 화면으로 이동합니다.")]
+    [InlineData("newbie", "", false, null)]
     public void V2_LoginRules(string id, string password, bool loggedIn, string message)
     {
         Sql("UPDATE USERINFO SET PWDSETDATE = current_date - interval '7 months' WHERE USERID = 'old'");

@@ -23,12 +23,7 @@ namespace FenbeTix
         {
             obj = new AxSmtSndRcvVCAT();
             // VCAT 거래 완료: 기다리는 SmartroPaymentHelper 에 알린다
-            obj.OnTermComplete += (s, e) =>
-            {
-                if (SmartroPaymentHelper.smartroRcData != null)
-                    SmartroPaymentHelper.smartroRcData.Status = "O";
-                bEndApproval = true;
-            };
+            obj.OnTermComplete += (s, e) => bEndApproval = true;
 
             var web = new WebBrowser { ObjectForScripting = new KioskBridge() };
             Content = new Grid { Children = { new WindowsFormsHost { Child = obj, Width = 0, Height = 0 }, web } };

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Management;
 
@@ -14,17 +13,11 @@ namespace PrinterCheck.Models
         public string HostAddress { get; }
 
         public PrinterInfo(ManagementObject mo)
-            : this(Convert.ToString(mo.Properties["DeviceID"].Value), Convert.ToString(mo.Properties["PortName"].Value),
-                   query => new ManagementObjectSearcher(query).Get().Cast<ManagementBaseObject>().Select(port => Convert.ToString(port.Properties["HostAddress"].Value)))
         {
-        }
-
-        // query: WQL 을 받아 찾은 포트들의 HostAddress 를 돌려준다
-        public PrinterInfo(string deviceID, string portName, Func<string, IEnumerable<string>> query)
-        {
-            DeviceID = deviceID;
-            string escapedPortName = portName.Replace("\\", "\\\\").Replace("'", "\\'");
-            HostAddress = query("SELECT HostAddress FROM Win32_TCPIPPrinterPort where Name LIKE '" + escapedPortName + "'").LastOrDefault() ?? "";
+            DeviceID = Convert.ToString(mo.Properties["DeviceID"].Value);
+            string escapedPortName = Convert.ToString(mo.Properties["PortName"].Value).Replace("\\", "\\\\").Replace("'", "\\'");
+            var ports = new ManagementObjectSearcher("SELECT HostAddress FROM Win32_TCPIPPrinterPort where Name LIKE '" + escapedPortName + "'").Get();
+            HostAddress = ports.Cast<ManagementBaseObject>().Select(port => Convert.ToString(port.Properties["HostAddress"].Value)).LastOrDefault() ?? "";
         }
 
         public override string ToString() => $"{DeviceID} ({HostAddress})";

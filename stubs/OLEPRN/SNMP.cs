@@ -1,6 +1,6 @@
-// 대역(stand-in): Windows oleprn.dll 의 OLEPRN SNMP coclass. COM 이 없는 곳에서는 실제 SNMP 대신
-// Agents[호스트][OID] 에 넣어 둔 값으로 답한다. 없는 호스트나 OID 는 응답 없음(KeyNotFoundException).
-// 작업 폴더에 snmp-agents.txt 가 있으면 그 줄들("호스트 OID 값")로 Agents 를 채운다.
+// Stand-in for the OLEPRN SNMP coclass of Windows' oleprn.dll (network printer SNMP; COM, Windows-only).
+// It answers from the values put in Agents[host][OID]; an unknown host or OID is no answer (KeyNotFoundException).
+// When the working folder holds snmp-agents.txt, its lines ("host OID value") fill Agents.
 using System;
 using System.Collections.Generic;
 using System.IO;
