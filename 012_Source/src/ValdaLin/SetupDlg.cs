@@ -7,29 +7,24 @@ namespace ValdaLin
     /// <summary>
     /// 설정: UBVwSetup (바로가기 설정, 화면크기 설정) 과 닫기 단추를 담는 창. 저장하면 DialogResult.OK
     /// </summary>
-    public class SetupDlg : Form
+    public class SetupDlg : UBDialog
     {
         public Main Main { get; set; }
         public ExpressModel Model { get; set; }
 
-        protected UBCursor m_cursor = new UBCursor();
         protected UBSysButton m_btnClose = new UBSysButton();
         protected UBVwSetup m_setup = new UBVwSetup();
 
         public SetupDlg()
         {
-            this.m_cursor.Wnd = this;
             this.Text = "설정";
-            this.FormBorderStyle = FormBorderStyle.None;
             this.StartPosition = FormStartPosition.Manual;
             this.ShowInTaskbar = false;
-            this.BackColor = UBControl.windowBackColor;
-            this.DoubleBuffered = true;
-            this.Font = new Font("맑은 고딕", 9F);
             this.ClientSize = new Size(929, 620);
             this.m_btnClose.buttonType = UBSysButton.UBSysButtonType.Close;
             this.m_btnClose.Create((int)DialogResult.Cancel, this.ClientSize.Width - 28, 0f, 28f, 28f);
-            this.m_setup.Cursor = this.m_cursor;
+            this.AddControl(this.m_btnClose);
+            this.AddControl(this.m_setup);
             this.m_setup.Create(10, 0f, 0f, 929f, 620f);
         }
 
@@ -45,35 +40,6 @@ namespace ValdaLin
             Win32.ClientToScreen(owner.Handle, ref pt);
             this.Location = new Point(pt.X, pt.Y);
             return this.ShowDialog(owner);
-        }
-
-        protected override bool ProcessDialogKey(Keys keyData)
-        {
-            if (keyData == Keys.Escape)
-            {
-                this.DialogResult = DialogResult.Cancel;
-                return true;
-            }
-            return base.ProcessDialogKey(keyData);
-        }
-
-        protected override void OnMouseDown(MouseEventArgs e)
-        {
-            this.m_cursor.DownControl = null;
-            if (e.Button != MouseButtons.Left)
-                return;
-            this.m_btnClose.LButtonDown(e.X, e.Y, this.m_cursor);
-            this.m_setup.LButtonDown(e.X, e.Y, this.m_cursor);
-        }
-
-        protected override void OnMouseMove(MouseEventArgs e)
-        {
-            bool over = this.m_cursor.OverControl != null;
-            this.m_cursor.OverControl = null;
-            this.m_btnClose.MouseMove(e.X, e.Y, this.m_cursor);
-            this.m_setup.MouseMove(e.X, e.Y, this.m_cursor);
-            if (over && this.m_cursor.OverControl == null)
-                this.Refresh();
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
