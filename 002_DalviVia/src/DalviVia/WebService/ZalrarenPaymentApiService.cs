@@ -49,6 +49,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(new StreamReader(e.Response.GetResponseStream()).ReadToEnd())));
             }
         }
@@ -82,6 +83,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(new StreamReader(e.Response.GetResponseStream()).ReadToEnd())));
             }
         }
@@ -115,6 +117,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(new StreamReader(e.Response.GetResponseStream()).ReadToEnd())));
             }
         }
