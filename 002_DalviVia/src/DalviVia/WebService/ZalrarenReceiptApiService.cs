@@ -40,6 +40,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(new StreamReader(e.Response.GetResponseStream()).ReadToEnd())));
             }
         }
@@ -78,6 +79,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(new StreamReader(e.Response.GetResponseStream()).ReadToEnd())));
             }
         }
