@@ -112,8 +112,10 @@ namespace DalviVia.Tests
             Assert.Equal(new[] { "fee", "fee-detail" }, PapersKept.Skip(5).Select(p => (string)p.Value["type"]));   // 계산서가 바뀐 서류만
         }
 
-        [Fact]
-        public void D9_SendCheckupResult_UploadsTheResultEmailsItAndMarksTheCheckup()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]   // 비식별 결과에 암검진 부분이 없어도 보낸다
+        public void D9_SendCheckupResult_UploadsTheResultEmailsItAndMarksTheCheckup(bool withCancerSections)
         {
             DalviViaFixture.Sql($"INSERT INTO ZALRARENCHECKUP (RECEPTIONID, CNO, ISSENT, ISCOMPLETED, EMAIL) VALUES ('{Rid}', '{Cno}', 1, 1, 'a@example.kr'); INSERT INTO ZALRARENRSV (RKEY, CNO) VALUES ('{Rid}', '{Cno}')");
             dv.Platform.Merge(V1 + "/reservations/" + Rid, JObject.FromObject(new { _id = Rid, cno = Cno, userId = "U" + wno }));
@@ -121,7 +123,7 @@ namespace DalviVia.Tests
             var result = JsonConvert.SerializeObject(new { commonQuestionnaireResult = new { q1 = "예" }, commonCheckupResult = new { bp = "120/80" }, lifeStyleCheckupResult = new { }, cancerQuestionnaireResult = new { }, cancerCheckupResult = new { } });
             File.WriteAllText(Path.Combine(dir, "result.pdf"), "%PDF-1.4 결과");
             File.WriteAllText(Path.Combine(dir, "data.json"), result);
-            File.WriteAllText(Path.Combine(dir, "anon.json"), result);
+            File.WriteAllText(Path.Combine(dir, "anon.json"), withCancerSections ? result : JsonConvert.SerializeObject(new { commonQuestionnaireResult = new { q1 = "예" }, commonCheckupResult = new { bp = "120/80" } }));
 
             var reply = dv.Send(new { command = "SendCheckupResult", receptionId = Rid, email = "a@example.kr", checkupResultFilePath = Path.Combine(dir, "result.pdf"),
                 checkupResultDataFilePath = Path.Combine(dir, "data.json"), checkupResultUnidentifiableDataFilePath = Path.Combine(dir, "anon.json"), age = 47, gender = "m", checkupYear = 2026 });
@@ -131,7 +133,7 @@ namespace DalviVia.Tests
             Assert.Equal("예 120/80", $"{exam["NORMAL"]["q1"]} {exam["NORMAL_AND_ADDITIONAL_RESULT"]["bp"]}");
             Assert.Equal("%PDF-1.4 결과", Encoding.UTF8.GetString(Convert.FromBase64String((string)dv.Platform.Get(Exam + "/send-email/" + Rid)["content"])));
             Assert.Contains(dv.Platform.Store.Where(s => s.Key.StartsWith(Exam + "/unidentified-results/")), s => $"{s.Value["age"]} {s.Value["gender"]} {s.Value["NORMAL"]["q1"]}" == "47 M 예");
-            Assert.Equal("1 2", DalviViaFixture.Sql($"SELECT IsResultSent || ' ' || FormOfResultNotification FROM ZalrarenCheckup WHERE ReceptionId = '{Rid}' AND SentResultToZalrarenAt IS NOT NULL AND SentResultByEmailAt IS NOT NULL"));
+            Assert.Equal("1 2", DalviViaFixture.Sql($"SELECT IsResultSent || ' ' || FormOfResultNotification FROM ZalrarenCheckup WHERE ReceptionId = '{Rid}' AND SentResultToZalrarenAt IS NOT NULL AND SentResultByEmailAt IS NOT NULL AND SentUnidentifiableResultToZalrarenAt IS NOT NULL"));
             Assert.Empty(Directory.GetFiles(dir));   // 옮겨 보내고 지운다
             Directory.Delete(dir);
         }

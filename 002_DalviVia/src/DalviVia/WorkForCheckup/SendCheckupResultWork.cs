@@ -258,11 +258,11 @@ namespace DalviVia.WorkForCheckup
                             {
                                 string strJson = sr.ReadToEnd();
                                 AlromexCheckupResultData alromexDdCheckupResultUnidentifiableData = JsonConvert.DeserializeObject<AlromexCheckupResultData>(strJson);
-                                ddCheckupResultUnidentifiableData.commonQuestionnaireResult = new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.commonQuestionnaireResult);
-                                ddCheckupResultUnidentifiableData.commonCheckupResult = new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.commonCheckupResult);
-                                ddCheckupResultUnidentifiableData.lifeStyleCheckupResult = new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.lifeStyleCheckupResult);
-                                ddCheckupResultUnidentifiableData.cancerQuestionnaireResult = new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.cancerQuestionnaireResult);
-                                ddCheckupResultUnidentifiableData.cancerCheckupResult = new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.cancerCheckupResult);
+                                ddCheckupResultUnidentifiableData.commonQuestionnaireResult = alromexDdCheckupResultUnidentifiableData.commonQuestionnaireResult != null ? new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.commonQuestionnaireResult) : null;
+                                ddCheckupResultUnidentifiableData.commonCheckupResult = alromexDdCheckupResultUnidentifiableData.commonCheckupResult != null ? new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.commonCheckupResult) : null;
+                                ddCheckupResultUnidentifiableData.lifeStyleCheckupResult = alromexDdCheckupResultUnidentifiableData.lifeStyleCheckupResult != null ? new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.lifeStyleCheckupResult) : null;
+                                ddCheckupResultUnidentifiableData.cancerQuestionnaireResult = alromexDdCheckupResultUnidentifiableData.cancerQuestionnaireResult != null ? new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.cancerQuestionnaireResult) : null;
+                                ddCheckupResultUnidentifiableData.cancerCheckupResult = alromexDdCheckupResultUnidentifiableData.cancerCheckupResult != null ? new Dictionary<string, string>(alromexDdCheckupResultUnidentifiableData.cancerCheckupResult) : null;
                             }
                             
                             ddCheckupResultUnidentifiableData.age = _request.age ?? -1;
