@@ -39,9 +39,11 @@ namespace DalviVia.WebService
             try
             {
                 HttpWebResponse response = req.GetResponse() as HttpWebResponse;
+                response.Close();
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(resultString)));
             }
