@@ -51,6 +51,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(resultString)));
             }
@@ -82,6 +83,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(resultString)));
             }
@@ -116,6 +118,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(resultString)));
             }
@@ -157,6 +160,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(resultString)));
             }
@@ -203,6 +207,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(resultString)));
             }
@@ -255,6 +260,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(resultString)));
             }
@@ -294,7 +300,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
-                string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
+                string resultString = e.Response == null ? string.Empty : new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 JObject errObject = null;
                 try
                 {
@@ -342,6 +348,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(resultString)));
             }
