@@ -42,6 +42,7 @@ namespace DalviVia.WebService
             }
             catch (WebException e)
             {
+                if (e.Response == null) throw;
                 string resultString = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
                 throw new Exception(JsonConvert.SerializeObject(JObject.Parse(resultString)));
             }
