@@ -36,6 +36,7 @@ namespace CydeDex.Factory.Base
             try
             {
                 _connection = GetDbConnection(_connectionString);
+                _connection.Open();
                 return _connection.GetType().Name + " Open Success";
             }
             catch
