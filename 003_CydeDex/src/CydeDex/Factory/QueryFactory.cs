@@ -168,7 +168,49 @@ namespace CydeDex.Factory
         }
 
         // 002 DalviVia: bigint 식별자 (identityCol 이 있으면 새 id, 없으면 처리한 행 수)
-        public static long ExecuteBigInt(string query, string identityCol = null) => Execute(query, identityCol);
+        public static long ExecuteBigInt(string query, string identityCol = null)
+        {
+            using (var conn = DbProviderFactory.GetDbProvider(ConnectionStringFactory.DbProviderType).GetDbConnection(ConnectionStringFactory.AlromexConnectionString))
+            {
+                try
+                {
+                    conn.Open();
+                    long result;
+                    if (string.IsNullOrEmpty(identityCol))
+                        result = conn.Execute(query);
+                    else if (ConnectionStringFactory.UsingPostgreSql)
+                    {
+                        var pgQuery = query.TrimEnd().TrimEnd(';') + " Returning " + identityCol;
+                        result = conn.Query<long>(pgQuery).FirstOrDefault();
+                    }
+                    else
+                    {
+                        conn.Execute(query);
+                        result = conn.Query<long>("SELECT @@IDENTITY").FirstOrDefault();
+                    }
+
+                    LogService.Instance.Debug($@"
+[Query] : {query}
+");
+                    return result;
+                }
+                catch (DbException e)
+                {
+                    LogService.Instance.Error($"{e.Message} - {query}");
+                    if (!ConnectionStringFactory.UsingPostgreSql)
+                        return ((iAnywhere.Data.SQLAnywhere.SAException)e).NativeError ==
+                           Constants.Numbers.Errors.TableLocked * -1
+                            ? Constants.Numbers.Errors.TableLocked * -1
+                            : Constants.Numbers.Errors.QueryError;
+                    else
+                        return Constants.Numbers.Errors.QueryError;
+                }
+                finally
+                {
+                    conn.Close();
+                }
+            }
+        }
 
         public static int ExecuteTransaction(string query)
         {
