@@ -243,7 +243,7 @@ VALUES
 DELETE FROM CARDAPP{0}
 WHERE
     RNO = {1};
-", entity.AppDate.Year, entity.Rno);
+", entity.OrgAppDate == DateTime.MinValue ? entity.AppDate.Year : entity.OrgAppDate.Year, entity.Rno);
 
             QueryFactory.Execute(query);
         }
