@@ -47,7 +47,7 @@ public class TraceProxy<T> : RealProxy
         {
             Log(
                 $"Exception {e} Executing '{methodCall?.MethodName}' in {methodInfo?.DeclaringType?.FullName}");
-            return new ReturnMessage(e, methodCall);
+            return new ReturnMessage(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e, methodCall);
         }
     }
 }
