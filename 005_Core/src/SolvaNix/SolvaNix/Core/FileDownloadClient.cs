@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Net;
+using System.Threading;
 
 namespace Zalraren.Rest
 {
@@ -25,6 +26,8 @@ namespace Zalraren.Rest
         private string destFilePath;
 
         private static readonly string TEMP_DOWNLOAD_DIRECTORY_PATH = Path.Combine(Environment.CurrentDirectory, "temp_download");
+
+        private static int activeDownloads;
 
         public FileDownloadClient()
         {
@@ -54,7 +57,7 @@ namespace Zalraren.Rest
 
         private void Init()
         {
-            if (Directory.Exists(TEMP_DOWNLOAD_DIRECTORY_PATH))
+            if (Directory.Exists(TEMP_DOWNLOAD_DIRECTORY_PATH) && Interlocked.CompareExchange(ref activeDownloads, 0, 0) == 0)
             {
                 Directory.Delete(TEMP_DOWNLOAD_DIRECTORY_PATH, true);
             }
@@ -64,7 +67,7 @@ namespace Zalraren.Rest
 
         private void Release()
         {
-            if (Directory.Exists(TEMP_DOWNLOAD_DIRECTORY_PATH))
+            if (Directory.Exists(TEMP_DOWNLOAD_DIRECTORY_PATH) && Interlocked.CompareExchange(ref activeDownloads, 0, 0) == 0)
             {
                 Directory.Delete(TEMP_DOWNLOAD_DIRECTORY_PATH, true);
             }
@@ -76,15 +79,22 @@ namespace Zalraren.Rest
             {
                 client.DownloadFileCompleted += new AsyncCompletedEventHandler(Client_DownloadFileCompleted);
                 client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(Client_DownloadProgressChanged);
+                Interlocked.Increment(ref activeDownloads);
                 client.DownloadFileAsync(new Uri(downloadFilePath), Path.Combine(TEMP_DOWNLOAD_DIRECTORY_PATH, filename));
             }
         }
 
         private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            Interlocked.Decrement(ref activeDownloads);
+
             if (e.Error != null)
             {
-                throw e.Error;
+                if (OnException != null)
+                {
+                    OnException(this, e.Error);
+                }
+                return;
             }
 
             try
