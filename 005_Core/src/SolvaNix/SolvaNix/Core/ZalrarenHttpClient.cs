@@ -71,6 +71,7 @@ namespace Zalraren.Rest
                 throw new ArgumentNullException("token");
             }
 
+            this.DefaultRequestHeaders.Remove("Authorization");
             this.DefaultRequestHeaders.Add("Authorization", string.Format("Bearer {0}", token));
         }
 
