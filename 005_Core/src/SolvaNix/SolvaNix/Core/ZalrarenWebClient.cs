@@ -79,6 +79,8 @@ namespace Zalraren.Rest
 
             using (webClient)
             {
+                webClient.DownloadFileCompleted -= new AsyncCompletedEventHandler(Client_DownloadFileCompleted);
+                webClient.DownloadProgressChanged -= new DownloadProgressChangedEventHandler(Client_DownloadProgressChanged);
                 webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(Client_DownloadFileCompleted);
                 webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(Client_DownloadProgressChanged);
                 webClient.DownloadFileAsync(new Uri(downloadFilePath), Path.Combine(Constants.TEMP_FILE_DOWNLOAD_DIRECTORY_PATH, fileName));
@@ -89,7 +91,11 @@ namespace Zalraren.Rest
         {
             if (e.Error != null)
             {
-                throw e.Error;
+                if (OnFileDownloadException != null)
+                {
+                    OnFileDownloadException(this, e.Error);
+                }
+                return;
             }
 
             try
