@@ -274,7 +274,18 @@ namespace TorreLio.Model
                 Sunday = (IndividualHours)this.Sunday.Clone(),
                 NoticeContent = this.NoticeContent,
                 PauseReason = this.PauseReason,
-                Categorys = this.Categorys
+                Categorys = this.Categorys,
+                PCID = this.PCID,
+                IsUse = this.IsUse,
+                JinryosilName = this.JinryosilName,
+                Subject = this.Subject,
+                IsCategoryUse = this.IsCategoryUse,
+                tmpCategorys = this.tmpCategorys,
+                QuestionnaireKeys = this.QuestionnaireKeys,
+                Questionnaire = this.Questionnaire,
+                IsNoticeUse = this.IsNoticeUse,
+                IsPauseUse = this.IsPauseUse,
+                PauseDay = this.PauseDay
             };
         }
     }
