@@ -205,6 +205,7 @@ namespace FenbeTix.Controllers
 
             var ms = new MemoryStream(bytes, 0, bytes.Length);
             ms.Write(bytes, 0, bytes.Length);
+            ms.Position = 0;
 
             System.Drawing.Image image = System.Drawing.Image.FromStream(ms, true);
 
