@@ -72,7 +72,7 @@ namespace FenbeTix.Helpers
             {
                 Directory.CreateDirectory(destinationPath);
             }
-            if (File.Exists(destinationPath + extractFolderName + "\\" + serviceName + ".exe"))
+            if (File.Exists(Path.Combine(destinationPath, extractFolderName, serviceName + ".exe")))
             {
                 LogHelper.Instance.Info(extractFolderName + " is exist.");
                 return;
@@ -122,7 +122,7 @@ namespace FenbeTix.Helpers
                     try
                     {
                         long ver = Convert.ToInt64(String.Join("", File.ReadAllLines(Path.Combine(beatsPath, serviceName + ".yml"))[0].Replace("#", "").Split('.').Select(x => x.PadLeft(5, '0'))));
-                        doParser = updateMetricVer < ver;
+                        doParser = updateMetricVer > ver;
                     }
                     catch
                     {
@@ -149,7 +149,7 @@ namespace FenbeTix.Helpers
                             {
                                 long updateFilterVer = Convert.ToInt64(String.Join("", File.ReadAllLines(f)[0].Replace("//", "").Split('.').Select(x => x.PadLeft(5, '0'))));
                                 long originFilterVer = Convert.ToInt64(String.Join("", File.ReadAllLines(Path.Combine(beatsPath, "filters", Path.GetFileName(f)))[0].Replace("//", "").Split('.').Select(x => x.PadLeft(5, '0'))));
-                                doFilters = updateFilterVer < originFilterVer;
+                                doFilters = updateFilterVer > originFilterVer;
                             }
                             catch
                             {
@@ -188,8 +188,11 @@ namespace FenbeTix.Helpers
 
             LogHelper.Instance.Info(serviceName + " service restart");
             ServiceController svcMetricBeat = new ServiceController(serviceName);
-            svcMetricBeat.Stop();
-            svcMetricBeat.WaitForStatus(ServiceControllerStatus.Stopped);
+            if (svcMetricBeat.Status != ServiceControllerStatus.Stopped)
+            {
+                svcMetricBeat.Stop();
+                svcMetricBeat.WaitForStatus(ServiceControllerStatus.Stopped);
+            }
             LogHelper.Instance.Info(serviceName + " service stopped");
             svcMetricBeat.Start();
             svcMetricBeat.WaitForStatus(ServiceControllerStatus.Running);
@@ -204,7 +207,7 @@ namespace FenbeTix.Helpers
                 if (!isInstall)
                 {
                     Task task = ExecutePSScript(MakePSCommand(powerShellPath, servicePath + "\\install-service-" + serviceName + ".ps1"));
-                    task.GetAwaiter();
+                    task.GetAwaiter().GetResult();
                 }
 
                 ServiceController svcMetricBeat = new ServiceController(serviceName);
@@ -241,7 +244,7 @@ namespace FenbeTix.Helpers
                     svcMetricBeat.WaitForStatus(ServiceControllerStatus.Stopped);
                 }
                 Task task = ExecutePSScript(MakePSCommand(powerShellPath, servicePath + "\\uninstall-service-" + serviceName + ".ps1"));
-                task.GetAwaiter();
+                task.GetAwaiter().GetResult();
             }
             catch (Exception e)
             {
