@@ -171,7 +171,7 @@ namespace FenbeTix.Helpers
 
                     // 522 필드(GET_CARD_STAT) : CI, CI_MS, CI_IC, MI, NO
                     string resValue = MainWindow.obj.GetResDataCount(1, 26);
-                    if (resValue.Substring(resValue.Length - 2, 2) != "CI")
+                    if (!resValue.EndsWith("CI"))
                     {
                         smartroRcData.SmartroApprovalResultCode = returnCode;
                         smartroRcData.Status = "X";
@@ -206,6 +206,7 @@ namespace FenbeTix.Helpers
 
             MemoryStream msImg = new MemoryStream(byteImg, 0, byteImg.Length);
             msImg.Write(byteImg, 0, byteImg.Length);
+            msImg.Position = 0;
             Image bmpImg = Image.FromStream(msImg, true);
             bmpImg.Save(@"C:\Smartro VCat\sign.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
 
