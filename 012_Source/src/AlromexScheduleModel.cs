@@ -20,6 +20,7 @@ namespace ValdaLin
 
 		public AlromexScheduleModel()
 		{
+			m_month = DateTime.Today.Month;
 			m_startDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
 			m_endDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
 			m_endDate = m_endDate.AddMonths(1);
