@@ -165,7 +165,7 @@ namespace ValdaLin.View
                 rect.X = Bounds.X + (Bounds.Width - rect.Width) / 2;
                 rect.Y = Bounds.Y + (Bounds.Height - rect.Height) / 2;
                 if (currentBitmap != null)
-                    g.DrawImage(currentBitmap, (int)rect.X, (int)rect.Y, (int)rc.Width, (int)rc.Height);
+                    g.DrawImage(currentBitmap, (int)rect.X, (int)rect.Y, (int)rect.Width, (int)rect.Height);
             }
 
             if (bTimerRunning)
@@ -176,7 +176,7 @@ namespace ValdaLin.View
                     rect.Y = Bounds.Y + (Bounds.Height - rect.Height) / 2;
                     rect.X -= (animationCount * 5 * rect.Width / 25);
                     if (prevBitmap != null)
-                        g.DrawImage(prevBitmap, (int)rect.X, (int)rect.Y, (int)rc.Width, (int)rc.Height);
+                        g.DrawImage(prevBitmap, (int)rect.X, (int)rect.Y, (int)rect.Width, (int)rect.Height);
                 }
             }
 
