@@ -137,7 +137,7 @@ namespace ValdaLin.Control
             rc.Inflate(-5, -5);
 
             g.DrawImage(this.m_vwBanner.currentBitmap, (int)rc.X, (int)rc.Y,
-                (int)clientRect.Width, (int)clientRect.Height);
+                (int)rc.Width, (int)rc.Height);
 
             this.m_vwBanner.RenderButton(g, Cursor);
 
