@@ -150,7 +150,15 @@ namespace ValdaLin.Control
 		public void RemoveFileIcon()
 		{
 			ResInfo info = m_icons.FirstOrDefault( x => !String.IsNullOrEmpty( x.file ) );
+			int removed = m_icons.IndexOf( info );
 			m_icons.Remove( info );
+			if ( removed != -1 )
+			{
+				if ( m_selectIndex == removed )
+					m_selectIndex = -1;
+				else if ( m_selectIndex > removed )
+					m_selectIndex--;
+			}
 		}
 
 		private void UBIconChooser_MouseLeave( object sender, EventArgs e )
