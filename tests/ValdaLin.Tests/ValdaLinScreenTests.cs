@@ -272,6 +272,30 @@ public partial class ValdaLinTests
     }
 
     [Fact]
+    public void V10_DoubleClickTakesAShortcutOut()
+    {
+        NoConfig();
+        try
+        {
+            WithMain("doctor", main =>
+            {
+                Answering(f => f is SetupDlg d && Act(() =>
+                {
+                    Click(d, 640, 55); // 웹사이트 탭
+                    Click(d, 560, 100); Click(d, 464, 287); // 첫 사이트를 ◀ 추가
+                    Click(d, 80, 100); Mouse(d, "MouseDoubleClick", 80, 100); // 바로가기를 두 번 눌러 뺀다
+                    Click(d, 874, 585); // 저장
+                }), () => Click(main, 867, 20));
+                Assert.DoesNotContain("https://", File.ReadAllText(Cfg("ValdaLin.minfo"))); // 저장한 바로가기에 사이트가 없다
+            });
+        }
+        finally
+        {
+            NoConfig();
+        }
+    }
+
+    [Fact]
     public void V11_ChooseTheSmallScreen()
     {
         try

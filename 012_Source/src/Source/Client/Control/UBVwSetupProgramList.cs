@@ -325,7 +325,7 @@ namespace ValdaLin.Control
 					if (n >= 0 && n < m_modules.Count)
 					{
 						m_modules[n].SetSelected(true);
-						cursor.AddDragModule(m_modules[m_downIndex]);
+						cursor.AddDragModule(m_modules[n]);
 						if (Parent != null) Parent.Command(ID, 1, cursor);
 						cursor.CloseDrag();
 					}
