@@ -71,7 +71,7 @@ namespace ValdaLin
 
             Win32.COPYDATASTRUCT cds;
             cds.dwData = (IntPtr)0; 
-            cds.cbData = (arrByte.Length + 1) * 2; 
+            cds.cbData = arrByte.Length + 1; 
             cds.lpData = data;
             
             Win32.SendMessage(handle, Win32.WM_COPYDATA, 0, ref cds); 
