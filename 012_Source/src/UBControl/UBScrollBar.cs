@@ -259,11 +259,11 @@ namespace ValdaLin.Control
                         {
                             if (px - x < m_rcThumb.X)
                             {
-                                m_rcThumb.X -= ((m_max - m_min) / 10);
+                                m_rcThumb.X -= ((m_max - m_min) / 10) * m_factor;
                             }
                             else if (px - x > m_rcThumb.Right)
                             {
-                                m_rcThumb.X += ((m_max - m_min) / 10);
+                                m_rcThumb.X += ((m_max - m_min) / 10) * m_factor;
                             }
                             if (m_rcThumb.X < 0)
                                 m_rcThumb.X = 0;
@@ -275,11 +275,11 @@ namespace ValdaLin.Control
                         {
                             if (py - y < m_rcThumb.Y)
                             {
-                                m_rcThumb.Y -= ((m_max - m_min) / 10);
+                                m_rcThumb.Y -= ((m_max - m_min) / 10) * m_factor;
                             }
                             else if (py - y > m_rcThumb.Bottom)
                             {
-                                m_rcThumb.Y += ((m_max - m_min) / 10);
+                                m_rcThumb.Y += ((m_max - m_min) / 10) * m_factor;
                             }
                             if (m_rcThumb.Y < 0)
                                 m_rcThumb.Y = 0;
