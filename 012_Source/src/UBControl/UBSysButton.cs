@@ -26,8 +26,8 @@ namespace ValdaLin.Control
             Pen r1_pen1 = new Pen(Color.FromArgb(200, 200, 200));
             Pen r1_pen2 = new Pen(Color.FromArgb(255, 255, 255), 2f);
 
-            float x = this.m_bounds.X + this.m_bounds.Width / 2;
-            float y = this.m_bounds.Y + this.m_bounds.Height / 2;
+            float x = left + this.m_bounds.X + this.m_bounds.Width / 2;
+            float y = top + this.m_bounds.Y + this.m_bounds.Height / 2;
 
             switch (this.buttonType)
             {
@@ -44,6 +44,7 @@ namespace ValdaLin.Control
                 Pen pen = new Pen(Color.FromArgb(120, 255, 255, 255));
                 pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                 RectangleF r = m_bounds;
+                r.Offset(left, top);
                 r.Inflate(-4, -4);
                 System.Drawing.Drawing2D.GraphicsPath path = UBControl.GetRoundRect(r, 1.5f);
                 g.DrawPath(pen, path);
@@ -55,6 +56,7 @@ namespace ValdaLin.Control
                 Pen pen = new Pen(Color.FromArgb(100, 255, 255, 255));
                 pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                 RectangleF r = m_bounds;
+                r.Offset(left, top);
                 r.Inflate(-4, -4);
                 System.Drawing.Drawing2D.GraphicsPath path = UBControl.GetRoundRect(r, 1.5f);
                 g.DrawPath(pen, path);
