@@ -210,7 +210,7 @@ namespace ValdaLin.Control
             {
                 cursor.DownControl = this;
 
-                RectangleF rcTab = new RectangleF(m_bounds.X, m_bounds.Y, 0, this.TabHeight);
+                RectangleF rcTab = new RectangleF(m_bounds.X + this.LeftOffset, m_bounds.Y, 0, this.TabHeight);
                 for (int i = 0; i < m_tabs.Count; i++)
                 {
                     if (m_tabs[i].newMark)
@@ -234,7 +234,7 @@ namespace ValdaLin.Control
         {
             if (this.m_bVisible && m_bEnable && Contains(px, py))
             {
-                RectangleF rcTab = new RectangleF(m_bounds.X, m_bounds.Y, 0, this.TabHeight);
+                RectangleF rcTab = new RectangleF(m_bounds.X + this.LeftOffset, m_bounds.Y, 0, this.TabHeight);
                 for (int i = 0; i < m_tabs.Count; i++)
                 {
                     if (m_tabs[i].newMark)
