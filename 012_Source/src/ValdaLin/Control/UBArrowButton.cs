@@ -86,6 +86,18 @@ namespace ValdaLin.Control
                     p3x = rcArrow.X;
                     p3y = rcArrow.Bottom;
                     break;
+                case Arrow.Plus:
+                    rcArrow.Inflate(-rcArrow.Width * 0.2f, -rcArrow.Height * 0.2f);
+                    path.AddLine(rcArrow.X + rcArrow.Width / 2, rcArrow.Y,
+                        rcArrow.X + rcArrow.Width / 2, rcArrow.Bottom);
+                    path.StartFigure();
+                    p1x = rcArrow.X;
+                    p1y = rcArrow.Y + rcArrow.Height / 2;
+                    p2x = rcArrow.X + rcArrow.Width / 2;
+                    p2y = rcArrow.Y + rcArrow.Height / 2;
+                    p3x = rcArrow.Right;
+                    p3y = rcArrow.Y + rcArrow.Height / 2;
+                    break;
             }
             path.AddLine(p1x, p1y, p2x, p2y);
             path.AddLine(p2x, p2y, p3x, p3y);
