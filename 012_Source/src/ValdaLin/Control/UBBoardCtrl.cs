@@ -146,7 +146,7 @@ namespace ValdaLin.Control
             {
                 this.Selected = null;
 
-                if (m_scrollbar.Visible && px > m_bounds.Width - m_scollBarWidth) return false;
+                if (m_scrollbar.Visible && px > m_bounds.X + m_bounds.Width - m_scollBarWidth) return false;
 
                 cursor.DownControl = this;
                 int i = (int)((py - m_top - m_bounds.Y) / ItemHeight);
@@ -176,7 +176,7 @@ namespace ValdaLin.Control
 
             if (Contains(px, py))
             {
-                if (m_scrollbar.Visible && px > m_bounds.Width - m_scollBarWidth) return false;
+                if (m_scrollbar.Visible && px > m_bounds.X + m_bounds.Width - m_scollBarWidth) return false;
 
                 cursor.OverControl = this;
                 int i = (int)((py - m_top - m_bounds.Y) / ItemHeight);
@@ -218,7 +218,7 @@ namespace ValdaLin.Control
 
             if (Contains(px, py))
             {
-                if (m_scrollbar.Visible && px > m_bounds.Width - m_scollBarWidth) return false;
+                if (m_scrollbar.Visible && px > m_bounds.X + m_bounds.Width - m_scollBarWidth) return false;
 
                 int index = (int)((py - m_top - m_bounds.Y) / ItemHeight);
                 if (index == m_downIndex && m_downIndex != -1)
