@@ -199,7 +199,10 @@ namespace ValdaLin
                     {
                         using (StreamReader sr = new StreamReader(ns))
                         {
-                            data.bitmap = (Bitmap)Image.FromStream(sr.BaseStream);
+                            using (Image img = Image.FromStream(sr.BaseStream))
+                            {
+                                data.bitmap = new Bitmap(img);
+                            }
                         }
                     }
                 }
