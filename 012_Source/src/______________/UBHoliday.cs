@@ -100,7 +100,7 @@ namespace ValdaLin
                     if (temp[12] == '0')
                         memo += 12 * 28;
                     else
-                        memo += 12 * 29 + 31;
+                        memo += 12 * 28 + 26;
                 }
             }
 
@@ -218,9 +218,6 @@ namespace ValdaLin
             int resultM = 0, resultD = 0;
             for (int i = 0; i < m; i++)
             {
-                if (diffDate <= resultD)
-                    break;
-
                 temp = data1[i] - '0';
                 if (temp <= 2)
                 {
@@ -232,9 +229,12 @@ namespace ValdaLin
                     resultD = temp + 26;
                 }
 
+                if (diffDate <= resultD)
+                    break;
+
                 diffDate = diffDate - resultD;
             }
-            lMonth = resultM + 1;
+            lMonth = resultM;
             lDay = diffDate;
         }
 
