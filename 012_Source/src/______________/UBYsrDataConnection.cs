@@ -261,7 +261,8 @@ namespace ValdaLin
                         catch (NpgsqlException ex)
                         {
                             Trace.WriteLine(string.Format("[{0:yyyy-MM-dd HH:mm:ss}] {1}{2}{3}", DateTime.Now, ex.Message, Environment.NewLine, ex.StackTrace));
-                            return null;
+                            if (i == 1 || !GetPgDbConstData(1, ref userId, ref pwd))
+                                return null;
                         }
                         finally
                         {
