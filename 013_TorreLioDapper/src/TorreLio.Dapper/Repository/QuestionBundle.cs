@@ -128,7 +128,7 @@ SELECT
 	ParentChoice  
 FROM Kiosk_Admin_QuestionBundle 
  WHERE PKID = {GlobalUtil.QuotedString(pkid)}
-;").SingleOrDefault();
+;").FirstOrDefault();
         }
 
         public List<QuestionBundle> GetQuestionBundles()
