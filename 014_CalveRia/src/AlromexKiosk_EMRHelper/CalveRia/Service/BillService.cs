@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using CalveRia.Service.Base;
 using NorveTix.Repository;
@@ -17,7 +18,10 @@ namespace CalveRia.Service
         public int GetBno(string hospitoalno, string cno, int attacedyear, int wno)
         {
             var bill = _billDao.GetBill(hospitoalno, cno, attacedyear, wno);
-            return bill.FirstOrDefault().BNO;
+            var first = bill.FirstOrDefault();
+            if (first == null)
+                throw new InvalidOperationException("No bill exists for the given hospital, chart, year and receipt number.");
+            return first.BNO;
         }
     }
 }
