@@ -241,7 +241,7 @@ namespace YsrAuthDataLoader
             {
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -315,7 +315,7 @@ WHERE
             {
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -344,7 +344,7 @@ VALUES(" + QuotedString(option.SetupRoom) + ", " + QuotedString(option.SetupUser
             {
             }
 
-            return true;
+            return false;
         }
 
         private static string QuotedString(object value)
