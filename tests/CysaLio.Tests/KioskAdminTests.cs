@@ -155,6 +155,13 @@ namespace CysaLio.Tests
             Assert.Equal("열이 있나요?", (string)root["Question"]);
             Assert.Equal("예", (string)root["Answers"].Single());
             Assert.Equal("2일", (string)root["child"].Single()["Answers"].Single());
+
+            // 여러 답을 고르면 고른 답마다의 하위 질문 답이 모두 저장된다
+            KioskAdmin.SetQuestionnaire("1202", "KA00000012", "[{\"QuestionBundle\":{\"PKID\":\"1\",\"Question\":\"어디가 아픈가요?\",\"QuestionIndex\":1,\"Result\":[\"머리\",\"배\"],\"Childs\":[" +
+                "{\"Question\":\"머리는 언제부터?\",\"ParentChoice\":\"머리\",\"QuestionType\":3,\"QuestionIndex\":2,\"ParentQuestionIndex\":1,\"Result\":[\"어제\"]}," +
+                "{\"Question\":\"배는 언제부터?\",\"ParentChoice\":\"배\",\"QuestionType\":3,\"QuestionIndex\":3,\"ParentQuestionIndex\":1,\"Result\":[\"오늘\"]}]}}]");
+            root = JToken.FromObject(Assert.Single(KioskAdmin.GetQuestionnaireViewerData("1202", "KA00000012", DateTime.Today.ToString("yyyy-MM-dd")).QuestionAnswerList));
+            Assert.Equal(new[] { "어제", "오늘" }, root["child"].Select(c => (string)c["Answers"].Single()));
         }
     }
 }

@@ -70,7 +70,7 @@ namespace CysaLio
 
         public static IResponse GetDevice()
         {
-            _response = new IResponse();
+            IResponse _response = new IResponse();
             try
             {
                 _setting = _settingService.GetSetting();
@@ -102,7 +102,7 @@ namespace CysaLio
 
         public static IResponse GetHomeList()
         {
-            _response = new IResponse();
+            IResponse _response = new IResponse();
             try
             {
                 _homeSettingService = KernelFactory.GetInstance<IHomeSettingService>();
@@ -162,11 +162,11 @@ namespace CysaLio
 
         public static IResponse GetMain(string kioskId)
         {
-            _response = new IResponse();
+            IResponse _response = new IResponse();
             try
             {
                 _setting = _settingService.GetSetting();
-                _home = _homeSettingService.GetHomeSetting(kioskId);
+                HomeSetting _home = _homeSettingService.GetHomeSetting(kioskId);
                 if (_home != null)
                 {
                     var device = new Device
@@ -281,7 +281,7 @@ namespace CysaLio
                         var childs = JArray.Parse(parent["Childs"].ToString());
                         foreach (var child in childs)
                         {
-                            if (child.Value<string>("ParentChoice") == ParentChoice || (child.Value<string>("QuestionType") == "2" && child.Value<string>("ParentChoice") == ""))//入力欄の場合
+                            if (parent["Result"].Any(a => a.ToString() == child.Value<string>("ParentChoice")) || (child.Value<string>("QuestionType") == "2" && child.Value<string>("ParentChoice") == ""))//入力欄の場合
                             {
                                 Answers = GetAnswer(child["Result"]);
                                 if (Answers.Count() > 0)
@@ -430,11 +430,11 @@ namespace CysaLio
             try
             {
                 Constants.SetSubject();
-                _home = _homeSettingService.GetHomeSetting(kioskId);
+                HomeSetting _home = _homeSettingService.GetHomeSetting(kioskId);
 
                 if (_home != null)
                 {
-                    _jinryosilinfoList = _jinryosilinfoService.GetJinryosilInfo().ToList();
+                    List<JinryosilInfo> _jinryosilinfoList = _jinryosilinfoService.GetJinryosilInfo().ToList();
                     _questionnaireList = _questionnaireService.GetQuestionnaires();
                     _questionList = _questionService.GetQuestionBundles();
                     _setting = _settingService.GetSetting();
@@ -563,15 +563,15 @@ namespace CysaLio
         }
         public static IResponse GetJinryosils(string kioskId)
         {
-            _response = new IResponse();
+            IResponse _response = new IResponse();
             try
             {
                 Constants.SetSubject();
-                _home = _homeSettingService.GetHomeSetting(kioskId);
+                HomeSetting _home = _homeSettingService.GetHomeSetting(kioskId);
 
                 if (_home != null)
                 {
-                    _jinryosilinfoList = _jinryosilinfoService.GetJinryosilInfo().Where(x => x.IsUse).ToList();
+                    List<JinryosilInfo> _jinryosilinfoList = _jinryosilinfoService.GetJinryosilInfo().Where(x => x.IsUse).ToList();
                     _questionnaireList = _questionnaireService.GetQuestionnaires();
                     _questionList = _questionService.GetQuestionBundles();
                     _setting = _settingService.GetSetting();
