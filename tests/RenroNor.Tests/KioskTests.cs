@@ -139,6 +139,7 @@ namespace RenroNor.Tests
         public void K21_CertificationTypeOfLastVisit()
         {
             var cno = NewPatient(out _, out _);
+            Assert.False(_kiosk.CheckIsCertExcepted(cno)); // 작년부터 진료가 없는 환자
             int wno = (int)(DateTime.Now.Ticks % 100000000);
             QueryFactory.Execute($"INSERT INTO PCINFO (PCID, IPADDR, JINRYO) SELECT 'ROOM21', '10.0.0.21', 1 WHERE NOT EXISTS (SELECT 1 FROM PCINFO WHERE JINRYO = 1)");
             QueryFactory.Execute($"INSERT INTO JSO{Today.Year} (WNO, CNO, JSDATE, JSTIME, CERTTYPE) VALUES ({wno}, '{cno}', CURRENT_DATE, '08:00', 0)");

@@ -1195,7 +1195,7 @@ namespace RenroNor
 
                 if (!string.IsNullOrEmpty(successMessage))
                 {
-                    response.Message = Environment.NewLine + successMessage;
+                    response.Message += Environment.NewLine + successMessage;
                 }
 
                 return response;
@@ -1744,7 +1744,7 @@ namespace RenroNor
                             new DateTime(now.Year - 1, 1, 1),
                             DateTime.Now,
                             cno);
-            return targetEncounter.CertType == 1;
+            return targetEncounter?.CertType == 1;
         }
 
         public void UpdateJsoCertType(string cno, int certType)
