@@ -29,15 +29,27 @@ namespace QuadeRo.EMRModel
             this.emrUserId = chart.emrUserId;
             this.gender = chart.gender;
             this.IsOfflineReservation = chart.IsOfflineReservation;
-            this.LatestTreatmentData = new TreatmentData(chart.LatestTreatmentData.UnitKey, chart.LatestTreatmentData.UnitTitle, chart.LatestTreatmentData.LatestVisitDate.Value);
+            this.LatestTreatmentData = CopyTreatmentData(chart.LatestTreatmentData);
             this.name = chart.name;
+            this.needCertification = chart.needCertification;
             this.phone = chart.phone;
             this.ssn = chart.ssn;
-            this.TreatmentHistory = new TreatmentData[chart.TreatmentHistory.Length];
-            for (int i = 0; i < chart.TreatmentHistory.Length; i++)
+            this.udept = chart.udept;
+            this.LastVisit = chart.LastVisit;
+            this.TreatmentHistory = chart.TreatmentHistory == null ? null : new TreatmentData[chart.TreatmentHistory.Length];
+            for (int i = 0; i < (chart.TreatmentHistory?.Length ?? 0); i++)
             {
-                this.TreatmentHistory[i] = new TreatmentData(chart.TreatmentHistory[i].UnitKey, chart.TreatmentHistory[i].UnitTitle, chart.TreatmentHistory[i].LatestVisitDate.Value);
+                this.TreatmentHistory[i] = CopyTreatmentData(chart.TreatmentHistory[i]);
             }
+        }
+
+        private static TreatmentData CopyTreatmentData(TreatmentData data)
+        {
+            if (data == null || data.LatestVisitDate.HasValue == false)
+            {
+                return data;
+            }
+            return new TreatmentData(data.UnitKey, data.UnitTitle, data.LatestVisitDate.Value);
         }
 
         [JsonProperty("address")]
@@ -100,6 +112,7 @@ namespace QuadeRo.EMRModel
         {
             var newMember = new Chart(chart)
             {
+                ssn = string.Empty
             };
 
             return (Chart)newMember;
