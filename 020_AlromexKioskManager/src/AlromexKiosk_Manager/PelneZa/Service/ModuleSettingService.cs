@@ -51,7 +51,7 @@ namespace PelneZa.Service
 
         public void Save(ModuleSetting moduleSetting)
         {
-            var modules = GetModuleSettings(moduleSetting.UserID, moduleSetting.Module, moduleSetting.Type).ToList();
+            var modules = _moduleSettingDao.GetModuleSettings(moduleSetting.UserID, moduleSetting.Module, moduleSetting.Type).Select(ModuleSettingFactory.GetBizModel).ToList();
 
             if (modules.Any())
             {
