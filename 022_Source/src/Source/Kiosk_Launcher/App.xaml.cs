@@ -37,7 +37,7 @@ namespace WpfApp1
             var regPath = Registry.LocalMachine.OpenSubKey(LiveServiceX64YsrServer) != null ? LiveServiceX64 : LiveServiceX32;
             var exitCode = Success;
             // 업데이트하고 다시 띄울 프로그램이 돌고 있으면 종료
-            AssemblyList.SelectMany(name => Process.GetProcessesByName(name)).ToList().ForEach(process => process.Kill());
+            AssemblyList.SelectMany(name => Process.GetProcessesByName(name)).ToList().ForEach(process => { try { process.Kill(); } catch (Exception) { } });
             try
             {
                 Log(Step1, SyncLiveService4ForUpdate(regPath));
