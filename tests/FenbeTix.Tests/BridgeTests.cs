@@ -122,6 +122,9 @@ namespace FenbeTix.Tests
                 key.DeleteValue("RunVersion");
                 Assert.Equal("1.0.0.7 1.0.0.5 False", $"{check["Version"]} {check["RunVersion"]} {check["IsLatest"]}");
             }
+            // LS4 가 없는 PC: 받을 버전이 없다
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Wow6432Node\NorlaDor\LiveService\Update\13\");
+            Assert.True((bool)Data("APP DeviceController CheckLatestVersion")["IsLatest"]);
         }
 
         [Fact]

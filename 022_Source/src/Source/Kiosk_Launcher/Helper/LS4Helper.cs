@@ -60,6 +60,8 @@ namespace Kiosk_Launcher.Helper
             _params.Clear();
             _params.Append("[Update:item_code=13;ref_down=1;]");
 
+            Array.Clear(_returnValues, 0, _returnValues.Length);
+
             var result = SendMessageAutomation(mCommand: GetUpdatableFileList, mParams: Convert.ToString(_params), mReturnValue: _returnValues);
 
             downloadString = new string(_returnValues).Trim(Const.Characters.EndOfLine);
@@ -107,7 +109,8 @@ namespace Kiosk_Launcher.Helper
             _params.Append("[Update:item_code=13;run_version=?;]");
             _ = SendMessageAutomation(mCommand: GetInfosFromRegistry, mParams: _params.ToString(), mReturnValue: _returnValues);
 
-            _params.Replace("?", new string(_returnValues).Substring(0, 7));
+            var storedRunVer = new string(_returnValues).Split('\0')[0].Trim();
+            _params.Replace("?", storedRunVer == string.Empty ? "0.0.0.0" : storedRunVer);
 
             for (var i = 0; i < _returnValues.Length; i++)
             {
@@ -139,6 +142,11 @@ namespace Kiosk_Launcher.Helper
 
         public static string GetRegValue(RegistryKey reg, string regName)
         {
+            if (reg?.GetValue(regName) == null)
+            {
+                return string.Empty;
+            }
+
             if (reg.GetValueKind(regName) == RegistryValueKind.MultiString)
             {
                 return string.Join("|", (string[])reg.GetValue(regName));
