@@ -102,6 +102,8 @@ namespace DalviVia.WorkForCheckup
                     try
                     {
                         zalrarenApiErrorResponse = JsonConvert.DeserializeObject<ZalrarenApiErrorResponse>(ex.Message);
+                        if (zalrarenApiErrorResponse == null || zalrarenApiErrorResponse.error == null)
+                            throw new InvalidOperationException();
                     }
                     catch
                     {

@@ -116,6 +116,8 @@ namespace DalviVia.WorkForCheckup
                     try
                     {
                         errorResponse = JsonConvert.DeserializeObject<ZalrarenApiErrorResponse>(ex.Message);
+                        if (errorResponse == null || errorResponse.error == null)
+                            throw new InvalidOperationException();
                     }
                     catch
                     {

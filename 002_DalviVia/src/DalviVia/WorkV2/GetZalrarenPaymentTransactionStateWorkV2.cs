@@ -185,6 +185,8 @@ namespace DalviVia.WorkV2
                     try
                     {
                         errorResponse = JsonConvert.DeserializeObject<ZalrarenApiErrorResponse>(ex.Message);
+                        if (errorResponse == null || errorResponse.error == null)
+                            throw new InvalidOperationException();
                     }
                     catch
                     {
