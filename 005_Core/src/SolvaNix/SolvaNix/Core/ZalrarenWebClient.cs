@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Threading;
 using Newtonsoft.Json;
 
 namespace Zalraren.Rest
@@ -26,6 +27,8 @@ namespace Zalraren.Rest
         private string fileName;
         private string downloadFilePath;
         private string destFilePath;
+
+        private static int activeDownloads;
 
         public ZalrarenWebClient()
         {
@@ -51,7 +54,7 @@ namespace Zalraren.Rest
 
         private void DeleteFileDownloadDirectory()
         {
-            if (Directory.Exists(Constants.TEMP_FILE_DOWNLOAD_DIRECTORY_PATH))
+            if (Directory.Exists(Constants.TEMP_FILE_DOWNLOAD_DIRECTORY_PATH) && Interlocked.CompareExchange(ref activeDownloads, 0, 0) == 0)
             {
                 Directory.Delete(Constants.TEMP_FILE_DOWNLOAD_DIRECTORY_PATH, true);
             }
@@ -83,12 +86,15 @@ namespace Zalraren.Rest
                 webClient.DownloadProgressChanged -= new DownloadProgressChangedEventHandler(Client_DownloadProgressChanged);
                 webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(Client_DownloadFileCompleted);
                 webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(Client_DownloadProgressChanged);
+                Interlocked.Increment(ref activeDownloads);
                 webClient.DownloadFileAsync(new Uri(downloadFilePath), Path.Combine(Constants.TEMP_FILE_DOWNLOAD_DIRECTORY_PATH, fileName));
             }
         }
 
         private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            Interlocked.Decrement(ref activeDownloads);
+
             if (e.Error != null)
             {
                 if (OnFileDownloadException != null)
