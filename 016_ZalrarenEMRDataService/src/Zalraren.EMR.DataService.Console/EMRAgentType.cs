@@ -1,9 +1,0 @@
-namespace Zalraren
-{
-    public enum EMRAgentType
-    {
-        NORLADOR = 0,
-        TELTEREN = 1,
-        BIT = 2,
-    }
-}
