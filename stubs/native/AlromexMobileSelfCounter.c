@@ -1,5 +1,5 @@
 /* Stand-in for the EMR vendor's AlromexMobileSelfCounter.dll (Windows-only): the registration and payment engine the
-   kiosk's EMR link calls (014 Util/PacsDicomMethods.cs). Like the real one it writes the EMR rows itself, in the EMR
+   kiosk's EMR link calls (014 Util/AlromexMobileSelfCounterMethods.cs). Like the real one it writes the EMR rows itself, in the EMR
    database PostgreSQL ysr2000: host and port from DBServer.ini of the install folder (D:\YSR2000, C:\YSR2000, E:, F:,
    the first that exists, as the C# code finds it), login from YSR_DB_USER / YSR_DB_PASSWORD; libpq loaded at run time.
    PREGI is written as UbEncrypt writes it (pgcrypto: AES-256-CBC, key SHA256, IV MD5, base64).
