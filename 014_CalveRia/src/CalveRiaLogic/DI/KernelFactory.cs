@@ -119,7 +119,7 @@ namespace CalveRia.DI
                 Bind<IDBSchemaService>().To<DBSchemaService>();
                 Bind<IPatientHistoryService>().To<PatientHistoryService>();
                 Bind<IApprovalLinkService>().To<ApprovalLinkService>();
-                Bind<IBillService>().To<BiilService>();
+                Bind<IBillService>().To<BillService>();
                 Bind<ICertificateService>().To<CertificateService>();
                 Bind<ICertificationHistoryService>().To<CertificationHistoryService>();
 

@@ -5,11 +5,11 @@ using NorveTix.Repository;
 
 namespace CalveRia.Service
 {
-    public class BiilService : IBillService
+    public class BillService : IBillService
     {
         private readonly IBillDao _billDao;
 
-        public BiilService()
+        public BillService()
         {
             _billDao = DI.KernelFactory.GetInstance<IBillDao>();
         }
