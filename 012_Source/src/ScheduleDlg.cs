@@ -463,7 +463,7 @@ namespace ValdaLin
             if (gapX < this.Left || gapX > this.Left + this.Width || gapY < this.Top || gapY > this.Top + this.Height) return (IntPtr)(-1);
 
             Win32.POINT point = new Win32.POINT(x, y);
-            int result = 1;
+            int result = (int)Win32.HitTest.HTCLIENT;
 
             bool needUpdate = (m_cursor.OverControl != null || m_cursor.DownControl != null);
 
@@ -472,7 +472,7 @@ namespace ValdaLin
             {
                 if (m_controls[i].HitTestClient(point.X, point.Y))
                 {
-                    return (IntPtr)1;
+                    return (IntPtr)Win32.HitTest.HTCLIENT;
                 }
             }
             m_cursor.OverControl = null;
@@ -481,7 +481,7 @@ namespace ValdaLin
 
             if (point.Y < 28)
             {
-                result = 2;
+                result = (int)Win32.HitTest.HTCAPTION;
             }
             return (IntPtr)result;
         }

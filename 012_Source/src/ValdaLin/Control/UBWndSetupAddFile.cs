@@ -148,7 +148,7 @@ namespace ValdaLin.Control
                 case 0x84:      //WM_NCHITTEST
                     Win32.POINT getPt;
                     Win32.GetCursorPos(out getPt);
-                    m.Result = (IntPtr)OnNcHitTest(m.HWnd, getPt.X, getPt.Y);
+                    m.Result = OnNcHitTest(m.HWnd, getPt.X, getPt.Y);
                     break;
                 case 0x14: //WM_ERASEBKGND
                     m.Result = (IntPtr)0;
@@ -182,14 +182,14 @@ namespace ValdaLin.Control
 
             int hitTestValue = new int[3, 3]
             {
-                { 13, 12, 14 },
-                { 10,  1, 11 },
-                { 16, 15, 17 }
+                { (int)Win32.HitTest.HTTOPLEFT,    (int)Win32.HitTest.HTTOP,    (int)Win32.HitTest.HTTOPRIGHT },
+                { (int)Win32.HitTest.HTLEFT,       (int)Win32.HitTest.HTCLIENT, (int)Win32.HitTest.HTRIGHT },
+                { (int)Win32.HitTest.HTBOTTOMLEFT, (int)Win32.HitTest.HTBOTTOM, (int)Win32.HitTest.HTBOTTOMRIGHT }
             }[VerticalPos, HorizontalPos];
 
-            hitTestValue = 1;
+            hitTestValue = (int)Win32.HitTest.HTCLIENT;
 
-            if (hitTestValue == 1) //캡션영역
+            if (hitTestValue == (int)Win32.HitTest.HTCLIENT) //캡션영역
             {
                 bool bRefresh = (m_cursor.OverControl != null || m_cursor.DownControl != null);
 
@@ -198,7 +198,7 @@ namespace ValdaLin.Control
                 for (int i = 0; i < m_controls.Count; i++)
                 {
                     if (m_controls[i].HitTestClient(pt.X, pt.Y) == true)
-                        return (IntPtr)1;
+                        return (IntPtr)Win32.HitTest.HTCLIENT;
                 }
 
                 m_cursor.OverControl = null;
@@ -211,7 +211,7 @@ namespace ValdaLin.Control
 
                 if (pt.Y < 28)
                 {
-                    hitTestValue = 2;
+                    hitTestValue = (int)Win32.HitTest.HTCAPTION;
                 }
             }
 
