@@ -110,12 +110,10 @@ namespace QuadeRo.EMRModel
 
         public static Chart WithoutSSN(Chart chart)
         {
-            var newMember = new Chart(chart)
+            return new Chart(chart)
             {
                 ssn = string.Empty
             };
-
-            return (Chart)newMember;
         }
 
         public DateTime LastVisit { get; set; } = DateTime.MinValue;
