@@ -164,7 +164,7 @@ namespace ValdaLin.Control
         protected override void RefreshLayout()
         {
             m_scrollbar.SetBounds(m_bounds.Width - 12, 10, 12, m_bounds.Height - 20);
-            m_scrollbar.SetRange(0, (int)(((m_modules.Count / 2) + (m_modules.Count % 2)) * 60));
+            m_scrollbar.SetRange(0, ((m_modules.Count / 2) + (m_modules.Count % 2)) * 60);
 
             m_top = -m_scrollbar.Pos;
 

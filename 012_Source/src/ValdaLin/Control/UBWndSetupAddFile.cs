@@ -109,7 +109,7 @@ namespace ValdaLin.Control
             Rectangle r1 = new Rectangle(0, 0, this.Width, 28);
             g.FillRectangle(b1, r1);
 
-            Font fnt = new Font("맑은 고딕", (float)9);
+            Font fnt = new Font("맑은 고딕", 9);
             StringFormat f1 = new StringFormat();
             f1.LineAlignment = StringAlignment.Center;
 

@@ -36,8 +36,8 @@ namespace ValdaLin.Control
             if (data.bNew == true)
             {
                 rcBitmap.Y = rc.Y + rc.Height / 2 - m_newBitmap.Height / 2;
-                rcBitmap.Width = (float)m_newBitmap.Width;
-                rcBitmap.Height = (float)m_newBitmap.Height;
+                rcBitmap.Width = m_newBitmap.Width;
+                rcBitmap.Height = m_newBitmap.Height;
                 rcTitle.X = rcBitmap.Right + 3;
                 rcTitle.Width = rc.Width - rcBitmap.Width - 3;
 

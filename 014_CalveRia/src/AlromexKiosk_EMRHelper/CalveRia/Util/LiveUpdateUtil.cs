@@ -103,7 +103,7 @@ namespace CalveRia.Util
 
             var outputData = string.Empty;
             //// 라이브서비스로 사용기록 저장
-            s_hasWrittenUsageInfo = LiveServiceMethods.SendMessageAutomation((short)Constants.Numbers.Commands.UsageInfomation, writeInfo, ref outputData);
+            s_hasWrittenUsageInfo = LiveServiceMethods.SendMessageAutomation(Constants.Numbers.Commands.UsageInfomation, writeInfo, ref outputData);
         }
         #endregion
     }
