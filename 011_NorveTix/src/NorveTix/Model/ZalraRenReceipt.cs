@@ -2,7 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using LanmeVia.Util;
 using LanmeVia.ZalrarenPaymentType;
-using DCons = LanmeVia.Constant.Constants.Literals.Symbols;
+using Symbols = LanmeVia.Constant.Constants.Literals.Symbols;
 
 namespace NorveTix.Model
 {
@@ -67,9 +67,9 @@ namespace NorveTix.Model
                 if (!string.IsNullOrWhiteSpace(Phone))
                 {
                     if (Regex.IsMatch(Phone, @"^(02|0[^1-2][1-9])(-[0-9]{3,4}-|[0-9]{3,4})[0-9]{4}$"))
-                        pnum = Phone.Contains(DCons.Dash) ? Phone : string.Empty;
+                        pnum = Phone.Contains(Symbols.Dash) ? Phone : string.Empty;
                     else if (Regex.IsMatch(Phone, @"^01[0-9](-[0-9]{3,4}-|[0-9]{3,4})[0-9]{4}$"))
-                        pnum = Phone.Contains(DCons.Dash) ? Phone : Phone[..3] + DCons.Dash + Phone[3..^4] + DCons.Dash + Phone[^4..];
+                        pnum = Phone.Contains(Symbols.Dash) ? Phone : Phone[..3] + Symbols.Dash + Phone[3..^4] + Symbols.Dash + Phone[^4..];
                 }
 
                 return pnum;

@@ -7,8 +7,8 @@ using LanmeVia.Helper;
 
 using CommonType = LanmeVia.CommonType;
 
-using _com_Dao = NorveTix.Model;
-using _com_Business = CalveRia.Model;
+using DaoModel = NorveTix.Model;
+using BusinessModel = CalveRia.Model;
 
 namespace CalveRia.AutoMapperProfile
 {
@@ -17,14 +17,14 @@ namespace CalveRia.AutoMapperProfile
 
 		public ZalraRenRsvProfile()
 		{
-			CreateMap<_com_Dao.ZalraRenRsv, _com_Business.ZalraRenRsv>()
+			CreateMap<DaoModel.ZalraRenRsv, BusinessModel.ZalraRenRsv>()
 				.ForMember(d => d.RsvType, o => o.MapFrom(s => s.RsvType))
 				.ForMember(d => d.Source, o => o.MapFrom(s => s.Source))
 			;
-			CreateMap<_com_Business.ZalraRenRsv, _com_Dao.ZalraRenRsv>();
+			CreateMap<BusinessModel.ZalraRenRsv, DaoModel.ZalraRenRsv>();
 
 
-			CreateMap<QuadeRo.EMRModel.Receipt, _com_Business.ZalraRenRsv>()
+			CreateMap<QuadeRo.EMRModel.Receipt, BusinessModel.ZalraRenRsv>()
 				//회원번호: 내부키값
 				.ForMember(d => d.Rkey, o => o.MapFrom(s => s._id))
 				//회원명
@@ -58,12 +58,12 @@ namespace CalveRia.AutoMapperProfile
 				.ForMember(d => d.ChildKey, o => o.MapFrom(s => StringHelper.ToEmptyString(s.familyMemberId)))
 			;
 
-			CreateMap<QuadeRo.EMRModel.Chart, _com_Business.ZalraRenRsv>()
+			CreateMap<QuadeRo.EMRModel.Chart, BusinessModel.ZalraRenRsv>()
 				//초진번호조회, 차트번호, 초진여부가 0 또는 2일 경우 필요
 				.ForMember(d => d.Cno, o => o.MapFrom(s => s.chartNo));
 
 			//예약완료 화면 표시용
-			CreateMap<_com_Dao.ZalraRenRsv, QuadeRo.Zalraren.ZalrarenVisitorInfo>()
+			CreateMap<DaoModel.ZalraRenRsv, QuadeRo.Zalraren.ZalrarenVisitorInfo>()
 				.ForMember(d => d.VisitType, o => o.MapFrom(s => QuadeRo.Zalraren.ZalrarenVisitType.Default))
 				.ForMember(d => d.PaymentPlan, o => o.MapFrom(s => (int)s.PaymentPlan))
 				.ForMember(d => d.Key, o => o.MapFrom(s => s.Rkey))

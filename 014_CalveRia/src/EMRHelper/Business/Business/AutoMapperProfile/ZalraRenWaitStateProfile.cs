@@ -1,7 +1,7 @@
 using AutoMapper;
 
-using _com_Dao = NorveTix.Model;
-using _com_Business = CalveRia.Model;
+using DaoModel = NorveTix.Model;
+using BusinessModel = CalveRia.Model;
 
 namespace CalveRia.AutoMapperProfile
 {
@@ -9,8 +9,8 @@ namespace CalveRia.AutoMapperProfile
 	{
 		public ZalraRenWaitStateProfile()
 		{
-			CreateMap<_com_Dao.ZalraRenWaitState, _com_Business.ZalraRenWaitState>();
-			CreateMap<_com_Business.ZalraRenWaitState, _com_Dao.ZalraRenWaitState>();
+			CreateMap<DaoModel.ZalraRenWaitState, BusinessModel.ZalraRenWaitState>();
+			CreateMap<BusinessModel.ZalraRenWaitState, DaoModel.ZalraRenWaitState>();
 		}
 	}
 }
