@@ -20,7 +20,7 @@ namespace CalveRia.Service
             var bill = _billDao.GetBill(hospitoalno, cno, attacedyear, wno);
             var first = bill.FirstOrDefault();
             if (first == null)
-                throw new InvalidOperationException("No bill exists for the given hospital, chart, year and receipt number.");
+                throw new InvalidOperationException($@"[{nameof(GetBno)}]-계산서가 없습니다.");
             return first.BNO;
         }
     }
