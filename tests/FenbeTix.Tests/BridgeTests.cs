@@ -27,7 +27,7 @@ namespace FenbeTix.Tests
             EmrDatabase.Setup();
             File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "HWSetting.json"), "{\"MachineType\":\"LITE\",\"VANStoreID\":\"DPT0A00001\",\"VANIsTest\":true}");
             Environment.SetEnvironmentVariable("KSNET_CARD", "4518421234567890");
-            Token = (string)Call("APP AuthController GetAdminToken", "[\"0000\"]", null)["data"]["token"];
+            Token = (string)Call("APP AuthController GetAdminToken", "[\"33333\"]", null)["data"]["token"];
         }
 
         private static JObject Call(string call, string args = "[]", string token = "")
@@ -99,7 +99,7 @@ namespace FenbeTix.Tests
                 start.EnvironmentVariables["LD_PRELOAD"] = Path.GetFullPath("libQrScannerPort.so");
                 using (var example = Process.Start(start))
                 {
-                    example.StandardInput.WriteLine("APP AuthController GetAdminToken [\"0000\"]");
+                    example.StandardInput.WriteLine("APP AuthController GetAdminToken [\"33333\"]");
                     example.StandardInput.WriteLine("APP DeviceController StartReadScanner []");
                     example.StandardOutput.ReadLine();
                     var answer = Task.Run(() => example.StandardOutput.ReadLine());
@@ -173,7 +173,8 @@ namespace FenbeTix.Tests
             Assert.Equal(404, (int)Call("Config ConfigController GetHostName")["status"]);
             Assert.Equal(404, (int)Call("APP DeviceController Nothing")["status"]);
             Assert.Equal(401, (int)Call("YSR Kiosk GetHospital", "[]", null)["status"]);
-            Assert.Equal(200, (int)Call("APP AuthController GetAdminToken", "[\"0000\"]", null)["status"]);
+            Assert.Equal(200, (int)Call("APP AuthController GetAdminToken", "[\"33333\"]", null)["status"]);
+            Assert.Equal(501, (int)Call("APP AuthController GetAdminToken", "[\"0000\"]", null)["status"]);
             Assert.Equal(402, (int)Call("APP DeviceController CheckPrinterStatusUsable", "[[1]]")["status"]);
 
             Call("APP DeviceController RunTTS", "[\"홍길동님 1번 진료실\"]");
