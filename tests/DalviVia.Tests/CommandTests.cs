@@ -92,6 +92,10 @@ namespace DalviVia.Tests
             Assert.True((bool)reply["success"]);
             Assert.Equal(new[] { true, false }, reply["data"].Select(item => (bool)item["isCompleted"]));
             Assert.True((bool)reply["data"][0]["obesityHabitQuestionnaireFilledOut"]);
+
+            // 수신 버퍼 (10 KB) 보다 긴 요청도 끝까지 읽는다
+            var ids = new[] { answered, asked }.Concat(Enumerable.Range(0, 600).Select(i => NewId()));
+            Assert.Equal(2, dv.Send(new { command = "GetCheckupQuestionnaireFillOutStatusInBatches", receptionIds = ids })["data"].Count());
         }
 
         [Fact]
