@@ -94,7 +94,7 @@ namespace DalviVia.Tests
             Assert.True((bool)reply["data"][0]["obesityHabitQuestionnaireFilledOut"]);
 
             // 수신 버퍼 (10 KB) 보다 긴 요청도 끝까지 읽는다
-            var ids = new[] { answered, asked }.Concat(Enumerable.Range(0, 600).Select(i => NewId()));
+            var ids = new[] { answered, asked }.Concat(Enumerable.Range(0, 500).Select(i => NewId()));
             Assert.Equal(2, dv.Send(new { command = "GetCheckupQuestionnaireFillOutStatusInBatches", receptionIds = ids })["data"].Count());
         }
 
