@@ -17,6 +17,7 @@ using DalviVia.WorkForCheckup;
 using DalviVia.WorkV2;
 using Zalraren.EMR.DataService;
 using Zalraren.EMR.DataService.Model.Metadata;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using YsrAuthDataLoader;
 
@@ -422,7 +423,7 @@ namespace DalviVia
             {
                 // 요청이 버퍼보다 길거나 여러 조각으로 나뉘어 와서 JSON 이 아직 끝나지 않았으면 이어지는 데이터를 마저 받는다
                 int receivedLength = Array.IndexOf(obj.Buffer, (byte)0) < 0 ? obj.Buffer.Length : Array.IndexOf(obj.Buffer, (byte)0);
-                if (err is Newtonsoft.Json.JsonReaderException && obj.WorkingSocket.Poll(1000000, SelectMode.SelectRead) && obj.WorkingSocket.Available > 0)
+                if (err is JsonReaderException && obj.WorkingSocket.Poll(1000000, SelectMode.SelectRead) && obj.WorkingSocket.Available > 0)
                 {
                     if (receivedLength == obj.Buffer.Length)
                         Array.Resize(ref obj.Buffer, obj.Buffer.Length + _bufferSize);
